@@ -1,0 +1,6 @@
+namespace CompactInternetManager
+{
+    #region Public delegate description
+	public delegate void DisconnectEventHandler();
+    #endregion
+}

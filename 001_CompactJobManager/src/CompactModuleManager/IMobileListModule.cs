@@ -1,0 +1,7 @@
+namespace CompactModuleManager
+{
+    public interface IMobileListModule 
+    {
+        void GetMobileList();
+    }
+}

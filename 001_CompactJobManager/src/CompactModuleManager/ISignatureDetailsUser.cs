@@ -1,0 +1,8 @@
+namespace CompactModuleManager
+{
+	public interface ISignatureDetailsUser
+	{
+		string GetSignatureDetails();
+	}
+
+}

@@ -1,0 +1,8 @@
+namespace PopUpLib
+{
+    public enum PopUpType
+    {
+        OK,
+        ERROR
+    }
+}

@@ -1,0 +1,7 @@
+namespace SoundLib
+{
+    public enum Sound
+    {
+        OK
+    }
+}
