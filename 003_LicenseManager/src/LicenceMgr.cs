@@ -8,7 +8,6 @@ using CompactUtilities;
 
 using CompactFormManager;
 
-using LicenseManager.Library;
 
 namespace LicenseManager {
 	public class LicenceMgr {

@@ -1,7 +1,6 @@
 using System;
 using CompactJobManager;
 using CompactModuleManager;
-using DbHelper;
 
 namespace MobileProject
 {

@@ -1,6 +1,5 @@
 using System;
 using CompactConnectionManager;
-using CompactGraphicLib.CoordinateConversion;
 using CompactLogManager;
 using CompactUpdateManager;
 using CompactUtilities;

@@ -6,14 +6,11 @@ using System.IO;
 using CompactThreadHandler;
 using CompactLogManager;
 using CompactDatabaseManager;
-using CompactGpsManager;
-using CompactSerialPortManager;
 using CompactSynchroManagerClient;
 using CompactConnectionManager;
 using CompactUtilities;
 using CompactPersistenceManager;
 using CompactMessenger;
-using CompactApplicationParams;
 using CompactFormManager;
 using CompactTranslationManager;
 using CompactGPSManager;
@@ -23,7 +20,6 @@ using CompactJobManager;
 using ServiceLocation.Services;
 
 using CrossPlatformModule.Utils.JsApi ;
-using XPFCore.Tools;
 
 namespace MobileProject
 {

@@ -1,7 +1,5 @@
 #region USING
 
-using CrossPlatformModule.Services.Implementations;
-using CrossPlatformModule.Services.Interfaces;
 using CrossPlatformModule.Utils.JsApi;
 using System.Windows.Forms;
 using System;
@@ -14,15 +12,10 @@ using CompactGPSManager;
 using CompactLogManager;
 using CompactConnectionManager;
 using CompactModuleManager;
-using CompactFrameworkResources;
-using CompactModuleManager.ModuleBase;
-using CompactModuleManager.Modules.Maps;
+using static CompactModuleManager.ModuleBase;
 using CompactFormManager;
-using CompactDbHelperManager;
-using CompactProjects;
 using CompactTranslationManager;
 using LicenseManager;
-using CompactContinuousSynchroManager;
 using CompactSynchroManagerClient;
 using CompactUpdateManager;
 using static CompactJobManager.PhaseBase;
@@ -30,7 +23,6 @@ using CompactMessenger;
 using OpenNETCF.Windows.Forms;
 using System.Timers;
 using ServiceLocation;
-using ServiceLocation.ServiceProviders.CompactFramework;
 
 #endregion
 

@@ -8,28 +8,20 @@ using CompactJobManager;
 using CompactLogManager;
 using CompactConnectionManager;
 using CompactSynchroManagerClient;
-using CompactConfigManager;
 using CompactGPSManager;
 using CompactListManager;
 using CompactThreadHandler;
 using CompactTranslationManager;
-using CompactRegistryManager;
 using CompactUpdateManager;
 using CompactMessenger;
-using CompactSerializationManager;
-using CompactWsProviderClient;
 using CompactUtilities;
 
-using MobileClasses;
 
 using ServiceLocation;
 using ServiceLocation.Services;
 
 using LicenseManager;
 
-using MobileProject.Messenger.Utils.Events;
-using MobileProject.Messenger.Model.Events;
-using MobileProject.Messenger.ModuleStar;
 using CrossPlatformModule.Utils.JsApi;
 
 namespace MobileProject

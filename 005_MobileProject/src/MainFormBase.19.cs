@@ -12,7 +12,6 @@ using CompactListManager;
 using CompactUtilities;
 using System.Drawing.Imaging;
 using System.Reflection;
-using CompactProjects;
 using CompactUpdateManager;
 using JobLib;
 using CompactModuleManager;

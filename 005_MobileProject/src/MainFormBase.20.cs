@@ -8,12 +8,12 @@ namespace MobileProject {
   using System.Globalization;
   using System.IO;
   using System.Windows.Forms;
+  using CompactConnectionManager;
   using CompactFormManager;
   using CompactGPSManager;
   using CompactJobManager;
   using CompactLogManager;
   using CompactModuleManager;
-  using CompactModuleSql;
   using CompactSynchroManagerClient;
   using CompactTranslationManager;
   using CompactUpdateManager;

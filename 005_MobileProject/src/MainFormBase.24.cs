@@ -16,21 +16,15 @@ using CompactMessenger;
 using CompactModuleManager;
 using CompactPersistenceManager;
 using CompactPositionManager;
-using CompactRequestManager;
 using CompactSynchroManagerClient;
 using CompactThreadHandler;
-using CompactTraceManager;
 using CompactTranslationManager;
 using CompactUpdateManager;
-using CompactUserManager;
 using CompactUtilities;
-using CompactUtilities.XmlSerializer;
-using CrossPlatformSolution;
 using CrossPlatformModule.Utils.JsApi;
 using Graphics = System.Drawing.Graphics;
 using JobMgr = CompactJobManager.JobMgr;
 using ServiceLocation.Services;
-using Storer;
 using LicenseManager;
 
 #endregion

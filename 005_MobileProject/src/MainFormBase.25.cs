@@ -11,7 +11,7 @@ using CompactMessenger;
 using CompactModuleManager;
 using CompactSynchroManagerClient;
 using CompactUpdateManager;
-using CompactUtilities.SoundManager;
+using static CompactUtilities.SoundManager;
 using CrossPlatformModule.Utils.JsApi;
 using LicenseManager;
 using ServiceLocation.Services;

@@ -3,21 +3,9 @@ namespace MobileProject
 	using System;
 	using System.Windows.Forms;
 
-	using MobileProject.Controls;
 
 	using Xamarin.Forms;
 	using OpenNETCF.Windows.Forms;
-	using Resources;
-	using CompactCoreBlackBerry;
-	using CompactCoreCommon;
-	using CompactCoreCommon.Threading;
-	using CompactCoreCommon.Connection;
-	using CompactCoreCommon.Properties;
-	using CompactCoreCommon.Update;
-	using CompactCoreCommon.Structure;
-	using CompactCoreCommon.System;
-	using CompactCoreCommon.Utilities;
-	using CompactCoreCommon.EvcApi;
 	using CompactMessenger;
 	using CrossPlatformModule.Utils.JsApi;
 	using CrossPlatformModule.Controls;
@@ -28,15 +16,9 @@ namespace MobileProject
 	using CompactModuleManager;
 	using CompactSynchroManagerClient;
 	using CompactUpdateManager;
-	using CompactModuleManager.Processors;
-	using CompactSynchroManagerClient.SynchroModules;
 	using CompactUtilities;
-	using CompactGPSManager.GPS;
 	using CompactGPSManager;
 	using CompactTranslationManager;
-	using DatabaseObjects;
-	using DatabaseObjects.Input;
-	using DatabaseObjects.Output;
 	using LicenseManager;
 	using ServiceLocation.Services;
 	using ServiceLocation;

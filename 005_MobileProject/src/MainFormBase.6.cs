@@ -1,7 +1,6 @@
 #define dotNetCF10
 
 using CompactCmdManager;
-using CompactProjects;
 using System;
 #if dotNetCF10
 #endif
@@ -25,20 +24,15 @@ using ResourceManager = System.Resources.ResourceManager;
 #endif
 using System.Resources;
 using System.Runtime.InteropServices;
-using CompactXcvrapiManager;
 #if dotNetCF10
 #endif
 using CompactLogManager;
-using CompactWadManager;
 using CompactPositionManager;
 using CompactRebootManager;
 using CompactConnectionManager;
-using CompactFileMgr;
 using CompactUtilities;
 using CompactDatabaseManager;
-using CompactDbbHelper;
 using CompactGPSManager;
-using PInvoke;
 using CompactSynchroManagerClient;
 using ServiceLocation;
 using ServiceLocation.Services;
@@ -54,55 +48,24 @@ using System.Drawing;
 #if dotNetCF10
 using CompactTaskManager;
 #endif
-using BarcodeConfigFileGen;
 #if dotNetCF10
-using BarcodeConfigFileGen.Options;
 #endif
-using CompactAzteccodeManager;
-using CompactBarcodeManager;
-using CompactBarcodeReader;
-using CompactBatteryManager;
-using CompactBlueScanGunManager;
-using CompactBlueToothHIDServer;
-using CompactBluetooth;
-using CompactBnetBaseManager;
-using CompactClientSms;
 using CompactConfigFileManager;
-using CompactCpp;
-using CompactDataManager;
-using CompactDataRegistration;
-using CompactDbbHelper.job;
-using CompactFileExtractor;
-using CompactFileSearcher;
 using CompactFileSynchroManager;
 using CompactFormManager;
-using CompactFtpManager;
-using CompactSerialManager;
-using CompactGpsIDManager;
-using CompactHtmlManager;
-using CompactImageManager;
 using CompactInternetManager;
-using CompactIpcManager;
 using CompactJobManager;
 using CompactListManager;
 using CompactInfoTraficManager;
 using CompactMessenger;
 using CompactModuleManager;
-using CompactModuleManager.Modules;
 using ModuleLib;
 using ModuleLib.Modules;
 using CompactPersistenceManager;
-using CompactResetCounterUtility;
-using CompactScanManager;
 using CompactSimManager;
-using CompactSmsManager;
 using CompactUpdateManager;
 using CompactZipper;
-using DbbGateWay;
 using LicenseManager;
-using OpenNETCF.WindowsCE.InterDeviceMessenging.Notification;
-using QuickReader;
-using Repvar;
 
 namespace MobileProject
 {

@@ -6,25 +6,19 @@ using System.Windows.Forms;
 using CompactConfigFileManager;
 using CompactConnectionManager;
 using CompactDataTransfer;
-using CompactFileSynchroFileManager;
 using CompactFormManager;
 using CompactGPSManager;
 using CompactJobManager;
 using CompactLogManager;
 using CompactModuleManager;
-using CompactSignalRConnectionManager;
 using CompactSynchroManagerClient;
 using CompactThreadHandler;
 using CompactTranslationManager;
 using CompactUpdateManager;
 using CompactUtilities;
-using CrossPlatformMobileProject.DataAccessLayer.Localization;
 using LicenseManager;
-using MobileProject.Module.Job.Drive.View;
-using OpenNETCF.IoC;
 using ServiceLocation;
 using ServiceLocation.Services;
-using ServiceLocation.Services.Context;
 using TimeZoneHelper;
 using Launcher = MobileProject.Utils.Launcher;
 
@@ -821,7 +815,7 @@ namespace MobileProject
 
         }
 
-        private event Action OnInitApplicationStarted;
+        private event System.Action OnInitApplicationStarted;
 
         private void InitApplicationStartedBase(bool atStart)
         {

@@ -9,7 +9,6 @@ using Xamarin.Forms;
 
 //from Ralvovo.ws framework
 using CompactUtilities;
-using CompactMenuManager;
 using CompactUpdateManager;
 using CompactConnectionManager;
 using CompactSynchroManagerClient;
@@ -19,7 +18,7 @@ using CompactFormManager;
 using CompactGPSManager;
 using CompactMessenger;
 using CompactModuleManager;
-using CompactModuleManager.ModuleBase;
+using static CompactModuleManager.ModuleBase;
 using CompactTranslationManager;
 using CompactDataTransfer;
 using JsonLib;
@@ -27,7 +26,6 @@ using CompactConfigFileManager;
 using ServiceLocation.Services;
 
 //from X compact framework
-using OpenNETCF.WindowsCE;
 using OpenNETCF.Windows.Forms;
 
 #endregion

@@ -1,9 +1,6 @@
-using Android.App;
 using Xamarin.Forms;
-using Xamarin.Forms.Platform.Android;
 using XPFCore.Droid.Media;
 using XPFCore.Droid.PopUp;
-using Android;
 using System.Timers;
 using XPFCore.PopUp;
 using XPFCore.Media;

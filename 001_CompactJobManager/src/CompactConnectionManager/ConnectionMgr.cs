@@ -10,7 +10,6 @@ using CompactLogManager;
 using CompactNotifyManager;
 using CompactPersistenceManager;
 using CompactRebootManager;
-using CompactSynchroManager;
 using CompactSynchroManagerClient;
 using CompactThreadHandler;
 using CompactUpdateManager;

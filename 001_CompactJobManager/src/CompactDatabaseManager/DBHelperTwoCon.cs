@@ -4,7 +4,7 @@ using System.Data.Common;
 
 using CompactLogManager;
 using CompactUtilities;
-using DatabaseMgr;
+using static CompactDatabaseManager.DatabaseMgr;
 using Mono.Data.Sqlite;
 
 using CompactThreadHandler;

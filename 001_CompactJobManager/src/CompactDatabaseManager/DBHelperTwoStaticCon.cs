@@ -78,7 +78,7 @@ namespace CompactDatabaseManager
                 }
                 // This overrides the DBHelperTwoCon type set in the constructor, marking the
                 // shared instance as the static one.
-                _dbHelper.DbHelperType = DBHelperType.DBHelperTwoStaticCon;
+                _dbHelper.DbHelperType = DatabaseMgr.DBHelperType.DBHelperTwoStaticCon;
             }
             else
             {

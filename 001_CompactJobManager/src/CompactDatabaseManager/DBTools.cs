@@ -5,7 +5,6 @@ using System.Linq;
 using System.Data;
 using System.Data.Common;
 
-using DatabaseMgr;
 using Mono.Data.Sqlite;
 
 using System.Collections;

@@ -9,7 +9,6 @@ using System.Diagnostics;
 
 using CompactZipper;
 
-using DateUpdater;
 
 namespace CompactFileSynchroManager
 {

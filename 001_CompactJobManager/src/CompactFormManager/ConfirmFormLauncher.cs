@@ -4,13 +4,11 @@ using System.Collections;
 using System.Threading;
 using CrossPlatformModule;
 using CrossPlatformModule.Utils.JsApi;
-using CompactFormManager.Forms.Base;
 using CompactFormManager;
 using CrossPlatformModule.Library;
 using CompactFormManager.Handles;
 using CompactUtilities;
 using ServiceLocation;
-using CrossPlatformModule.GraphicForm;
 using System.Windows.Forms;
 using Xamarin.Forms;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CompactPersistenceManager;
-using CompactPositionManager.PositionMgr;
+using static CompactPositionManager.PositionMgr;
 using CompactUtilities;
 using System.Xml;
 using TimeZoneHelper;

@@ -2,11 +2,11 @@
 
 using System;
 using System.Collections;
-using NLog.Core;
-using NLog.Core.Config;
-using NLog.Core.LayoutRenderers;
-using NLog.Core.Layouts;
-using NLog.Core.Targets;
+using NLog;
+using NLog.Config;
+using NLog.LayoutRenderers;
+using NLog.Layouts;
+using NLog.Targets;
 using System.IO;
 using CompactZipper;
 using CompactUtilities;
@@ -59,8 +59,8 @@ namespace CompactLogManager
         private static bool _logCatStarted = false;
         private static bool _logCatEnabled = false;
 
-		private static NLog.Core.Logger _loggerer;
-		private NLog.Core.Config.LoggingConfiguration lc = new NLog.Core.Config.LoggingConfiguration();
+		private static NLog.Logger _loggerer;
+		private NLog.Config.LoggingConfiguration lc = new NLog.Config.LoggingConfiguration();
 		private LoggingRule rule;
 
 		private ILoggable _loggable = null;
@@ -292,7 +292,7 @@ namespace CompactLogManager
 			// Rules are cleared and the changed rule added back, and the configuration is set
 			// again so NLog applies the new levels.
 			LogManager.Configuration.LoggingRules.Clear();
-			rule.EnableLoggingForLevel(NLog.Core.LogLevel.FromString(level));
+			rule.EnableLoggingForLevel(NLog.LogLevel.FromString(level));
 			this.lc.LoggingRules.Add(rule);
 			LogManager.Configuration = this.lc;
 		}
@@ -300,7 +300,7 @@ namespace CompactLogManager
 		public void DisableLevel(string level)
 		{
 			LogManager.Configuration.LoggingRules.Clear();
-			rule.DisableLoggingForLevel(NLog.Core.LogLevel.FromString(level));
+			rule.DisableLoggingForLevel(NLog.LogLevel.FromString(level));
 			this.lc.LoggingRules.Add(rule);
 			LogManager.Configuration = this.lc;
 		}

@@ -9,7 +9,7 @@ namespace CompactModuleManager
 
 	using JobLib;
 
-	using ModuleBase;
+	using static CompactModuleManager.ModuleBase;
 
 	using ModuleLib.Library;
 	using OpenNETCF.Windows.Forms;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Xamarin.Forms;
-using Framework.Helper;
 using CompactUtilities;
 using CompactStyles;
 using CompactLogManager;

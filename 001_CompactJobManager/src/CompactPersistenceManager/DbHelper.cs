@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Collections;
-using Android.Content;
 using CompactDatabaseManager;
 using CompactPersistenceManager.Attributes;
 using CompactFormatter;

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 
 using XPFCore;
-using JobLib.App;
-using JobLib.Doc;
 
 namespace CompactPictureManager
 {

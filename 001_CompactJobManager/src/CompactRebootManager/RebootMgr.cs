@@ -9,7 +9,6 @@ using CompactWaitTimeout;
 using CompactLogManager;
 using CompactFormManager;
 using CompactConnectionManager;
-using CompactContext;
 using CompactUtilities;
 using TimeZoneHelper;
 

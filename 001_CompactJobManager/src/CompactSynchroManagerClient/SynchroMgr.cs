@@ -7,7 +7,6 @@ using System.Data.Common;
 using CompactLogManager;
 using CompactUtilities;
 using System.Runtime.CompilerServices;
-using CompactBusinessLogic.Dm;
 
 /// <summary>
 /// 

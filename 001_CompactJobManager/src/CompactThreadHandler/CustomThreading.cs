@@ -1,9 +1,5 @@
 namespace CompactThreadHandler
 {
-    /// <summary>
-    /// Single signature used for every thread, pool and timer call; the parameter may be null.
-    /// </summary>
-    public delegate void MethodCall(object parameter);
 	/// <summary>
 	/// Holds the call, its parameter and a name for logging; SetParameter changes what later runs
 	/// receive.

@@ -1,5 +1,3 @@
-using Android.OS;
-using Android.Runtime;
 
 namespace CompactUtilities
 {

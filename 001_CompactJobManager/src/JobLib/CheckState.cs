@@ -2,8 +2,6 @@ using System.Windows.Forms;
 using CompactLogManager;
 
 using CompactGPSManager;
-using CompactXslManager;
-using CompactSignatureManager;
 
 namespace JobLib
 {

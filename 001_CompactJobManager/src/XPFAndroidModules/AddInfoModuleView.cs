@@ -1,7 +1,4 @@
 using JsonLib;
-using MobileFormsComponents.Visuals;
-using ModuleLib.DataObjects;
-using MultimediaLib;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +6,6 @@ using System.Windows.Forms;
 using Xamarin.Forms;
 using XPFCore;
 using XPFCore.Media;
-using CompactModules;
 using XPFAndroidModules.ControlAdapters;
 using CrossPlatformModule.Controls;
 using ModuleLib.Modules;

@@ -1,5 +1,3 @@
-using MobileProjectFramework;
-using MobileProjectFramework.Logging;
 using System;
 using System.IO;
 using System.Xml;

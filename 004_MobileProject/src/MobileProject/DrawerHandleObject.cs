@@ -3,7 +3,6 @@ using CompactPositionManager;
 using CompactStyles;
 using Xamarin.Forms;
 using CompactUtilities;
-using MobileServices;
 using ServiceLocation;
 using ServiceLocation.Services;
 using Color = Xamarin.Forms.Color;

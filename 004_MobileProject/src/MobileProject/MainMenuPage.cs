@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using CompactMessageManager;
 
 namespace MobileProject
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using CompactJobManager;
 using CompactLogManager;
-using CompactStateControllerNamespace;
-using CompactTimeControlManager;
 using CompactUtilities;
 using ServiceLocation;
 using ServiceLocation.Services;

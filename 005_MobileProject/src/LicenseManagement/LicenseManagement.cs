@@ -1,7 +1,4 @@
-using Android.Graphics;
 using CrossPlatformModule.Controls;
-using CrossPlatformModule.LocalizationBase;
-using CrossPlatformModule.NativeResources;
 using LicenseManager;
 using System;
 using System.Windows.Forms;
@@ -9,10 +6,8 @@ using XPFAndroidModules.ControlAdapters;
 using Xamarin.Forms;
 using System.ComponentModel;
 using TimeZoneHelper;
-using CompactControls;
 using CompactUtilities;
 using CompactFormManager;
-using CompactUtilities.Domain;
 using Label = System.Windows.Forms.Label;
 using Button = System.Windows.Forms.Button;
 

@@ -1,5 +1,4 @@
 using System;
-using CompactFormManager.Forms.Base;
 
 namespace CompactFormManager.Handles
 {

@@ -1,6 +1,5 @@
 using CompactLogManager;
 using XPFCore;
-using XPFCore.Modules;
 using CrossPlatformModule.Modules;
 using CompactUtilities;
 using System.Windows.Forms;

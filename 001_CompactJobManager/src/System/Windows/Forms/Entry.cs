@@ -4,7 +4,6 @@ using Android.Widget;
 using Android.Text.Method;
 using CompactUtilities;
 using Android.Views;
-using CompactProjects;
 
 namespace System.Windows.Forms
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using CompactLogManager;
 using CompactUtilities;
-using CompactUtilities.SoundManager;
+using static CompactUtilities.SoundManager;
 using CrossPlatformModule.Utils.JsApi;
 using ServiceLocation;
 
