@@ -269,7 +269,7 @@ namespace MobileProject
         /// Without a template the procedure runs at once. Otherwise it waits until the script calls
         /// "FinishJobAddingCustomJobInfo" with the extra XML.
         /// </summary>
-        private void AddOptionalCustomInformation(Action finishJobProcedure)
+        private void AddOptionalCustomInformation(System.Action finishJobProcedure)
         {
             if (!string.IsNullOrWhiteSpace(_addCustomInfoTemplate.Value))
             {
@@ -310,7 +310,7 @@ namespace MobileProject
         /// when the script calls "RunFinishJobProcedure". The script can read the abort flag and
         /// the check-list XML through "GetJsonData".
         /// </summary>
-        private void RunCheckListDoneJavascriptHook(string xmlJobInfo, bool aborted, Action finishJobProcedure)
+        private void RunCheckListDoneJavascriptHook(string xmlJobInfo, bool aborted, System.Action finishJobProcedure)
         {
             if (!string.IsNullOrWhiteSpace(_checkListDoneTemplate.Value))
             {

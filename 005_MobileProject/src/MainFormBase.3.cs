@@ -45,6 +45,9 @@ namespace MobileProject
         /// apart from 62 onward (62, 120, 178, 236).
         /// </summary>
         protected int[] _MENU_COLUMS = new int[] { 2, 121 };
+        /// <summary>
+        /// Paired with _MENU_COLUMS to give the main menu width and height.
+        /// </summary>
         protected int[] _MENU_ROWS = new int[] { 4, 62, 120, 178, 236 };
         protected string _deviceName = string.Empty;
 
@@ -142,6 +145,10 @@ namespace MobileProject
 
         #region Version - Validation depuis Host
 
+        /// <summary>
+        /// Assign through NavigatorTypeStr rather than this field. A direct write skips
+        /// SetPersistedValue, so it does not go through the persistence call.
+        /// </summary>
         [PersistentField()]
         public string _navigatorType = string.Empty;
         [PersistentField()]
@@ -152,6 +159,10 @@ namespace MobileProject
         public string _mobileFwk = string.Empty;
         [PersistentField()]
         public string _cabVersion = string.Empty;
+        /// <summary>
+        /// Assign through the Server property. The same holds for _serverIp and _port: direct
+        /// writes skip persistence.
+        /// </summary>
         [PersistentField()]
         public string _server = string.Empty;
         [PersistentField()]
@@ -172,6 +183,9 @@ namespace MobileProject
         [PersistentField()]
         public string _cultureName = "en-US";
 
+        /// <summary>
+        /// Set this through DeviceId, so that the device info is also refreshed.
+        /// </summary>
         [PersistentField()]
         public int _deviceId = -1;
 
@@ -223,6 +237,10 @@ namespace MobileProject
         #region Telephone et Safety
         private int _microVol = 2;
         private int _speakerVol = 6;
+        /// <summary>
+        /// Tick counts wrap around, so intervals measured from this start value should be taken as
+        /// a difference, not compared directly.
+        /// </summary>
         private int _checkoutTimerStartTickCount = -1;
         #endregion
 
@@ -417,6 +435,10 @@ namespace MobileProject
         private System.Version _version = new System.Version(0, 0, 0);
         private bool _notConToggle = true;
         private System.DateTime _startedDate = TimeZoneHelper.TimeZoneHelper.DateTimeNow();
+        /// <summary>
+        /// _startedDate and _startedTickCount record the same moment, one as wall-clock time and
+        /// one as a tick count.
+        /// </summary>
         private int _startedTickCount = Environment.TickCount;
         private int _lastSendLogTickCount = Environment.TickCount;
         private System.DateTime _lastActionDate = TimeZoneHelper.TimeZoneHelper.DateTimeNow();
@@ -685,7 +707,7 @@ namespace MobileProject
         /// return without doing anything. The check and the set of that flag are separate steps, so
         /// two calls at exactly the same moment can both pass the check.
         /// </summary>
-        private Action InstallUpdate = () =>
+        private System.Action InstallUpdate = () =>
         {
             Logger.Debug("InstallUpdate");
             new System.Threading.Thread(() =>

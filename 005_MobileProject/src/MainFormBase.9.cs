@@ -735,7 +735,7 @@ namespace MobileProject
         /// <summary>
         /// By default the update runs immediately. An override may delay or skip calling updateNow.
         /// </summary>
-        protected virtual void CanUpdateNow(Action updateNow)
+        protected virtual void CanUpdateNow(System.Action updateNow)
         {
             Logger.In();
             updateNow();
