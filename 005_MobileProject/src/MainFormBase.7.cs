@@ -29,7 +29,7 @@ namespace MobileProject
         IModulable, ModuleBase.IUser, IInvokableForm, OpenNETCF.Windows.Forms.IInvokable, ITranslatable,
         ISignatureDetailsUser, IDisposable, IMobileListManager,
         IParametersProvider, ICurrentJobProvider, INavigationProvider, ISynchroContainer,
-        IPhoneManager, IUrlOpener, IMainForm
+        IPhoneManager, IUrlOpener, LicenseManager.IMainForm
     {
         #region Check Installation
 
