@@ -58,18 +58,18 @@ namespace LicenseManager {
 
 					// licenseMgr/validityDays
 					int days = 0;
-					XmlHelper.ConvertSingleNodeText(node, "validityDays", Convert.ToInt32, ref days);
+					XmlHelper.ConvertSingleNodeText(node, "validityDays", Convert.ToInt32, out days);
 					_validity = new TimeSpan(days, 0, 0, 0);
 
 					// licenseMgr/checkFrequencyLicensedMinutes
-					XmlHelper.ConvertSingleNodeText(node, "checkFrequencyLicensedMinutes", Convert.ToInt32, ref _checkFrequencyLicensed);
+					XmlHelper.ConvertSingleNodeText(node, "checkFrequencyLicensedMinutes", Convert.ToInt32, out _checkFrequencyLicensed);
 					// The config value is in minutes but the timer interval is kept in seconds,
 					// e.g. 30 minutes becomes 1800; the not-licensed frequency is read directly in
 					// seconds, so both fields share one unit.
 					_checkFrequencyLicensed *= 60;
 
 					// licenseMgr/checkFrequencyNotLicensedSeconds
-					XmlHelper.ConvertSingleNodeText(node, "checkFrequencyNotLicensedSeconds", Convert.ToInt32, ref _checkFrequencyNotLicensed);
+					XmlHelper.ConvertSingleNodeText(node, "checkFrequencyNotLicensedSeconds", Convert.ToInt32, out _checkFrequencyNotLicensed);
 
 					// licenseMgr/webserviceUrl
 					_checkLicenseWsUrl = XmlHelper.SelectSingleNodeText(node, "webserviceUrl");
