@@ -12,6 +12,6 @@ namespace CompactPositionManager
     /// <summary>
     /// Liste des états possibles pour le GPS
     /// </summary>
-    public enum PositionState { UNKNOWN, DRIVING, STOPPED };
+    public enum PositionState { UNKNOWN, DRIVING, STOPPED, Paused, Obtained, Requested, NEVER_CONNECTED, CONNECTED_BUT_COORD_NOT_UPDATED, CONNECTED_WITH_FRESH_COORD };
 
 }

@@ -1264,6 +1264,14 @@ namespace CompactPositionManager
                     return "STOPPED";
                 case PositionMgr.PositionState.UNKNOWN:
                     return "UNKNOWN";
+                case PositionMgr.PositionState.On:
+                    return "On";
+                case PositionMgr.PositionState.Off:
+                    return "Off";
+                case PositionMgr.PositionState.Always:
+                    return "Always";
+                case PositionMgr.PositionState.None:
+                    return "None";
                 default:
                     throw new ApplicationException("PositionMgr - PositionStateToString - state " + (int)state + " not yet managed.");
             }
@@ -1283,6 +1291,14 @@ namespace CompactPositionManager
                     return PositionMgr.PositionState.STOPPED;
                 case "UNKNOWN":
                     return PositionMgr.PositionState.UNKNOWN;
+                case "On":
+                    return PositionMgr.PositionState.On;
+                case "Off":
+                    return PositionMgr.PositionState.Off;
+                case "Always":
+                    return PositionMgr.PositionState.Always;
+                case "None":
+                    return PositionMgr.PositionState.None;
                 default:
                     throw new ApplicationException("PositionMgr - ToPositionState - state " + positionState + " not yet managed.");
             }
@@ -1393,7 +1409,11 @@ namespace CompactPositionManager
         {
             UNKNOWN = 0,
             DRIVING = 1,
-            STOPPED = 2
+            STOPPED = 2,
+            On = 3,
+            Off = 4,
+            Always = 5,
+            None = 6
         }
 
         #endregion

@@ -80,9 +80,9 @@ namespace CompactPositionManager
 					else
 					{
 						Log("trCheckState_Elapsed : good position at {0} with speed {1}", lastPos.DateTimeSat, lastPos.Speed);
-						// Only a speed of exactly 0.0 counts as FIXED. Any other value, even a
-						// tiny one, is MOVING.
-						SetState((lastPos.Speed == 0.0 ? PositionState.FIXED : PositionState.MOVING));
+						// Only a speed of exactly 0.0 counts as STOPPED. Any other value, even a
+						// tiny one, is DRIVING.
+						SetState((lastPos.Speed == 0.0 ? PositionState.STOPPED : PositionState.DRIVING));
 					}
 				}
 			}
