@@ -338,10 +338,10 @@ namespace MobileProject
 			}
 
 			// A stop is judged against the phase state cast from _deltaBatteryForWarn, a drive
-			// against DRIVE; the phase being disallowed for what GPS reports is what makes the
+			// against DRIVING; the phase being disallowed for what GPS reports is what makes the
 			// state bad.
 			var isBadState = (positionState == PositionMgr.PositionState.STOPPED && !CurrentJobBase.CurrentPhase.IsAllowed((PhaseBase.State)_deltaBatteryForWarn))
-				|| (positionState == PositionMgr.PositionState.DRIVING && !CurrentJobBase.CurrentPhase.IsAllowed(PhaseBase.State.DRIVE));
+				|| (positionState == PositionMgr.PositionState.DRIVING && !CurrentJobBase.CurrentPhase.IsAllowed(PhaseBase.State.DRIVING));
 
 			if (!isBadState)
 			{
@@ -361,7 +361,7 @@ namespace MobileProject
 			{
 				LastBadState = positionState == PositionMgr.PositionState.STOPPED
 					? (PhaseBase.State)_deltaBatteryForWarn
-					: PhaseBase.State.DRIVE;
+					: PhaseBase.State.DRIVING;
 				_timeWatcherUndefined.Start();
 
 				CompactLogManager.SpecificLogger.Debug(SpecificLogger.Type.MANUALSTATE,

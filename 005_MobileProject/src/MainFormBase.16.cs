@@ -679,7 +679,7 @@ namespace MobileProject
 				switch (LastBadState)
 				{
 					// Driving
-					case PhaseBase.State.Driving:
+					case PhaseBase.State.DRIVING:
 						// With a suspended job, sleeping mode is left off before the driving
 						// reasons are added; the suspended flag is passed so those reasons can
 						// depend on it.
@@ -691,7 +691,7 @@ namespace MobileProject
 						break;
 
 					// Stopped
-					case PhaseBase.State.Stopped:
+					case PhaseBase.State.STOPPED:
 						// The traffic jam entry is added before the other stopped reasons so it
 						// stays first; subclasses can turn it off.
 						if (FirstUndefinedReasonIsTrafficJam() == true)

@@ -616,7 +616,7 @@ namespace MobileProject
             // new - not already read - planning job ID
             if (newPlanningReceivedIdList.Count > 0)
             {
-                SendJobEvent(JobEvent.EventCategory.NewPlanningReceived, newPlanningReceivedIdList);
+                SendJobEvent(JobEvent.EventCategory.PLANNING_RECEIVED, newPlanningReceivedIdList);
                 OnNewPlanningReceived();
             }
 

@@ -347,9 +347,9 @@ namespace MobileProject
             AddUniqueJobInfo("CHECKLIST_V3", _moduleMgr.CheckListStopModule.CheckListJobInfo.OuterXml, TimeZoneHelper.TimeZoneHelper.DateTimeNow());
             foreach (Check check in CheckListStopModule.CheckedItems)
             {
-                // Pictures are sent only for checks in the Nok state that carry further info;
+                // Pictures are sent only for checks in the NOT_OK state that carry further info;
                 // passed checks send none.
-                if (check.FurtherInfo != null && check.State == CheckState.Nok)
+                if (check.FurtherInfo != null && check.State == CheckState.NOT_OK)
                 {
                     foreach (XPFImageFile img in check.FurtherInfo.Images)
                     {

@@ -169,8 +169,8 @@ namespace MobileProject
             ResetCustomJobGlobalVariables(isStopsJob);
 
             // The job is cleared last, after its Type has been read for the checks above. Only a
-            // TERMINATED job is cleared.
-            if (job.Status == JobBase.StatusCode.TERMINATED)
+            // Done job is cleared.
+            if (job.Status == JobBase.StatusCode.Done)
             {
                 job.Clear();
             }

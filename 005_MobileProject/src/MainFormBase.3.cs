@@ -444,9 +444,9 @@ namespace MobileProject
         /// used in synchronisation. Changing a key breaks the match with values already
         /// synchronised.
         /// </summary>
-        private SynchedParameter<string> _planningUpdateHead = new SynchedParameter<string>("planning_update_head_v2", Convert.ToString, ParameterType.Common, null);
+        private SynchedParameter<string> _planningUpdateHead = new SynchedParameter<string>("planning_update_head_v2", Convert.ToString, ParameterType.PROJECT, null);
 
-        private SynchedParameter<string> _planningUpdateBody = new SynchedParameter<string>("planning_update_body", Convert.ToString, ParameterType.Common, null);
+        private SynchedParameter<string> _planningUpdateBody = new SynchedParameter<string>("planning_update_body", Convert.ToString, ParameterType.PROJECT, null);
         #endregion
 
         private bool _mustShowCannotWork = true;
@@ -466,9 +466,9 @@ namespace MobileProject
         [Obsolete("Use PackagingModule instead (issue 8385).", true)]
         protected MobileListElement _selectedPackagingTypeElt = new MobileListElement();
         private readonly SynchedParameter<string> _addCustomInfoTemplate = new SynchedParameter<string>("add_custom_info",
-            Convert.ToString, ParameterType.Common, String.Empty);
+            Convert.ToString, ParameterType.PROJECT, String.Empty);
         private readonly SynchedParameter<string> _checkListDoneTemplate = new SynchedParameter<string>("checklist_done_v2",
-            Convert.ToString, ParameterType.Common, String.Empty);
+            Convert.ToString, ParameterType.PROJECT, String.Empty);
 
         #region XgeScan
         private DateTime _jobBarcodeAnomalyDatetime = DateTime.MinValue;

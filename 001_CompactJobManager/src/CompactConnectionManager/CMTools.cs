@@ -81,7 +81,7 @@ namespace CompactConnectionManager
             // message is removed at once, with or without a reply.
             bool result = false;
             // Someone is waiting this response
-            if (m.Group != DataMessageGroup.GROUP_PUBLIC)
+            if (m.Group != DataMessage.DataMessageGroup.DEFAULT)
             {
                 foreach (DataMessage r in resp)
                 {

@@ -463,56 +463,56 @@ namespace CompactConnectionManager
 
                 switch (type)
                 {
-                    case JobLib.Command.Type.SYNCHRO: SynchroNeeded((object[])data); break;
-                    case JobLib.Command.Type.SCRIPT: ExecuteScript((string)data); break;
-                    case JobLib.Command.Type.POLL: ForcePoll(); break;
+                    case JobLib.Command.Type.SYNCHRO_NEEDED: SynchroNeeded((object[])data); break;
+                    case JobLib.Command.Type.EXECUTE_SCRIPT: ExecuteScript((string)data); break;
+                    case JobLib.Command.Type.FORCE_POLL: ForcePoll(); break;
                     case JobLib.Command.Type.REBOOT: Reboot(); break;
                     case JobLib.Command.Type.SENDLOG: SendLog(); break;
-                    case JobLib.Command.Type.SHOWMSG: ShowMsg((string)data); break;
+                    case JobLib.Command.Type.SHOW_MSG: ShowMsg((string)data); break;
                     case JobLib.Command.Type.FORCE_SYNCHRO: ForceSynchronize(_FORCE); break;
-                    case JobLib.Command.Type.TRACE_ON: EnableTrace(); break;
-                    case JobLib.Command.Type.TRACE_OFF: DisableTrace(); break;
-                    case JobLib.Command.Type.EXECQUERY: ExecuteQuery((string)data); break;
-                    case JobLib.Command.Type.GET_SYNCHROSTATUS: SynchroStatusNeeded(); break;
-                    case JobLib.Command.Type.SYNCHROSTATUS: SynchroStatusContent(); break;
-                    case JobLib.Command.Type.GET_TEXTFILECONTENT: TextFileContent((string)data); break;
-                    case JobLib.Command.Type.GET_DIRLISTING: DirectoryListing((string)data); break;
-                    case JobLib.Command.Type.DELETE_FILES: FileDeletion((string)data); break;
-                    case JobLib.Command.Type.DELETE_FILES_AND_REBOOT: FileDeletionAndReboot((string)data); break;
-                    case JobLib.Command.Type.DELETE_DIRECTORY: DirectoryDeletion((string)data); break;
-                    case JobLib.Command.Type.RESYNCHRO_ALL: AllSyncAll(); break;
-                    case JobLib.Command.Type.REBOOT_AND_DELETE_FILES: RebootAndFileDeletion((string)data); break;
-                    case JobLib.Command.Type.EXECNONQUERY: ExecuteNonQuery((string)data); break;
-                    case JobLib.Command.Type.EXECQUERYPERS: ExecuteQueryPersistence((string)data); break;
-                    case JobLib.Command.Type.EXECNONQUERYPERS: ExecuteNonQueryPersistence((string)data); break;
-                    case JobLib.Command.Type.DATETIMEINFO: GetDateTimeInfo(); break;
-                    case JobLib.Command.Type.GPSLOG_ON: EnableGpsLog(); break;
-                    case JobLib.Command.Type.GPSLOG_OFF: DisableGpsLog(); break;
-                    case JobLib.Command.Type.LOG_ON: EnableLogDebug(); break;
-                    case JobLib.Command.Type.LOG_OFF: DisableLogDebug(); break;
-                    case JobLib.Command.Type.DUMPMEM: DumpMem(); break;
-                    case JobLib.Command.Type.ENVDEVINFO: EnvironmentAndDeviceInfo(); break;
-                    case JobLib.Command.Type.SPECIFICLOG_ON: EnableSpecificLog((string)data); break;
-                    case JobLib.Command.Type.SPECIFICLOG_OFF: DisableSpecificLog((string)data); break;
-                    case JobLib.Command.Type.SPECIFICLOG_ALL_OFF: DisableAllSpecificLog(); break;
-                    case JobLib.Command.Type.LOGTHREADLOCK_ON: CompactThreadHandler.ThreadLock.EnabledLogging(); break;
-                    case JobLib.Command.Type.LOGTHREADLOCK_OFF: CompactThreadHandler.ThreadLock.DisabledLogging(); break;
-                    case JobLib.Command.Type.LOGTHREADMUTEX_ON: CompactThreadHandler.ThreadMutex.EnabledLogging(); break;
-                    case JobLib.Command.Type.LOGTHREADMUTEX_OFF: CompactThreadHandler.ThreadMutex.DisabledLogging(); break;
-                    case JobLib.Command.Type.SPECIFICLOGFLUSH_ON: this.EnableSpecificLogOnlyWhenFlush(); break;
-                    case JobLib.Command.Type.SPECIFICLOGFLUSH_OFF: this.DisableSpecificLogOnlyWhenFlush(); break;
-                    case JobLib.Command.Type.SPECIFICLOGFLUSH_DO: this.FlushSpecificLog(); break;
-                    case JobLib.Command.Type.AUTOSENDLOGINTERVAL_SET: 
+                    case JobLib.Command.Type.ENABLE_TRACE: EnableTrace(); break;
+                    case JobLib.Command.Type.DISABLE_TRACE: DisableTrace(); break;
+                    case JobLib.Command.Type.EXECUTE_QUERY: ExecuteQuery((string)data); break;
+                    case JobLib.Command.Type.SYNCHRO_STATUS_NEEDED: SynchroStatusNeeded(); break;
+                    case JobLib.Command.Type.SYNCHRO_STATUS_CONTENT: SynchroStatusContent(); break;
+                    case JobLib.Command.Type.TEXT_FILE_CONTENT: TextFileContent((string)data); break;
+                    case JobLib.Command.Type.DIRECTORY_LISTING: DirectoryListing((string)data); break;
+                    case JobLib.Command.Type.FILE_DELETION: FileDeletion((string)data); break;
+                    case JobLib.Command.Type.FILE_DELETION_AND_REBOOT: FileDeletionAndReboot((string)data); break;
+                    case JobLib.Command.Type.DIRECTORY_DELETION: DirectoryDeletion((string)data); break;
+                    case JobLib.Command.Type.ALL_SYNCALL: AllSyncAll(); break;
+                    case JobLib.Command.Type.REBOOT_AND_FILE_DELETION: RebootAndFileDeletion((string)data); break;
+                    case JobLib.Command.Type.EXECUTE_NON_QUERY: ExecuteNonQuery((string)data); break;
+                    case JobLib.Command.Type.EXECUTE_QUERY_PERSISTENCE: ExecuteQueryPersistence((string)data); break;
+                    case JobLib.Command.Type.EXECUTE_NON_QUERY_PERSISTENCE: ExecuteNonQueryPersistence((string)data); break;
+                    case JobLib.Command.Type.GET_DATETIME_INFO: GetDateTimeInfo(); break;
+                    case JobLib.Command.Type.ENABLE_GPS_LOG: EnableGpsLog(); break;
+                    case JobLib.Command.Type.DISABLE_GPS_LOG: DisableGpsLog(); break;
+                    case JobLib.Command.Type.ENABLE_LOG_DEBUG: EnableLogDebug(); break;
+                    case JobLib.Command.Type.DISABLE_LOG_DEBUG: DisableLogDebug(); break;
+                    case JobLib.Command.Type.DUMP_MEM: DumpMem(); break;
+                    case JobLib.Command.Type.ENVIRONMENT_AND_DEVICE_INFO: EnvironmentAndDeviceInfo(); break;
+                    case JobLib.Command.Type.ENABLE_SPECIFIC_LOG: EnableSpecificLog((string)data); break;
+                    case JobLib.Command.Type.DISABLE_SPECIFIC_LOG: DisableSpecificLog((string)data); break;
+                    case JobLib.Command.Type.DISABLE_ALL_SPECIFIC_LOG: DisableAllSpecificLog(); break;
+                    case JobLib.Command.Type.ENABLE_LOCK_LOGGING: CompactThreadHandler.ThreadLock.EnabledLogging(); break;
+                    case JobLib.Command.Type.DISABLE_LOCK_LOGGING: CompactThreadHandler.ThreadLock.DisabledLogging(); break;
+                    case JobLib.Command.Type.ENABLE_MUTEX_LOGGING: CompactThreadHandler.ThreadMutex.EnabledLogging(); break;
+                    case JobLib.Command.Type.DISABLE_MUTEX_LOGGING: CompactThreadHandler.ThreadMutex.DisabledLogging(); break;
+                    case JobLib.Command.Type.ENABLE_LOG_ONLY_WHEN_FLUSH: this.EnableSpecificLogOnlyWhenFlush(); break;
+                    case JobLib.Command.Type.DISABLE_LOG_ONLY_WHEN_FLUSH: this.DisableSpecificLogOnlyWhenFlush(); break;
+                    case JobLib.Command.Type.FLUSH_SPECIFIC_LOG: this.FlushSpecificLog(); break;
+                    case JobLib.Command.Type.SET_AUTOSENDLOG_INTERVAL: 
                         this.SetAutoSendLogInterval(Convert.ToInt32(data));
                         break;
-                    case JobLib.Command.Type.POLLDEBUGINTERVAL_SET:
+                    case JobLib.Command.Type.SET_POLL_DEBUG_INTERVAL:
                         this.SetPollDebugInterval(Convert.ToBoolean(data));
                         break;
-                    case JobLib.Command.Type.MOVEFILE: MoveFile((string)data); break;
-                    case JobLib.Command.Type.REBOOT_AND_MOVEFILE: RebootAndMoveFile((string)data); break;
-                    case JobLib.Command.Type.SYNCHRO_SET_ENABLED: ServiceLocation.ServiceLocator.SynchroContainer.EnableSynchro((string)data); break;
-                    case JobLib.Command.Type.SYNCHRO_SET_DISABLED: ServiceLocation.ServiceLocator.SynchroContainer.DisableSynchro((string)data); break;
-                    case Command.Type.CHECKUPDATES_ON: _checkUpdates = true; break;
+                    case JobLib.Command.Type.MOVE_FILE: MoveFile((string)data); break;
+                    case JobLib.Command.Type.REBOOT_AND_MOVE_FILE: RebootAndMoveFile((string)data); break;
+                    case JobLib.Command.Type.ENABLE_SYNCHRO_BY_NAME: ServiceLocation.ServiceLocator.SynchroContainer.EnableSynchro((string)data); break;
+                    case JobLib.Command.Type.DISABLE_SYNCHRO_BY_NAME: ServiceLocation.ServiceLocator.SynchroContainer.DisableSynchro((string)data); break;
+                    case Command.Type.FORCE_CHECK_UPDATES: _checkUpdates = true; break;
                     default:
                         throw new ApplicationException("Provided command '" + command + "' is not yet implemented");
                 }
@@ -2903,7 +2903,7 @@ namespace CompactConnectionManager
             ArrayList toReturn = GetCategoriesToProcess();
             foreach (DataMessage m in resp)
             {
-                if (m.Group == DataMessage.DataMessageGroup.NONE || m.Group == DataMessage.DataMessageGroup.SYNCHRONIZE
+                if (m.Group == DataMessage.DataMessageGroup.DEFAULT || m.Group == DataMessage.DataMessageGroup.SYNCHRONIZE
                     || toReturn.Contains(m.CategoryName))
                 {
                     ProcessMessage(m);

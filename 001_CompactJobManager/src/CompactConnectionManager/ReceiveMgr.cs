@@ -192,10 +192,10 @@ namespace CompactConnectionManager
                 //The list contains arraylist inform the object filter all categories 
 
                 ArrayList categoriesToProcess = _receivable.GetCategoriesToProcess();
-                // NONE and SYNCHRONIZE messages always go to the UI path; other groups only when
+                // DEFAULT and SYNCHRONIZE messages always go to the UI path; other groups only when
                 // their category is in the receiver's list, otherwise MQUEUE messages take their
                 // own path and anything else is dropped.
-                if (dataMsg.Group == DataMessage.DataMessageGroup.NONE ||
+                if (dataMsg.Group == DataMessage.DataMessageGroup.DEFAULT ||
                     dataMsg.Group == DataMessage.DataMessageGroup.SYNCHRONIZE ||
                     categoriesToProcess.Contains(dataMsg.CategoryName))
                 {

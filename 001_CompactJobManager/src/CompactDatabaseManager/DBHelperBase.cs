@@ -93,7 +93,14 @@ namespace CompactDatabaseManager
 
 		public enum DBConnectorType
 		{
-			SQLITE = 0  // Mono.Data.Sqlite
+			SQLITE = 0,  // Mono.Data.Sqlite
+			// The names the managers give the device's local database, which is SQLite here
+			OleDb = SQLITE,
+			ADOCE = SQLITE,
+			ODBC = SQLITE,
+			LocalDB = SQLITE,
+			// A server database, whose tables already exist
+			SqlConnection = 1
 		}
 
 		// --------------------- PUBLIC methods to work with our DB connection ---------------------

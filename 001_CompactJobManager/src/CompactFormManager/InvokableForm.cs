@@ -1747,7 +1747,7 @@ namespace CompactFormManager
         public void ResumeLayout(bool performLayout)
         { ResumeLayout(); }
         public void Update()
-        { Update(); }
+        { Refresh(); }
         public void SendToBack()
         { }
         public void BringToFront()

@@ -40,11 +40,11 @@ namespace CompactInfoTraficManager
             // type the schema must already exist.
             switch (_db.ConnectorType)
 	        {
-                case DBHelperConnectorType.OleDb:
+                case DBHelperBase.DBConnectorType.OleDb:
                     // SQLCE
                     CreateTables();
 		            break;
-                case DBHelperConnectorType.SqlConnection:
+                case DBHelperBase.DBConnectorType.SqlConnection:
 		        default:
                     // SQL server
                     break;

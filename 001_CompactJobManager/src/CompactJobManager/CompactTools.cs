@@ -948,7 +948,7 @@ namespace CompactListManager
         {
 			_db = db;
 
-            if (_db.ConnectorType == DBConstants.ConnectorType.FILE)
+            if (_db.ConnectorType == DBHelperBase.DBConnectorType.SQLITE)
             {
                 CreateTables();
             }

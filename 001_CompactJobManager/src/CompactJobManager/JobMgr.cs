@@ -1487,9 +1487,9 @@ namespace CompactJobManager
             bool result = false;
 			using (CompactThreadHandler.ThreadLock.Lock(SyncRoot))
 			{
-				// stayInPlanning leaves the finished job with status Planned rather than Done, so
+				// stayInPlanning leaves the finished job with status Todo rather than Done, so
 				// it can appear again in the planning.
-				JobBase.StatusCode statut = stayInPlanning ? JobBase.StatusCode.Planned : JobBase.StatusCode.Done;
+				JobBase.StatusCode statut = stayInPlanning ? JobBase.StatusCode.Todo : JobBase.StatusCode.Done;
 				if (this.StopCurrentJob(momentInfo, initialTime, statut))
 				{
 					if (this.HasSuspendedJob)

@@ -715,13 +715,13 @@ namespace CompactModuleManager
 				// Publishes the logic through the accessor after registering the submodule.
 				this.EntityIdModule.Instance = logic;
 
-				// BWD reports a checklist stop back, FWD a checklist stop done; any other reason
+				// BACK reports a checklist stop back, FWD a checklist stop done; any other reason
 				// is only logged.
 				logic.Exit += () =>
 				{
 					switch (logic.ExitReason)
 					{
-						case EntityIdModuleExitReason.BWD:
+						case EntityIdModuleExitReason.BACK:
 							_parent.OnStopBack(StopModule.StopType.CHECKLIST);
 							break;
 						case EntityIdModuleExitReason.FWD:

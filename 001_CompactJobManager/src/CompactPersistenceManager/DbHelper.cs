@@ -28,7 +28,7 @@ namespace CompactPersistenceManager
         /// </summary>
         public DbHelper(String connectionString, String connectorType, String dbFileName) : base(connectionString, connectorType, dbFileName)
 		{
-			if(ToConnectorType(connectorType) == EConnectorType.SQLite)
+			if(ToConnectorType(connectorType) == DBConnectorType.SQLITE)
 			{
 				CreateTable();
 			}

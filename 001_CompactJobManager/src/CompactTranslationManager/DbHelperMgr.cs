@@ -39,11 +39,11 @@ namespace CompactTranslationManager
             // the schema.
             switch (_db.ConnectorType)
 	        {
-                case DBHelperConnectorType.OleDb:
+                case DBHelperBase.DBConnectorType.OleDb:
                     // SQLCE
                     CreateTables();
 		            break;
-                case DBHelperConnectorType.SqlConnection:
+                case DBHelperBase.DBConnectorType.SqlConnection:
 		        default:
                     // SQL server
                     break;

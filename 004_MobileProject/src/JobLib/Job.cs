@@ -76,7 +76,7 @@ namespace JobLib
         /// and driver id -1; the type string must be one ToType accepts or the constructor throws.
         /// </summary>
         public Job(string planningCustomerId, int planningDriverId, int planningVehicleId, int planningTrailerId, string customerId, string type, string content, string deviceRef, int deviceId, DateTime startDate, JobAddress address, string shortDesc, string longDesc, int index, bool toSign)
-            : this(-1, planningCustomerId, planningDriverId, planningVehicleId, planningTrailerId, customerId, ToType(type), string.Empty, string.Empty, false, DateTime.MinValue, JobBase.StatusCode.PLANNED, TimeZoneHelper.TimeZoneHelper.DateTimeNow(), null, new PhaseList(), false, false, false, false, false, string.Empty, true, content, deviceRef, deviceId, -1, address, startDate, shortDesc, longDesc, false, index, toSign)
+            : this(-1, planningCustomerId, planningDriverId, planningVehicleId, planningTrailerId, customerId, ToType(type), string.Empty, string.Empty, false, DateTime.MinValue, JobBase.StatusCode.Todo, TimeZoneHelper.TimeZoneHelper.DateTimeNow(), null, new PhaseList(), false, false, false, false, false, string.Empty, true, content, deviceRef, deviceId, -1, address, startDate, shortDesc, longDesc, false, index, toSign)
         { }
 
         public Job(string type, string name, string description, PhaseList phases)

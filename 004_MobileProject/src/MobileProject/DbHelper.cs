@@ -571,7 +571,7 @@ namespace MobileProject
 				groupIndex,
 				customerId,
 				type,
-				executed ? JobBase.StatusCode.Done : JobBase.StatusCode.ToExecuteOnDevice,
+				executed ? JobBase.StatusCode.Done : JobBase.StatusCode.Todo,
 				executed,
 				cancelled,
 				content,

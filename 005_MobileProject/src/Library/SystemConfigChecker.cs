@@ -72,8 +72,8 @@ namespace MobileProject.Library
 					_intervalShort = ReadInterval(node, false);
 					// Both checks default to on and are device-oriented, so each device can switch
 					// them off on its own.
-					_checkData = new SynchedParameter<bool>("15003checkData", Convert.ToBoolean, ParameterType.DeviceOriented, true);
-					_checkGps = new SynchedParameter<bool>("15003checkGPS", Convert.ToBoolean, ParameterType.DeviceOriented, true);
+					_checkData = new SynchedParameter<bool>("15003checkData", Convert.ToBoolean, ParameterType.DEVICE_OR_PROJECT, true);
+					_checkGps = new SynchedParameter<bool>("15003checkGPS", Convert.ToBoolean, ParameterType.DEVICE_OR_PROJECT, true);
 					_mainform.OnApplicationStarted += Mainform_OnApplicationStarted;
 				}
 			}
@@ -87,7 +87,7 @@ namespace MobileProject.Library
 			// The XPath is absolute from the document root, so it resolves the same whatever node
 			// is passed as root.
 			root.ConvertSingleNodeText<int>("/*/systemConfigChecker/" + sXml, Convert.ToInt32, out value);
-			return new SynchedParameter<int>(paramName, Convert.ToInt32, ParameterType.Global, value);
+			return new SynchedParameter<int>(paramName, Convert.ToInt32, ParameterType.PROJECT, value);
 		}
 		#endregion INIT
 

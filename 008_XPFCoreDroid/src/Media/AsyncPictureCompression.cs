@@ -81,7 +81,7 @@ namespace XPFCore.Droid.Media
         {
             // Runs on the UI thread. Reports Ok even if processing failed, with the bytes possibly
             // null.
-            var resultObject = new XPFCameraResult(new XPFImageFile(_image.Path, _imageBytes), XPFCameraResult.CamResult.Ok);
+            var resultObject = new XPFCameraResult(new XPFImageFile(_image.Path, _imageBytes), XPFCameraResult.CamResult.OK);
             // Same path the thumbnail was written to, with "_tb" appended after the .jpg
             // extension.
             resultObject.Image.ThumbnailPath = _image.CanonicalPath + THUMBNAIL_EXTENSION;

@@ -118,7 +118,7 @@ namespace XPFCore.Droid.Media
             return;
 
           case Result.Canceled:
-            result = new XPFCameraResult(null, XPFCameraResult.CamResult.Cancelled);
+            result = new XPFCameraResult(null, XPFCameraResult.CamResult.CANCEL);
             break;
 
           default:

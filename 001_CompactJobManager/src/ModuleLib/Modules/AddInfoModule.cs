@@ -40,10 +40,10 @@ namespace ModuleLib.Modules
                 {
                     if (_info.Images.Count < MaxAllowedPics)
                         ServiceLib.ServiceManager.Camera.TakePicture(
-                            XPFImageFile.ScopeEnum.NO_SCOPE,
+                            XPFImageFile.ScopeEnum.NONE,
                             (obj) =>
                             {
-                                if (obj.Result == XPFCameraResult.CamResult.CAM_OK)
+                                if (obj.Result == XPFCameraResult.CamResult.OK)
                                 {
                                     _info.Images.Add(obj.Image);
                                     // The thumbnail slot is 1-based and equal to the new image

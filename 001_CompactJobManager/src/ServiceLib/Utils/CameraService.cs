@@ -29,7 +29,7 @@ namespace ServiceLib.Utils
             {
                 Platform.Instance.Camera.TakePicture(
                     (picture)=> {
-                        if ( picture.Result == XPFCameraResult.CamResult.CAM_OK )
+                        if ( picture.Result == XPFCameraResult.CamResult.OK )
                                 picture.Image.Scope = scope;
                             onDone(picture); 
                         } );

@@ -162,9 +162,9 @@ namespace CrossPlatformModule.Utils.JsApi
                         ret.Set("width", _wb.NativeWidth);
                         return ret;
                     }),
-                new CompactProjects.CrossPlatformModule.Utils.JsApi.Internal.ClientCodeHanlders.TakeCmrPictureHandler(),
-                new CompactProjects.CrossPlatformModule.Utils.JsApi.Internal.ClientCodeHanlders.DeletePictureHandler(),
-                new CompactProjects.CrossPlatformModule.Utils.JsApi.Internal.ClientCodeHanlders.ShowPictureHandler(),
+                new TakeCmrPictureHandler(),
+                new DeletePictureHandler(),
+                new ShowPictureHandler(),
                 new SetWaitingScreen(),
             };
 
