@@ -634,7 +634,7 @@ namespace MobileProject
 			if (!_isBack)
 			{
 				
-				LabelH4 lbUndefinedReason = _this.GetLabelUndefinedReason();
+				Label lbUndefinedReason = _this.GetLabelUndefinedReason();
 				lbUndefinedReason.Text = Translate("lUndefined") + " (" + Translate(PhaseBase.StateToString(LastBadState)) + ")";
 				
 				FillUndefinedReason();

@@ -103,4 +103,11 @@ namespace CompactUtilities
 
 
     }
+
+    /// <summary>
+    /// The device power manager object that the main form keeps; settings go through PowerManagement.
+    /// </summary>
+    public class PowerManager
+    {
+    }
 }

@@ -27,6 +27,8 @@ namespace CompactUtilities
         Trash,
         Clock,
         Diafragm,
-        WaitSign
+        WaitSign,
+        Cancel, Previous, Hours, Instruction, pbLeft, pbList, pbNew,
+        LEDGpsConnection, LEDGpsAcquiring, LEDGpsDisconnected, LEDGprsConnection, LEDGprsDisconnected
     }
 }

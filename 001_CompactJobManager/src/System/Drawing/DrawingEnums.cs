@@ -14,6 +14,7 @@ namespace System.Drawing
     {
         Bold,
         Regular,
-        Underline
+        Underline,
+        Italic
     }
 }

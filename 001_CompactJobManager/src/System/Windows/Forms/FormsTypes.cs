@@ -2,7 +2,8 @@ namespace System.Windows.Forms
 {
     public enum AutoScaleMode
     {
-        Dpi
+        Dpi,
+        None
     }
 
     /// <summary>
@@ -67,13 +68,15 @@ namespace System.Windows.Forms
 
     public enum PictureBoxSizeMode
     {
-        StretchImage
+        StretchImage,
+        Normal
     }
 
     public enum ScrollBars
     {
         Vertical,
-        Horizontal
+        Horizontal,
+        None
     }
 
     public delegate void WebBrowserDocumentCompletedEventHandler(object sender, CompactUtilities.WebBrowserDocumentCompletedEventArgs e);

@@ -89,6 +89,8 @@ namespace System.Windows.Forms
         public string Text { get { return _text; } set { _text = value; } }
         private bool _enableScrollArrows = true;
         public bool EnableScrollArrows { get { return _enableScrollArrows; } set { _enableScrollArrows = value; } }
+        public Drawing.Point Location { get { return new Drawing.Point(0, 0); } set { } }
+        public Drawing.Size Size { get { return new Drawing.Size(0, 0); } set { } }
 
         public WebBrowser()
         {
