@@ -7,6 +7,7 @@ using CompactConnectionManager;
 using CompactPersistenceManager;
 using CompactSynchroManagerClient;
 using CompactUtilities;
+using static CompactUtilities.SoundManager;
 using CompactGPSManager;
 using CompactUpdateManager;
 using CompactLogManager;
