@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Web;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;

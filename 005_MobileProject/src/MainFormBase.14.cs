@@ -24,8 +24,6 @@ using CrossPlatformModule.Utils.JsApi;
 using TimeZoneHelper;
 using ListBox2Derived = OpenNETCF.Windows.Forms.ListBox2Derived;
 using Application = Xamarin.Forms.Application;
-using WarningForm_COMPACT = MobileProject.WarningForm_COMPACT;
-using ExtensionMethods = global::Extensions.ExtensionMethods;
 using View = Xamarin.Forms.View;
 
 namespace MobileProject

@@ -38,7 +38,7 @@ namespace MobileProject
 
         void ShowInactivityMsg()
         {
-            this.Logger.In();
+            Logger.In();
             // The timer is stopped while the box is open and is restarted only from the answer
             // callback, so a second box cannot open while the first is still on screen.
             StopInactivityTimer();
@@ -61,7 +61,7 @@ namespace MobileProject
 
         void JobManagerGeneralTimerTick()
         {
-            this.Logger.In();
+            Logger.In();
             try
             {
                 ManageTime();
@@ -103,14 +103,14 @@ namespace MobileProject
                 // exception before it.
                 ManageBadState();
             }
-            catch (ThreadAbortException) { this.Logger.Debug("JobManagerGeneralTimerTick : thread aborted."); }
-            catch (Exception ex) { this.Logger.Error("JobManagerGeneralTimerTick : " + ex.ToString()); }
+            catch (ThreadAbortException) { Logger.Debug("JobManagerGeneralTimerTick : thread aborted."); }
+            catch (Exception ex) { Logger.Error("JobManagerGeneralTimerTick : " + ex.ToString()); }
             Logger.Out();
         }
 
         void ManageTime()
         {
-            this.Logger.In();
+            Logger.In();
             TimeSpan jobTime = CurrentJobBase.CurrentPhase.TimeWatcher.Elapsed;
             // Hours include whole days, so the display never wraps at 24 h: 1 day 2 h 5 min 9 s
             // shows as "26:05:09". The hour field can grow past two digits.
@@ -128,21 +128,21 @@ namespace MobileProject
 
         void StartStopsJob(JobBase job, string msgCantStart)
         {
-            this.Logger.In();
+            Logger.In();
             StartStopsJob(job, string.Empty, string.Empty, msgCantStart);
-            this.Logger.Out();
+            Logger.Out();
         }
 
         protected void StartStopsJob(string jobTypeStr, string phaseTypeStr, string msgCantStart)
         {
-            this.Logger.In();
+            Logger.In();
             StartStopsJob(null, jobTypeStr, phaseTypeStr, msgCantStart);
-            this.Logger.Out();
+            Logger.Out();
         }
 
         void StartStopsJob(JobBase job, string jobTypeStr, string phaseTypeStr, string msgCantStart)
         {
-            this.Logger.In();
+            Logger.In();
             // PhaseCanBeInterrupted shows its own message when it returns false, so no extra
             // message is needed in that case.
             if (CanStartStopsJob() && PhaseCanBeInterrupted())
@@ -172,22 +172,22 @@ namespace MobileProject
 
         protected virtual bool CanStartStopsJob()
         {
-            this.Logger.In();
+            Logger.In();
             return true;
         }
 
         protected void StartUnplannedUnload()
         {
-            this.Logger.In();
+            Logger.In();
             StartStopsJob(GetUnplannedUnloadJob(), "CantStartUnloading");
-            this.Logger.Out();
+            Logger.Out();
         }
 
         protected void StartUnplannedLoad()
         {
-            this.Logger.In();
+            Logger.In();
             StartStopsJob(GetUnplannedLoadJob(), "CantStartLoading");
-            this.Logger.Out();
+            Logger.Out();
         }
 
         /// <summary>
@@ -197,9 +197,9 @@ namespace MobileProject
         /// <param name="phaseTypeStr"></param>
         protected void LaunchJobMainMenu(string jobTypeStr, string phaseTypeStr)
         {
-            this.Logger.In();
+            Logger.In();
             LaunchJobMainMenu(true, jobTypeStr, phaseTypeStr, new JobCategory(), true);
-            this.Logger.Out();
+            Logger.Out();
         }
 
         /// <summary>
@@ -210,9 +210,9 @@ namespace MobileProject
         /// <param name="showSuspendMsg"></param>
         protected void LaunchJobMainMenu(string jobTypeStr, string phaseTypeStr, bool showSuspendMsg)
         {
-            this.Logger.In();
+            Logger.In();
             LaunchJobMainMenu(true, jobTypeStr, phaseTypeStr, new JobCategory(), showSuspendMsg);
-            this.Logger.Out();
+            Logger.Out();
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace MobileProject
         void LaunchJobMainMenu(bool goToJobSubmodule, string jobTypeStr, string phaseTypeStr,
             JobCategory jobCategory, bool showSuspendMsg)
         {
-            this.Logger.In();
+            Logger.In();
             // The inactivity message state is reset before the new job starts, so the next idle
             // period can show the message again.
             StopInactivityTimer();
@@ -248,13 +248,13 @@ namespace MobileProject
             {
                 LaunchJobMainMenuDo(goToJobSubmodule, jobTypeStr, phaseTypeStr, jobCategory, showSuspendMsg);
             }
-            this.Logger.Out();
+            Logger.Out();
         }
 
         void LaunchJobMainMenuDo(bool goToJobSubmodule, string jobTypeStr, string phaseTypeStr,
             JobCategory jobCategory, bool showSuspendMsg)
         {
-            this.Logger.In();
+            Logger.In();
 
             #region JOB
 
@@ -285,7 +285,7 @@ namespace MobileProject
                 }
                 else
                 {
-                    this.Logger.Debug("LaunchJobMainMenu : problem Launch planned job");
+                    Logger.Debug("LaunchJobMainMenu : problem Launch planned job");
                 }
             }
             else if (!_this.CustomLaunchStopsJobMainMenu(goToJobSubmodule, jobTypeStr, phaseTypeStr))
@@ -300,7 +300,7 @@ namespace MobileProject
                 }
                 else
                 {
-                    this.Logger.Error("LaunchJobMainMenu : problem Launch unplanned job");
+                    Logger.Error("LaunchJobMainMenu : problem Launch unplanned job");
                 }
             }
             #endregion STOPS_JOB
@@ -316,7 +316,7 @@ namespace MobileProject
         /// <param name="alreadyThere"></param>
         protected void ToNextPhase(bool firstPhase = true, bool alreadyThere = false, bool askUser = true)
         {
-            this.Logger.In();
+            Logger.In();
             _logger24274.Debug($"ToNextPhase1 : IN : {firstPhase}, {alreadyThere}, {askUser}");
 
             bool isLoadphase = CurrentJobIsLoadJob();
@@ -383,7 +383,7 @@ namespace MobileProject
 
         protected virtual string GetCustomToNextPhaseMessage()
         {
-            this.Logger.In();
+            Logger.In();
             return string.Empty;
         }
 
@@ -392,7 +392,7 @@ namespace MobileProject
         /// </summary>
         protected void ToNextPhase(string nextPhasStr, bool doGoToJobSubmodule = true)
         {
-            this.Logger.In();
+            Logger.In();
             _logger24274.Debug($"ToNextPhase : {nextPhasStr}");
             // The field is copied once so that all the checks below see a single value, even if a
             // position event changes the field meanwhile.
@@ -400,7 +400,7 @@ namespace MobileProject
             if (currentPositionState != PositionMgr.PositionState.UNKNOWN)
             {
                 _logger24274.Debug("ToNextPhase : branch 1");
-                this.Logger.DebugLocal("ToNextPhase() : if (currentPositionState != PositionMgr.PositionState.UNKNOWN) currentPositionState : " +
+                Logger.DebugLocal("ToNextPhase() : if (currentPositionState != PositionMgr.PositionState.UNKNOWN) currentPositionState : " +
                     (currentPositionState == PositionMgr.PositionState.DRIVING ? "DRIVING" : "STOPPED"));
                 PhaseBase.State currentPhaseState = (PhaseBase.State)_dbMobile.GetPhaseState(CurrentJobBase.CurrentPhase.Type);
                 PhaseBase.State nextPhaseState = (PhaseBase.State)_dbMobile.GetPhaseState(nextPhasStr);
@@ -438,7 +438,7 @@ namespace MobileProject
             else
             {
                 _logger24274.Debug($"ToNextPhase : branch 2{nextPhasStr}");
-                this.Logger.DebugLocal("ToNextPhase() : else principal : currentPositionState : " +
+                Logger.DebugLocal("ToNextPhase() : else principal : currentPositionState : " +
                     (currentPositionState == PositionMgr.PositionState.DRIVING ? "DRIVING" : "STOPPED"));
                 JobMgr.StartNextPhase(nextPhasStr);
             }
@@ -447,7 +447,7 @@ namespace MobileProject
                 _logger24274.Debug($"ToNextPhase : GoToJobSubmodule");
                 _this.GoToJobSubmodule();
             }
-            this.Logger.Out();
+            Logger.Out();
         }
 
         /// <summary>
@@ -456,14 +456,14 @@ namespace MobileProject
         /// <param name="phaseTypeStr"></param>
         protected void CancelPhaseAndGoTo(string phaseTypeStr)
         {
-            this.Logger.In();
+            Logger.In();
             JobMgr.CancelPhaseAndGoTo(phaseTypeStr);
             if (!_this.LastWaitingPhaseJobSubmoduleIsProblem())
             {
                 _isBack = true;
             }
             _this.GoToJobSubmodule();
-            this.Logger.Out();
+            Logger.Out();
         }
 
         /// <summary>
@@ -472,7 +472,7 @@ namespace MobileProject
         /// <returns></returns>
         protected bool PhaseCanBeInterrupted()
         {
-            this.Logger.In();
+            Logger.In();
             bool canBeInterrupted = true;
             // A bad state blocks the interruption even when no job is defined.
             if (((!Undefined) && (!CurrentJobBase.CurrentPhase.CanBeInterrupted)) || BadState)
@@ -490,19 +490,19 @@ namespace MobileProject
         #region JOB_CHANGED
         private void JobChanged(object sender, JobEventArgs e)
         {
-            this.Logger.In();
+            Logger.In();
             // Job events can come from a worker thread, while UI work and dialogs have to run on
             // the main thread.
             Utility.BeginInvokeOnMainThread(delegate ()
             {
                 ManageJobChanged(e.Job);
             });
-            this.Logger.Out();
+            Logger.Out();
         }
 
         void ManageJobChanged(JobBase currentJob)
         {
-            this.Logger.In();
+            Logger.In();
 
             ShowNotifWait();
 
@@ -523,18 +523,18 @@ namespace MobileProject
             SaveCurrentJob(currentJob);
             HideNotifWait();
 
-            this.Logger.Out();
+            Logger.Out();
         }
         void OnJobChanged(JobBase job)
         {
-            this.Logger.In();
+            Logger.In();
             SendJobChanged(job);
-            this.Logger.Out();
+            Logger.Out();
         }
 
         void SendJobChanged(JobBase job)
         {
-            this.Logger.In();
+            Logger.In();
             String causeCode = GetDefaultDriverStatus(job);
             DateTime playedOn;
             MomentInfo momentInfo = JobMgr.GetMomentInfo(out playedOn);
@@ -741,12 +741,12 @@ namespace MobileProject
                     finishJob(DialogResult.Yes, DialogResult.No);
                 });
             }
-            this.Logger.Out();
+            Logger.Out();
         }
 
         protected bool FinishJobDo(DialogResult finishMsgResult, DialogResult stayMsgRessult)
         {
-            this.Logger.In();
+            Logger.In();
             JobState jobState = GetJobState(CurrentJobBase);
             // Only Yes finishes the job. Any other answer clears the anomaly or partial-delivery
             // flag, so the driver has to report it again.
@@ -814,7 +814,7 @@ namespace MobileProject
 
         protected virtual bool CustomFinishJob()
         {
-            this.Logger.In();
+            Logger.In();
             return false;
         }
 
@@ -827,20 +827,20 @@ namespace MobileProject
         /// <param name="job"></param>
         void JobDone(JobBase job, bool jobStayInPlanning)
         {
-            this.Logger.In();
+            Logger.In();
             OnJobDone(job, jobStayInPlanning);
             // A job that stays in planning is reported as done but is not removed from the planned
             // jobs.
             SendJobDoneAndRemovePlannedJob(job, !jobStayInPlanning);
             ResetJobGlobalVariables(job);
-            this.Logger.Out();
+            Logger.Out();
         }
 
         private void OnJobDone(JobBase job)
         {
-            this.Logger.In();
+            Logger.In();
             OnJobDone(job, false);
-            this.Logger.Out();
+            Logger.Out();
         }
 
         #endregion JOB_DONE

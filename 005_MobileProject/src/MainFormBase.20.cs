@@ -509,9 +509,9 @@ namespace MobileProject {
 
     private void ExitSignatureDetailsModule() {
       Logger.In();
-      // Only SIGN is acted on; any other exit reason is just logged.
+      // Only FWD (the sign button) is acted on; any other exit reason is just logged.
       switch(SignatureDetailsModule.ExitReason) {
-        case SignatureDetailsModule.ExitReasonEnum.SIGN:
+        case SignatureDetailsModule.ExitReasonEnum.FWD:
           SignatureDetailsSignClick();
           break;
         default:

@@ -105,18 +105,18 @@ namespace MobileProject
             StopType stopType = _this.GetCurrentStopType();
             switch (_this.GetCurrentStopType())
             {
-                case StopType.COUPLING:
+                case StopType.CHECKLIST:
                     if (!JobMgrConfig.CheckListEnabled)
                         throw new NotSupportedException("CheckList is not supported when it is not enabled in the job manager config.");
                     CheckListStopModule.Setup((ComingFromLogin || ComingFromCoupling) && (JobMgrConfig.CheckListForcedAtLogin || JobMgrConfig.CheckListForcedAtCoupling));
                     break;
-                case StopType.LOGIN:
+                case StopType.COUPLING:
                     StopModule.Setup(stopType, IsProduct && ProductConfig.LoginTrailerEnabled);
                     break;
-                case StopType.DECOUPLING:
+                case StopType.UNCOUPLING:
                     StopModule.Setup(stopType, IsProduct && ProductConfig.LoginTrailerEnabled, TrailerRef);
                     break;
-                case StopType.DRIVE_TO_QG:
+                case StopType.DRIVETOQG:
                     // Navigation is offered only when the navigator is enabled and a GPS position
                     // is available.
                     DrivingToQGStopModule.Setup(_navigatorEnabled && _gpsPosition);
@@ -140,7 +140,7 @@ namespace MobileProject
                 case StopType.WAITING:
                     AbortWaiting();
                     break;
-                case StopType.COUPLING:
+                case StopType.CHECKLIST:
                     // Going back from the check list of an entity-based coupling returns to entity
                     // identification, unless that entity is read-only. Any other back asks to
                     // cancel the job. A confirmed cancel resets the entity and still runs the done
@@ -177,7 +177,7 @@ namespace MobileProject
                 // With login trailer enabled, the stop is completed only if coupling the trailer
                 // starts. The trailer is then confirmed or aborted depending on the completion
                 // result.
-                case StopType.LOGIN:
+                case StopType.COUPLING:
                     if (IsProduct && ProductConfig.LoginTrailerEnabled)
                     {
                         if (CouplingTrailer(false))
@@ -193,7 +193,7 @@ namespace MobileProject
                         StopsDone();
                     break;
 
-                case StopType.DECOUPLING:
+                case StopType.UNCOUPLING:
                     // The trailer log-off is sent only after a successful completion, in product
                     // mode with login trailer enabled and a trailer id of 0 or more.
                     StopsDone(res =>
@@ -207,7 +207,7 @@ namespace MobileProject
                 // Coupling with a check-list entity has two steps. First the entity is identified,
                 // then it is handed to the check list, which is shown next. Only finishing the
                 // check list itself goes on to the finish-job confirmation.
-                case StopType.COUPLING:
+                case StopType.CHECKLIST:
                     if (JobMgrConfig.CheckListEntityEnabled && _currentCheckListJobSubmodule.Equals(EntityIdJobSubmodule))
                     {
                         CheckListStopModule.SetTreatedEntity(_moduleMgr.EntityIdModule.Instance.IdString, _moduleMgr.EntityIdModule.Instance.EtyType);
@@ -227,8 +227,8 @@ namespace MobileProject
                                 AddCustomInformationToCheckListXml();
                                 RunCheckListDoneJavascriptHook(_moduleMgr.CheckListStopModule.CheckListJobInfo.OuterXml, false, () =>
                                 {
-                                    // goingToJobDone is false so that completing a coupling does
-                                    // not lead to the job-done screen. Login and coupling flags
+                                    // showFinishMsg is false: FinishJobMsg has already asked
+                                    // the driver. Login and coupling flags
                                     // and the entity state are reset only when completion
                                     // succeeds.
                                     StopsDone(res =>
@@ -240,7 +240,7 @@ namespace MobileProject
                                         if (_moduleMgr.EntityIdModule.Enabled)
                                             _moduleMgr.EntityIdModule.Instance.Reset();
                                         _this.OnCustomCheckListDone();
-                                    }, goingToJobDone: false);
+                                    }, showFinishMsg: false);
                                 });
                             });
                         });
@@ -251,7 +251,7 @@ namespace MobileProject
                     StopsDone();
                     break;
 
-                case StopType.DRIVE_TO_QG:
+                case StopType.DRIVETOQG:
                     StopsDone(res =>
                     {
                         if (res)
@@ -286,7 +286,7 @@ namespace MobileProject
                 });
                 // Loading the document is what starts the script, so the handler must be
                 // registered before this line.
-                _jobInfoIntegratorJsApi.SetDocumentText(JavascriptApi.GetScriptTag(_addCustomInfoTemplate.Value));
+                _jobInfoIntegratorJsApi.SetDocumentText(JavascriptApi.GetScriptTag(_addCustomInfoTemplate.Value), "");
             }
             else
                 finishJobProcedure();
@@ -333,7 +333,7 @@ namespace MobileProject
                     Utility.BeginInvokeOnMainThread(finishJobProcedure);
                     return null;
                 });
-                _checkListDoneWebview.SetDocumentText(JavascriptApi.GetScriptTag(_checkListDoneTemplate.Value));
+                _checkListDoneWebview.SetDocumentText(JavascriptApi.GetScriptTag(_checkListDoneTemplate.Value), "");
             }
             else
                 finishJobProcedure();

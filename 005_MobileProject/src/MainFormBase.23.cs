@@ -14,7 +14,6 @@ using CompactJobManager;
 using CompactMessenger;
 using CompactTranslationManager;
 
-using MobileProject.GenericModules;
 
 namespace MobileProject
 {
@@ -739,10 +738,10 @@ namespace MobileProject
             // with no action.
             switch (UnloadingWarehouseActivity.ExitReason)
             {
-                case ActivityOverviewModule.ExitReasonEnum.EXIT_PHASE:
+                case ActivityOverviewModule.ExitReasonEnum.BACK:
                     AbortPhaseActivity();
                     break;
-                case ActivityOverviewModule.ExitReasonEnum.OK:
+                case ActivityOverviewModule.ExitReasonEnum.FWD:
                     PhaseActivityDone();
                     break;
                 case ActivityOverviewModule.ExitReasonEnum.ANOMALY:

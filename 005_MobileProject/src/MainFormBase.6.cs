@@ -37,7 +37,6 @@ using CompactSynchroManagerClient;
 using ServiceLocation;
 using ServiceLocation.Services;
 using ServiceLocator = ServiceLocation.ServiceLocator;
-using ServiceLocator_ConnectionStateNotifier = ServiceLocation.ServiceLocator.ConnectionStateNotifier;
 using CompactTranslationManager;
 using CompactNotifyManager;
 using CompactThreadHandler;
@@ -165,7 +164,7 @@ namespace MobileProject
                 _receiveBytesTimeout, _maxMessages, _maxRetryConnect, _waitRebootBusy, _waitRebootNotBusy,
                 welrodexFlashDir);
 
-            ServiceLocator_ConnectionStateNotifier.SetConnectionProvider(connectionMgr);
+            ServiceLocator.ConnectionStateNotifier.SetConnectionProvider(connectionMgr);
 
             CurrentApn = firstApn;
             Logger.Out();

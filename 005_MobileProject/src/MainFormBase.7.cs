@@ -20,7 +20,6 @@ using LicenseManager;
 using ServiceLocation;
 using ServiceLocation.Services;
 using TimeZoneHelper;
-using Launcher = MobileProject.Utils.Launcher;
 
 namespace MobileProject
 {

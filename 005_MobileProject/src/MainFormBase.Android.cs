@@ -139,7 +139,7 @@ namespace MobileProject
 				};
 				bClose.Click += delegate (Object sender, EventArgs e)
 				{
-					this.Shutdown();
+					Shutdown();
 				};
 				// Registered so "Close" is replaced by its translation.
 				Utility.AddControlForTranslation(bClose);

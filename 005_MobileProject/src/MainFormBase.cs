@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
-using Acr.UserDialogs;
 using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;
@@ -57,13 +56,11 @@ using Color = System.Drawing.Color;
 using DateTime = System.DateTime;
 using File = System.IO.File;
 using Message = Android.OS.Message;
-using MessageBox = System.Windows.Forms.MessageBox;
 using Settings = Android.Provider.Settings;
 using String = System.String;
 using Thread = System.Threading.Thread;
 using Timer = System.Windows.Forms.Timer;
 using WebView = Android.Webkit.WebView;
-using Xamarin.Essentials;
 
 namespace MobileProject
 {

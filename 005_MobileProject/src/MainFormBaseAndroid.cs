@@ -62,7 +62,8 @@ namespace MobileProject
 		{
 			AUTO,
 			USER,
-			LOW_BATTERY
+			LOW_BATTERY,
+			NIGHT
 		}
 
 		/// <summary>
@@ -163,7 +164,8 @@ namespace MobileProject
 	        PARCEL_ANOMALY,
 	        JOB_PROBLEM_ANOMALY,
 	        JOB_CANCEL_ANOMALY,
-	        JOB_WRONG_GARBAGE
+	        JOB_WRONG_GARBAGE,
+	        PARTIAL_ANOMALY
 	    }
 
 		#endregion Public enum

@@ -21,7 +21,9 @@ namespace CompactFormManager
     {
         NONE,
         NORMAL,
-        FORBIDDEN
+        FORBIDDEN,
+        // kept in front without a lock kind: DisableNormalFullScreenPanels leaves it
+        Visible = NONE
     }
     /// <summary>
     /// FULL covers the whole screen at 0,0; SEMI_FULL starts below the module offsets.
@@ -30,7 +32,11 @@ namespace CompactFormManager
     {
         NONE,
         FULL,
-        SEMI_FULL
+        SEMI_FULL,
+        // the closing and not-authenticated locks cover the whole screen; ScreenUnlocked locks nothing
+        FINAL = FULL,
+        Authentication = FULL,
+        ScreenUnlocked = NONE
     }
 
     public class InvokableForm : Service, IBindableService, IInvokableForm, OpenNETCF.Windows.Forms.IInvokable, IControlList

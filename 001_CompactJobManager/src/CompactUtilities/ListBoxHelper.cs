@@ -21,7 +21,7 @@ namespace CompactUtilities
         {
         }
 
-        public static void ScrollbarManagement(ListBox2Derived lb2, VScrollBar vsb, int topIndex)
+        public static void ScrollbarManagement(ListBox2Derived lb2, VScrollBar vsb, int topIndex = 0)
         {
         }
 

@@ -53,7 +53,9 @@ namespace CompactUtilities
             CLICKED = CLICK,
             ClickSound = CLICK,
             NewSoftkeyClick = CLICK,
-            Warning = WARNING
+            Warning = WARNING,
+            Information = INFO,
+            Alert = WARNING
         }
 
         /// <summary>

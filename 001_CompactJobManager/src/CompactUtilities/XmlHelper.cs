@@ -16,7 +16,7 @@ namespace CompactUtilities
             return SelectSingleNode(node, xpath, false);
         }
 
-        public static XmlNode SelectSingleNode(XmlNode node, string xpath, bool mandatory)
+        public static XmlNode SelectSingleNode(this XmlNode node, string xpath, bool mandatory)
         {
             XmlNode ret = (node == null) ? null : node.SelectSingleNode(ToXPath(node, xpath));
             if (ret == null && mandatory)
@@ -124,15 +124,18 @@ namespace CompactUtilities
         #endregion
 
         #region write
-        public static XmlElement AppendChild(XmlNode parent, string name)
+        /// <summary>
+        /// On a document that already has a root, the element goes under the root.
+        /// </summary>
+        public static XmlElement AppendChild(this XmlNode parent, string name)
         {
             XmlDocument doc = (parent as XmlDocument) ?? parent.OwnerDocument;
             XmlElement element = doc.CreateElement(name);
-            parent.AppendChild(element);
+            ((parent == doc && doc.DocumentElement != null) ? doc.DocumentElement : parent).AppendChild(element);
             return element;
         }
 
-        public static XmlElement AppendChild(XmlNode parent, string name, string text)
+        public static XmlElement AppendChild(this XmlNode parent, string name, string text)
         {
             XmlElement element = AppendChild(parent, name);
             element.InnerText = text;
