@@ -291,7 +291,7 @@ namespace MobileProject.Library
 				// real value.
 				if (result == -1)
 				{
-					Logger.Debug("Could not read airplane mode from global settings\r\n" + Environment.StackTrace);
+					Logger.Debug("Could not read airplane mode from global settings\r\n" + System.Environment.StackTrace);
 					airplaneMode = null;
 				}
 				else
@@ -304,7 +304,7 @@ namespace MobileProject.Library
 				var result = global::Android.Provider.Settings.System.GetInt(_mainform.ContentResolver, "airplane_mode_on", -1);
 				if (result == -1)
 				{
-					Logger.Debug("Could not read airplane mode from system settings\r\n" + Environment.StackTrace);
+					Logger.Debug("Could not read airplane mode from system settings\r\n" + System.Environment.StackTrace);
 					airplaneMode = null;
 				}
 				else
@@ -361,7 +361,7 @@ namespace MobileProject.Library
 					}
 					catch (Exception exc)
 					{
-						Logger.Debug("Error while calling getMobileDataEnabled : " + exc + "\r\nStack: " + Environment.StackTrace);
+						Logger.Debug("Error while calling getMobileDataEnabled : " + exc + "\r\nStack: " + System.Environment.StackTrace);
 						mobileDataEnabled = null;
 					}
 				}
