@@ -55,6 +55,8 @@ namespace Android.OS
         static readonly System.Diagnostics.Stopwatch _sinceBoot = System.Diagnostics.Stopwatch.StartNew();
         public static long UptimeMillis() => _sinceBoot.ElapsedMilliseconds;
         public static long ElapsedRealtimeNanos() => _sinceBoot.ElapsedTicks * (1000000000L / System.Diagnostics.Stopwatch.Frequency);
+        /// <summary>Only a system app may set the clock, and this app is not one: as on a device, it is refused.</summary>
+        public static bool SetCurrentTimeMillis(long millis) => false;
     }
 
     /// <summary>A thread's message queue. The main one runs on the thread that prepared it (the host's start), or

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace CompactUtilities
 {
@@ -30,22 +29,10 @@ namespace CompactUtilities
         public static void SetDateTime(DateTime date, bool isUtc)
         {
             DateTime utc = isUtc ? date : date - (TimeZoneHelper.TimeZoneHelper.DateTimeNow() - DateTime.UtcNow);
-            long usec = (utc - new DateTime(1970, 1, 1)).Ticks / 10;
-            TimeVal tv = new TimeVal { Sec = new IntPtr(usec / 1000000), Usec = new IntPtr(usec % 1000000) };
-            if (settimeofday(ref tv, IntPtr.Zero) != 0)
+            if (!Android.OS.SystemClock.SetCurrentTimeMillis((utc - new DateTime(1970, 1, 1)).Ticks / TimeSpan.TicksPerMillisecond))
             {
-                throw new ApplicationException("DateHelper - SetDateTime('" + date + "') ERROR : errno " + Marshal.GetLastWin32Error());
+                throw new ApplicationException("DateHelper - SetDateTime('" + date + "') ERROR : refused");
             }
         }
-
-        [StructLayout(LayoutKind.Sequential)]
-        private struct TimeVal
-        {
-            public IntPtr Sec;
-            public IntPtr Usec;
-        }
-
-        [DllImport("libc", SetLastError = true)]
-        private static extern int settimeofday(ref TimeVal tv, IntPtr tz);
     }
 }
