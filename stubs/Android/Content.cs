@@ -19,11 +19,13 @@ namespace Android.Content
         public const string LocationService = "location";
         public const string NotificationService = "notification";
         public const string TelephonyService = "phone";
+        public const string InputMethodService = "input_method";
 
         public virtual string PackageName => Host.Package.Name;
         public virtual PackageManager PackageManager => PackageManager.Instance;
         public virtual ContentResolver ContentResolver => ContentResolver.Instance;
         public virtual Java.IO.File FilesDir => new Java.IO.File(Host.Folder("data", "data", PackageName, "files"));
+        public virtual Java.IO.File GetExternalFilesDir(string type) => new Java.IO.File(Host.Folder(type == null ? new[] { "sdcard", "Android", "data", PackageName, "files" } : new[] { "sdcard", "Android", "data", PackageName, "files", type }));
         public virtual Java.Lang.Object GetSystemService(string name) => Host.GetSystemService(name);
         public string GetString(int resId) => Host.Package.GetValue(resId);
         public virtual void StartActivity(Intent intent) => Host.StartActivity(intent, null, -1);

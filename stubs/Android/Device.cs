@@ -212,7 +212,11 @@ namespace Android.Provider
         public sealed class Secure
         {
             static readonly Dictionary<string, int> _values = new Dictionary<string, int>();
+            public const string AndroidId = "android_id";
             public static int GetInt(Android.Content.ContentResolver cr, string name, int def) => Get(_values, name, def);
+            /// <summary>The Android id: a stable id of this device, taken from the machine.</summary>
+            public static string GetString(Android.Content.ContentResolver cr, string name) =>
+                name == AndroidId ? ((uint)System.Environment.MachineName.GetHashCode()).ToString("x16") : null;
         }
     }
 

@@ -67,6 +67,7 @@ namespace AndroidHost
                         case Context.NotificationService: service = new NotificationManager(); break;
                         case Context.ConnectivityService: service = new Android.Net.ConnectivityManager(); break;
                         case Context.TelephonyService: service = new Android.Telephony.TelephonyManager(); break;
+                        case Context.InputMethodService: service = new Android.Views.InputMethods.InputMethodManager(); break;
                     }
                     _systemServices[name] = service;
                 }

@@ -22,6 +22,8 @@ namespace Android.OS
     {
         public static string Manufacturer => "Mono";
         public static string Model => System.Environment.MachineName;
+        /// <summary>Hidden from apps since Android 8, as here.</summary>
+        public static string Serial => "unknown";
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt => BuildVersionCodes.P;

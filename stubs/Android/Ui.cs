@@ -117,6 +117,17 @@ namespace Android.Views
     }
 }
 
+namespace Android.Views.InputMethods
+{
+    public enum ShowFlags { Implicit = 1 }
+
+    /// <summary>The soft keyboard: there is no screen, so showing it only says whether a view was given.</summary>
+    public sealed class InputMethodManager : Java.Lang.Object
+    {
+        public bool ShowSoftInput(View view, ShowFlags flags) => view != null;
+    }
+}
+
 namespace Android.Widget
 {
     public enum ToastLength { Short = 0, Long = 1 }

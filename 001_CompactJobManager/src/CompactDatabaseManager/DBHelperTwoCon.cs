@@ -118,7 +118,7 @@ namespace CompactDatabaseManager
         {
             DbCommand cmd = null;
             // error  --> timeout
-            if (this._mutexTransactConnection.WaitOne(this._timeOut, false))
+            if (this._mutexTransactConnection.WaitOne(_timeOut, false))
             {
                 try
                 {
@@ -156,7 +156,7 @@ namespace CompactDatabaseManager
         {
             DbCommand cmd = null;
             // error  --> timeout
-            if (this._mutexTransactConnection.WaitOne(this._timeOut, false))
+            if (this._mutexTransactConnection.WaitOne(_timeOut, false))
             {
                 try
                 {

@@ -27,7 +27,7 @@ namespace CompactFormManager
             // the callback returns to the main thread.
             Thread t2 = new Thread(() =>
             {
-                var answer = ConfirmForm.ShowConfirmFormDialog(ConfirmForm.ConfirmType.WEB_VIEW, confirmMessage: head, confirmLongMessage: body, handlers: handlers);
+                var answer = ConfirmForm.ShowConfirmFormDialog(ConfirmForm.ConfirmType.WEB_VIEW, message: head, text: body, contextData: handlers);
                 // The callback touches UI state, so it is posted to the main thread rather than
                 // run on the worker thread.
                 Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
@@ -109,6 +109,11 @@ namespace CompactFormManager
         public static ConfirmMsgHandle ShowConfirmMsgWithClick(string message, bool translate, SoundManager.Sound sound, int fontSize, Action<DialogResult> action)
         {
             return ServiceLocator.InvokableForm.ShowConfirmMsgWithClick(message, translate, sound, fontSize, action);
+        }
+
+        public static void ShowConfirmMsgWithClick(string message, bool translate, SoundManager.Sound sound)
+        {
+            ServiceLocator.InvokableForm.ShowConfirmMsgWithClick(message, translate, sound);
         }
 
         public static void ShowYesNoMsgWithClickSound(string message, bool translate, SoundManager.Sound sound, int fontSize, Action<DialogResult> action)

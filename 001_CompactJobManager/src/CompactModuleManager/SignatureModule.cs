@@ -107,13 +107,13 @@ namespace CompactModuleManager
         private void bSignatureContact_Click(object sender, EventArgs e)
         {
             PlaySound(CompactUtilities.SoundManager.Sound.OK);
-            CompactUtilities.ControlHelper.ShowKeyboard(tbSignatureContact, KeyboardForm.KeyboardType.LETTER_AND_NUMBER, Translate("titleSignatureContact"));
+            CompactUtilities.ControlHelper.ShowKeyboard(tbSignatureContact, CompactUtilities.KeyboardForm.KeyboardType.LETTER_AND_NUMBER, Translate("titleSignatureContact"));
         }
 
         private void bSignatureComment_Click(object sender, EventArgs e)
         {
             PlaySound(CompactUtilities.SoundManager.Sound.OK);
-            CompactUtilities.ControlHelper.ShowKeyboard(tbSignatureComment, KeyboardForm.KeyboardType.LETTER_AND_NUMBER_AND_SYMBOL, Translate("titleSignatureComment"));
+            CompactUtilities.ControlHelper.ShowKeyboard(tbSignatureComment, CompactUtilities.KeyboardForm.KeyboardType.LETTER_AND_NUMBER_AND_SYMBOL, Translate("titleSignatureComment"));
         }
 
         /// <summary>

@@ -25,11 +25,13 @@ namespace CrossPlatformModule.Utils.JsApi.Internal.ClientCodeHandlers
             // object.
             Action<Signature> actionOnResponse = delegate (Signature s)
             {
-                JSONObject o = s == null ? null :
-                    new JSONObject()
-                        .Set("Signee", s.Signee)
-                        .Set("Signature", s.Data)
-                        .Set("Response", s.Response);
+                JSONObject o = s == null ? null : new JSONObject();
+                if (o != null)
+                {
+                    o.Set("Signee", s.Signee);
+                    o.Set("Signature", s.Data);
+                    o.Set("Response", s.Response);
+                }
 
                 callback.Invoke(o);
             };
