@@ -216,7 +216,7 @@ namespace Android.Provider
             public static int GetInt(Android.Content.ContentResolver cr, string name, int def) => Get(_values, name, def);
             /// <summary>The Android id: a stable id of this device, taken from the machine.</summary>
             public static string GetString(Android.Content.ContentResolver cr, string name) =>
-                name == AndroidId ? ((uint)System.Environment.MachineName.GetHashCode()).ToString("x16") : null;
+                name == AndroidId ? ((uint)global::System.Environment.MachineName.GetHashCode()).ToString("x16") : null;
         }
     }
 
