@@ -34,7 +34,7 @@ namespace MobileProject
         IConnectable, ISynchronizable, IUpdatable, ILoggable, IModulable, IUser, IMessengerable<JavascriptApi>,
         ITranslatable, ISignatureDetailsUser, IGeofencingable, IMobileListManager,
         IParametersProvider, ICurrentJobProvider, INavigationProvider, ISynchroContainer, IPhoneManager, IUrlOpener,
-        IMainForm
+        LicenseManager.IMainForm
     {
         #region Undefined
 

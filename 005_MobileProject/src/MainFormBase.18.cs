@@ -48,7 +48,7 @@ namespace MobileProject
         ISynchroContainer,
         IPhoneManager,
         IUrlOpener,
-        IMainForm
+        LicenseManager.IMainForm
     {
         #region Business logic
 

@@ -41,7 +41,7 @@ namespace MobileProject
                              ISynchroContainer,
                              IPhoneManager,
                              IUrlOpener,
-                             IMainForm
+                             LicenseManager.IMainForm
 
 	{
 		/// <summary>
