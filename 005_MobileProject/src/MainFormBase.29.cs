@@ -176,34 +176,6 @@ namespace MobileProject
 			trSystemTime.Enabled = true;
 		}
 
-		private void trGeneral_Tick(object sender, EventArgs e)
-		{
-			ThreadHelper.TimerTick(GeneralTick, "GeneralTick");
-		}
-
-		private void GeneralTick(object o)
-		{
-			if (_jobMgrEnabled && _jobManagerGeneralTimerTickEnabled)
-				JobManagerGeneralTimerTick();
-		}
-
-		private void trSystemTime_Tick(object sender, EventArgs e)
-		{
-			_this.GetLabelSystemTime().Text = TimeZoneHelper.TimeZoneHelper.DateTimeNow().ToString("HH:mm");
-		}
-
-		private void trGPRSEventLog_Tick(object sender, EventArgs e)
-		{
-			tbGPRSEvent.Text = (ConnectionMgr.GetConnectionMgr().ServerConnected ? "Connected" : "Not connected") + " - " + LastPing;
-		}
-
-		private void trStatusPage_Tick(object sender, EventArgs e)
-		{
-			tbStatusServer.Text = ConnectionMgr.GetConnectionMgr().ServerConnected ? "OK" : "KO";
-			tbStatusGPS.Text = _gpsPosition ? PositionMgr.PositionStateToString(_currentPositionState) : "-";
-			tbStatusDBB.Text = ConnectedDbbName;
-		}
-
 		#endregion
 
 		#region Start

@@ -39,6 +39,7 @@ namespace MobileApp.Tests
         }
     }
 
+    [Collection("ConnectionMgr")]
     public class LicenceMgrTests : IClassFixture<LicenseServiceProcess>
     {
         readonly LicenseServiceProcess _service;
@@ -116,7 +117,7 @@ namespace MobileApp.Tests
         static ConnectionMgr _conMgr;
 
         /// <summary>The connection manager as the program makes it (not started: nothing is sent, messages stay queued).</summary>
-        static ConnectionMgr ConnectionManager()
+        internal static ConnectionMgr ConnectionManager()
         {
             if (_conMgr == null)
             {
@@ -126,8 +127,15 @@ namespace MobileApp.Tests
                 string db = Path.Combine(dir, "conmgr.db");
                 // made by the main form (InvokableForm) before the connection manager; no reboot happens here
                 CompactRebootManager.RebootMgr.GetRebootMgr(new CompactFormManager.ControlInvoker(null));
-                _conMgr = ConnectionMgr.GetConnectionMgr("127.0.0.1", "127.0.0.1", FreePort(), new Apn("test", "test", "internet", "", ""),
-                    "Data Source = " + db + ";temp file directory=" + dir, "SQLITE", db, 10000, 30000, 10000, 5000, 1, 0, -1, -1, 3, 0, 0, dir);
+                // made on the main thread, as the program does: its phone-state listener is called back there once it exists
+                var made = new ManualResetEvent(false);
+                new Handler(Looper.MainLooper).Post(() =>
+                {
+                    _conMgr = ConnectionMgr.GetConnectionMgr("127.0.0.1", "127.0.0.1", FreePort(), new Apn("test", "test", "internet", "", ""),
+                        "Data Source = " + db + ";temp file directory=" + dir, "SQLITE", db, 10000, 30000, 10000, 5000, 1, 0, -1, -1, 3, 0, 0, dir);
+                    made.Set();
+                });
+                made.WaitOne();
             }
             return _conMgr;
         }
