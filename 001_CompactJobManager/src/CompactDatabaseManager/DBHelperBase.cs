@@ -703,7 +703,7 @@ namespace CompactDatabaseManager
 			return bExists;
 		}
 
-		public bool DropTables(string[] tables)
+		public bool DropTables(params string[] tables)
 		{
 			bool bOK = false;
 

@@ -171,6 +171,11 @@ namespace JobLib
 			return GetGpsState(typeName);
 		}
 
+		public override CompactJobManager.PhaseBase CreatePhase(string type, string name, string description, CompactJobManager.FromToList ftList, string defaultDriverStatus, CompactPositionManager.PositionMgr.PositionState gpsState)
+		{
+			return new Phase(type, name, description, ftList, defaultDriverStatus, gpsState);
+		}
+
 
 		/// <summary>
 		/// By type, set default value for the GPS states.

@@ -35,12 +35,12 @@ namespace MobileProject
             Content = content;
 
             // Only the first page creates the container; later pages reuse the same instance.
-            if (MainForm.ModuleContainer == null)
+            if (MainActivity.ModuleContainer == null)
             {
-                MainForm.ModuleContainer = new ControlContainer ();
+                MainActivity.ModuleContainer = new ControlContainer ();
             }
 
-            _titleContainer = MainForm.ModuleContainer;
+            _titleContainer = MainActivity.ModuleContainer;
 
             (Content as Grid).Children.Clear ();
             (Content as Grid).Children.Add (DrawerHandleObject.CreateNew (), 0, 1, 0, 2);
