@@ -127,7 +127,7 @@ namespace MobileProject
 
         public void Refresh()
         {
-            MasterPage.Detail.ForceLayout();
+            RunOnUiThread(() => MasterPage.Detail.ForceLayout());
         }
 
         /// <summary>
