@@ -134,7 +134,7 @@ namespace CompactDatabaseManager
 
                     // For any connector other than SQLITE, cmd is still null here; the resulting
                     // exception is routed to TransactError.
-                    cmd.Transaction = cmd.Connection.BeginTransaction(IsolationLevel.ReadUncommitted);
+                    cmd.Transaction = cmd.Connection.BeginTransaction(IsolationLevel.ReadCommitted);
                 }
                 catch (Exception ex)
                 {
@@ -170,7 +170,7 @@ namespace CompactDatabaseManager
                             break;
                     }
 
-                    cmd.Transaction = cmd.Connection.BeginTransaction(IsolationLevel.ReadUncommitted);
+                    cmd.Transaction = cmd.Connection.BeginTransaction(IsolationLevel.ReadCommitted);
                     cmd.CommandType = CommandType.StoredProcedure;
                 }
                 catch (Exception ex)
