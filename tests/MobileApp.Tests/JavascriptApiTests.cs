@@ -18,7 +18,7 @@ namespace MobileApp.Tests
         public event Action<bool> OnGetParameters { add { } remove { } }
         public event Action<bool> OnGetDeviceParameters { add { } remove { } }
 
-        [Fact(Skip = "waits for the page scripts JavascriptApi embeds (jquery-min.js, welrodex_client.js), not in the tree")]
+        [Fact]
         public void AnActionFromThePageIsAnsweredThroughItsCallback()
         {
             ServiceLocator.Parameters.SetProvider(this);
