@@ -24,11 +24,29 @@ namespace MobileApp.Tests
 
         /// <summary>
         /// MainFormBase is built only through a MainForm (its constructor needs MobileProject.IMainForm, which
-        /// MainForm fills); the code under test reads only the fields each test sets, so the form is taken unconstructed.
+        /// MainForm fills), so the form is taken unconstructed and each test sets the fields the code under test
+        /// reads (as the constructor would).
         /// </summary>
         static MainFormBase Form()
         {
             return (MainFormBase)FormatterServices.GetUninitializedObject(typeof(MainFormBase));
+        }
+
+        [Fact]
+        public void TheShippedConfigIsReadToItsLastSection()
+        {
+            MainFormBase form = Form();
+            Set(form, "_defaultLanguageList", new CompactTranslationManager.LanguageList());
+
+            typeof(MainFormBase).GetMethod("ReadConfigBase", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[0]);
+
+            Assert.Equal("MobileProject", Get(form, "_projectName"));
+            Assert.Equal(false, Get(form, "_mobileClient"));
+            Assert.Equal(true, Get(form, "_jobMgrEnabled"));
+            Assert.Equal(1000, Get(form, "_GPSRefreshInterval"));
+            // product_config comes last: a failure on any key before it would have left it unread
+            Assert.True(form.IsProduct);
+            Assert.True(form.ProductConfig.LoginDriverEnabled);
         }
 
         [Fact]
@@ -73,6 +91,11 @@ namespace MobileApp.Tests
         static void Set(MainFormBase form, string field, object value)
         {
             typeof(MainFormBase).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(form, value);
+        }
+
+        static object Get(MainFormBase form, string field)
+        {
+            return typeof(MainFormBase).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(form);
         }
 
         static bool IsLogged(MainFormBase form)
