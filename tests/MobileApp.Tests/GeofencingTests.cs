@@ -1,17 +1,14 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using Android.Locations;
 using CompactDatabaseManager;
 using CompactGPSManager;
 using CompactPositionManager;
-using Microsoft.WindowsMobile.Samples.Location;
 using Xunit;
 
 namespace MobileApp.Tests
 {
-    // PositionMgr hands positions to GPSMgr only in its GPS receiver modes (OnGPSDataReceived);
-    // in Android mode OnLocationChanged only logs. So the receiver is fed here, as an NMEA stream.
     public class GeofencingTests : IGeofencingable
     {
         public PositionMgr.PositionState GetCurrentPositionState()
@@ -20,15 +17,11 @@ namespace MobileApp.Tests
         }
 
         [Fact]
-        public void APositionFromTheReceiverEntersTheZoneItLiesIn()
+        public void AFixFromTheDevicesGpsEntersTheZoneItLiesIn()
         {
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "geofencing-" + Guid.NewGuid())).FullName;
-            Gps.DeviceName = Path.Combine(dir, "gps");
-            Process.Start("mkfifo", Gps.DeviceName).WaitForExit();
-
-            PositionMgr posMgr = PositionMgr.GetGpsIDPositionMgr(false, -1);
-            ManualResetEventSlim connected = new ManualResetEventSlim();
-            posMgr.OnGPSConnectedNotifier += connected.Set;
+            // The mode that MainFormBase.InitPositionManager starts: the device's own GPS.
+            PositionMgr posMgr = PositionMgr.GetAndroidPositionMgr();
 
             string dbFile = Path.Combine(dir, "mobile.db");
             DBHelperBase db = DatabaseMgr.GetDbHelper("Data Source=" + dbFile, "SQLITE", dbFile, "MANYCON");
@@ -43,23 +36,14 @@ namespace MobileApp.Tests
             ManualResetEventSlim enteredEvent = new ManualResetEventSlim();
             geofencingMgr.EnterGeofencingZoneNotifier += g => { entered = g; enteredEvent.Set(); };
 
-            new Thread(posMgr.Start) { IsBackground = true }.Start();
-            using (StreamWriter receiver = new StreamWriter(new FileStream(Gps.DeviceName, FileMode.Open, FileAccess.Write, FileShare.ReadWrite)))
+            // A fix a second, 100 m from the centre, until the entry is confirmed.
+            LocationManager gps = (LocationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.LocationService);
+            for (int i = 0; i < 30 && !enteredEvent.IsSet; i++)
             {
-                Assert.True(connected.Wait(10000));
-                // A fix a second, 100 m from the centre, until the entry: GPSMgr makes a position
-                // of 5 readings, and the entry is confirmed on the second position.
-                DateTime t = DateTime.UtcNow;
-                for (int i = 0; i < 30 && !enteredEvent.IsSet; i++, t = t.AddSeconds(1))
-                {
-                    receiver.WriteLine("$GPGGA,{0:HHmmss},4851.450,N,00217.670,E,1,08,0.9,35.0,M,,M,,", t);
-                    receiver.WriteLine("$GPRMC,{0:HHmmss},A,4851.450,N,00217.670,E,0.0,0.0,{0:ddMMyy},,", t);
-                    receiver.Flush();
-                    enteredEvent.Wait(100);
-                }
-                Assert.True(enteredEvent.IsSet);
-                posMgr.Stop();
+                gps.SetTestProviderLocation(LocationManager.GpsProvider, new Location(LocationManager.GpsProvider) { Latitude = 48.8575, Longitude = 2.2945, Accuracy = 5 });
+                enteredEvent.Wait(1000);
             }
+            Assert.True(enteredEvent.IsSet);
             Assert.Equal("Depot", entered.Name);
             Assert.Equal(PositionMgr.PositionState.STOPPED, posMgr.CurrentPositionState);
         }

@@ -229,6 +229,7 @@ namespace CompactPositionManager
             {
             }
             Logger.Debug("PositionManager - ILocationListener.OnLocationChanged - provider: " + location.Provider + " - Location: " + location + currentLocationTime);
+            OnNewGPSPosition(AndroidLocationToGpsPosition(location));
         }
 
         void ILocationListener.OnProviderDisabled(string provider)
