@@ -116,9 +116,9 @@ namespace MobileApp.Tests
         static ConnectionMgr _conMgr;
 
         /// <summary>The connection manager as the program makes it (not started: nothing is sent, messages stay queued).</summary>
-        static ConnectionMgr ConnectionManager()
+        internal static ConnectionMgr ConnectionManager()
         {
-            if (_conMgr == null)
+            lock (typeof(LicenceMgrTests)) if (_conMgr == null)
             {
                 string dir = Path.Combine(Path.GetTempPath(), "licence-tests");
                 if (Directory.Exists(dir)) Directory.Delete(dir, true);
@@ -126,8 +126,15 @@ namespace MobileApp.Tests
                 string db = Path.Combine(dir, "conmgr.db");
                 // made by the main form (InvokableForm) before the connection manager; no reboot happens here
                 CompactRebootManager.RebootMgr.GetRebootMgr(new CompactFormManager.ControlInvoker(null));
-                _conMgr = ConnectionMgr.GetConnectionMgr("127.0.0.1", "127.0.0.1", FreePort(), new Apn("test", "test", "internet", "", ""),
-                    "Data Source = " + db + ";temp file directory=" + dir, "SQLITE", db, 10000, 30000, 10000, 5000, 1, 0, -1, -1, 3, 0, 0, dir);
+                // made on the main thread, as the service makes it: the telephony callbacks it asks for run there after it
+                var made = new ManualResetEvent(false);
+                new Handler(Looper.MainLooper).Post(() =>
+                {
+                    _conMgr = ConnectionMgr.GetConnectionMgr("127.0.0.1", "127.0.0.1", FreePort(), new Apn("test", "test", "internet", "", ""),
+                        "Data Source = " + db + ";temp file directory=" + dir, "SQLITE", db, 10000, 30000, 10000, 5000, 1, 0, -1, -1, 3, 0, 0, dir);
+                    made.Set();
+                });
+                made.WaitOne(TimeSpan.FromSeconds(30));
             }
             return _conMgr;
         }
