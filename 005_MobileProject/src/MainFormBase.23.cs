@@ -298,7 +298,7 @@ namespace MobileProject
         /// <summary>
         /// Permet de spécifier où un camion ou une remorque doit être laissé.
         /// </summary>
-        private void SelectParking()
+        protected void SelectParking()
         {
             Logger.In();
 

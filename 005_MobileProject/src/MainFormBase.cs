@@ -617,7 +617,7 @@ namespace MobileProject
 		private System.Windows.Forms.PictureBox pbLinkDbbFwd;
 		private ListBox2Derived lbLinkDbb;
 		private System.Windows.Forms.Label lLinkDbb;
-		private System.Windows.Forms.Panel pnGPSDebug;
+		protected System.Windows.Forms.Panel pnGPSDebug;
 		private System.Windows.Forms.Button bGPSDebugUnknown;
 		private System.Windows.Forms.Button bGPSDebugStop;
 		private System.Windows.Forms.Button bGPSDebugDrive;
@@ -677,7 +677,7 @@ namespace MobileProject
 		private System.Windows.Forms.Button bDialRepertoire;
 		private System.Windows.Forms.PictureBox bTelephonyRefreshRep;
 		private System.Windows.Forms.Button bGPSState;
-		private System.Windows.Forms.Panel pnPhoneSettings;
+		protected System.Windows.Forms.Panel pnPhoneSettings;
 		private System.Windows.Forms.PictureBox pbPhoneSettingsBack;
 		private System.Windows.Forms.PictureBox pbPhoneSettingsFwd;
 		private System.Windows.Forms.Label lSpeaker;

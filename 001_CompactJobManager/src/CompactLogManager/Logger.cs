@@ -861,6 +861,16 @@ namespace CompactLogManager
         {
             Logger.Trace("OUT : " + callerPath.Substring(callerPath.LastIndexOf("\\") + 1) + " - " + memberName);
         }
+
+        public static void In(object caller, string memberName)
+        {
+            Logger.Trace("IN : " + caller.GetType().Name + " - " + memberName);
+        }
+
+        public static void Out(object caller, string memberName)
+        {
+            Logger.Trace("OUT : " + caller.GetType().Name + " - " + memberName);
+        }
         
         public static void StartLogCat()
         {

@@ -236,7 +236,7 @@ namespace MobileProject
 
                 // The handler is reached from the web view bridge, so selection and the Click
                 // event are pushed onto the UI thread before touching the list.
-                Device.BeginInvokeOnMainThread(() =>
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                 {
                     lbPlanning.SelectedItem = foundItem;
                     CompactLogManager.Logger.Debug("Selected index = " + lbPlanning.SelectedIndex);

@@ -144,7 +144,7 @@ namespace MobileProject
 
         #region Basic Job treatments
 
-        public override void EndJob(JobState finishedJobState)
+        public void EndJob(JobState finishedJobState)
         {
             CompactLogManager.Logger.In(this, "EndJob");
 
