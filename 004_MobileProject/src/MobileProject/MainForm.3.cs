@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using CompactModuleManager;
 using CompactPersistenceManager.Attributes;
 using CompactStyles;
 using CompactUtilities;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using CompactJobManager;
-using CompactModuleManager;
 using CompactUtilities;
 using CrossPlatformModule.Utils.JsApi;
 using JobLib;
