@@ -297,7 +297,7 @@ namespace MobileProject
         /// <summary>
         /// Permet de spécifier où un camion ou une remorque doit être laissé.
         /// </summary>
-        private void SelectParking()
+        protected void SelectParking()
         {
             Logger.In();
 
