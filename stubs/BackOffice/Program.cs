@@ -125,6 +125,9 @@ namespace BackOffice
                 else if (group == 1) { subGroupCode = (byte)items[i]; i += 2; } // DBSYNCHRO: code, toSync
                 else if (group == 2 || group == 5) subGroupCode = (byte)items[i++]; // ACK_ORDERED, SYNCHRONIZE: code
                 Log(serial + " > " + category + " " + Show(content));
+                // A file sent by the device (logs, database, pictures): { name, bytes }, kept under received/SERIAL.
+                if (content is object[] file && file.Length == 2 && file[0] is string fileName && file[1] is byte[] bytes)
+                    File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(Path.Combine("received", serial)).FullName, Path.GetFileName(fileName)), bytes);
 
                 if (category == "ClockSynch_V2")
                     answer.AddRange(new object[] { guid, category, DateTime.Now });
