@@ -94,7 +94,7 @@ namespace BackOffice
         private static byte[] HandleRequest(byte[] req, NetworkStream stream)
         {
             int p = 0;
-            string serial = Encoding.UTF8.GetString(req, p + 1, req[p]);
+            string serial = Encoding.ASCII.GetString(req, p + 1, req[p]); // FileHelper.GetBytesFromString
             p += 1 + req[p];
             if (req[p++] == 1)
                 p += 4 + 1 + req[p + 4] + 1 + req[p + 5 + req[p + 4]] + 3; // update request: type, group, name, version

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using CompactConnectionManager;
+using CompactDatabaseManager;
+using CompactDataTransfer;
+using CompactInternetManager;
+using CompactSynchroManagerClient;
+using Moq;
+using Xunit;
+
+namespace MobileApp.Tests
+{
+    /// <summary>
+    /// The back-office stand-in (stubs/BackOffice, a child process on a free 127.0.0.1 port, in a temporary
+    /// folder) and the app's ConnectionMgr polling it as an authenticated device that synchronizes translations.
+    /// IConnectable and ISynchronizable, which MainFormBase implements in the app, are mocks here.
+    /// </summary>
+    public sealed class BackOfficeFixture : IDisposable
+    {
+        public const string Serial = "TEST-DEVICE";
+        public readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "backoffice-" + Guid.NewGuid().ToString("N"))).FullName;
+        public readonly int Port;
+        public readonly ConnectionMgr ConMgr;
+        public readonly DBHelperBase Db;
+        public readonly List<DataMessage> Received = new List<DataMessage>();
+        public readonly List<string> Log = new List<string>();
+        readonly Process _backOffice;
+
+        public BackOfficeFixture()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_HOST_ROOT", Path.Combine(Folder, "device"));
+            Port = FreePort();
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackOffice.exe");
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            _backOffice = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + Port + " " + FreePort())
+            { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            ManualResetEvent listening = new ManualResetEvent(false);
+            _backOffice.OutputDataReceived += (s, e) =>
+            {
+                lock (Log) Log.Add(e.Data);
+                if (e.Data != null && e.Data.Contains("listening")) listening.Set();
+            };
+            _backOffice.BeginOutputReadLine();
+            Assert.True(listening.WaitOne(30000), "the back-office stand-in did not start");
+
+            CompactRebootManager.RebootMgr.GetRebootMgr(null); // made by InvokableForm in the app
+            string dbFile = Path.Combine(Folder, "app.db");
+            Db = new DBHelperOneCon("Data Source=" + dbFile, "SQLITE", dbFile);
+            new CompactTranslationManager.DbHelperMgr(Db);
+            string conMgrDb = Path.Combine(Folder, "conmgr.db");
+            ConMgr = ConnectionMgr.GetConnectionMgr("127.0.0.1", "127.0.0.1", Port, new Apn("GPRS", "GPRS", "internet", "", ""),
+                "Data Source=" + conMgrDb, "SQLITE", conMgrDb, 1, 1, 1, 1, 1, -1, 30, -1, 10, 60, 60, Folder);
+            ConMgr.MessageReceivedNoUINotifier += m => { lock (Received) Received.Add(m); return false; };
+            SynchroClientStatusList synchros = new SynchroClientStatusList();
+            synchros.Add("translation", (byte)'T', "translation", 4);
+            ConMgr.EnableSynchronization(Mock.Of<ISynchronizable>(s => s.GetSynchroStatusList() == synchros && s.GetSynchroStatus("translation") == synchros.GetItem("translation")));
+            ConMgr.EnableConnection(Mock.Of<IConnectable>(c => c.GetId() == Serial && c.IsAuthenticated() == true));
+            ConMgr.StartPollingNow();
+        }
+
+        static int FreePort()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
+        }
+
+        /// <summary>Waits up to 60 s for a line of the stand-in's log.</summary>
+        public bool Logged(string text)
+        {
+            return SpinWait.SpinUntil(() => { lock (Log) return Log.Any(l => l != null && l.Contains(text)); }, 60000);
+        }
+
+        /// <summary>The first message of that category the app has received, waiting up to 60 s for it.</summary>
+        public DataMessage WaitFor(string category)
+        {
+            DataMessage m = null;
+            Assert.True(SpinWait.SpinUntil(() => { lock (Received) return (m = Received.FirstOrDefault(r => r.CategoryName == category)) != null; }, 60000), "no " + category + " received");
+            return m;
+        }
+
+        public void Dispose()
+        {
+            ConMgr.Dispose();
+            _backOffice.Kill();
+            _backOffice.WaitForExit();
+            Directory.Delete(Folder, true);
+        }
+    }
+
+    public class ConnectionTests : IClassFixture<BackOfficeFixture>
+    {
+        readonly BackOfficeFixture _bo;
+        public ConnectionTests(BackOfficeFixture bo) { _bo = bo; }
+
+        class Client : DataClientBase
+        {
+            public Client(int port, string folder) : base("127.0.0.1", "127.0.0.1", port, 30, folder) { }
+        }
+
+        [Fact]
+        public void TheDeviceGetsTheIdTheBackOfficeGaveItsSerial()
+        {
+            int id = (int)_bo.WaitFor("Authenticate_V2").Content;
+            Assert.True(_bo.Logged("new device " + BackOfficeFixture.Serial + " -> id " + id));
+        }
+
+        [Fact]
+        public void ARefusedSerialGetsMinusOne()
+        {
+            Client client = new Client(_bo.Port, _bo.Folder);
+            Assert.True(client.Start());
+            DataMessageList answer = client.RequestMessages("REFUSED-SERIAL", false, false, null, true, true, null, null, new DataMessageList(), new DataMessageList());
+            Assert.Equal(-1, answer.List.Single(m => m.CategoryName == "Authenticate_V2").Content);
+        }
+
+        [Fact]
+        public void ASynchronizeFillsTheTablesThroughSynchroConfig()
+        {
+            // As MainFormBase does: content = { { tables, syncId, syncAll }, changeId, syncCode }.
+            object[] result = (object[])((object[])_bo.WaitFor("Synchronization").Content)[0];
+            Assert.True(new SynchroMgr(_bo.Db).Synchronize((object[])result[0], new SynchroResult(result).SyncAll, "translation"));
+            Assert.Equal(2L, _bo.Db.ExecuteScalar("SELECT COUNT(*) FROM translations WHERE tr_lc_id = 1"));
+            Assert.Equal("English", _bo.Db.ExecuteScalar("SELECT l_description FROM language WHERE l_code = 'en-US'"));
+        }
+
+        [Fact]
+        public void AQueuedMessageIsAcknowledgedAndLeavesTheQueue()
+        {
+            _bo.WaitFor("Authenticate_V2");
+            _bo.ConMgr.QueueMessage(_bo.ConMgr.GetLogWarningDataMessage("connection test"));
+            Assert.True(_bo.ConMgr.RemainMessages(new[] { "LogWarning" }));
+            _bo.ConMgr.SendMessageNow();
+            Assert.True(SpinWait.SpinUntil(() => !_bo.ConMgr.RemainMessages(new[] { "LogWarning" }), 60000));
+            Assert.True(_bo.Logged(BackOfficeFixture.Serial + " > LogWarning"));
+        }
+    }
+}
