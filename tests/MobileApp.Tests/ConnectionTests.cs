@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using CompactConnectionManager;
 using CompactDatabaseManager;
@@ -17,16 +15,44 @@ using Xunit;
 namespace MobileApp.Tests
 {
     /// <summary>
-    /// The back-office stand-in (stubs/BackOffice, a child process on a free 127.0.0.1 port, in a temporary
-    /// folder) and the app's ConnectionMgr polling it as an authenticated device that synchronizes translations.
+    /// The app's connection manager, one per process as in the app: made on first use as MainFormBase.InitConMgr
+    /// makes it (on the main thread, after the main form's RebootMgr), on a free port, polling every second once
+    /// started. The tests that use it are in the "ConnectionMgr" collection, so they run one at a time.
+    /// </summary>
+    static class AppConnection
+    {
+        static readonly Lazy<ConnectionMgr> _manager = new Lazy<ConnectionMgr>(() =>
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "connection-tests");
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            string db = Path.Combine(Directory.CreateDirectory(dir).FullName, "conmgr.db");
+            CompactRebootManager.RebootMgr.GetRebootMgr(new CompactFormManager.ControlInvoker(null));
+            // on the main thread, where the telephony listener that it registers is then called
+            ConnectionMgr manager = null;
+            ManualResetEvent made = new ManualResetEvent(false);
+            new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() =>
+            {
+                manager = ConnectionMgr.GetConnectionMgr("127.0.0.1", "127.0.0.1", LicenceMgrTests.FreePort(), new Apn("test", "test", "internet", "", ""),
+                    "Data Source = " + db + ";temp file directory=" + dir, "SQLITE", db, 1, 1, 1, 1, 1, 0, 30, -1, 3, 0, 0, dir);
+                made.Set();
+            });
+            Assert.True(made.WaitOne(30000));
+            return manager;
+        });
+
+        public static ConnectionMgr Manager => _manager.Value;
+    }
+
+    /// <summary>
+    /// The back-office stand-in (stubs/BackOffice, a child process in a temporary folder) on the connection
+    /// manager's port, and the manager polling it as an authenticated device that synchronizes translations.
     /// IConnectable and ISynchronizable, which MainFormBase implements in the app, are mocks here.
     /// </summary>
     public sealed class BackOfficeFixture : IDisposable
     {
         public const string Serial = "TEST-DEVICE";
         public readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "backoffice-" + Guid.NewGuid().ToString("N"))).FullName;
-        public readonly int Port;
-        public readonly ConnectionMgr ConMgr;
+        public readonly ConnectionMgr ConMgr = AppConnection.Manager;
         public readonly DBHelperBase Db;
         public readonly List<DataMessage> Received = new List<DataMessage>();
         public readonly List<string> Log = new List<string>();
@@ -34,11 +60,9 @@ namespace MobileApp.Tests
 
         public BackOfficeFixture()
         {
-            Environment.SetEnvironmentVariable("ANDROID_HOST_ROOT", Path.Combine(Folder, "device"));
-            Port = FreePort();
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackOffice.exe");
             bool mono = Type.GetType("Mono.Runtime") != null;
-            _backOffice = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + Port + " " + FreePort())
+            _backOffice = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + ConMgr.Port + " " + LicenceMgrTests.FreePort())
             { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
             ManualResetEvent listening = new ManualResetEvent(false);
             _backOffice.OutputDataReceived += (s, e) =>
@@ -49,28 +73,15 @@ namespace MobileApp.Tests
             _backOffice.BeginOutputReadLine();
             Assert.True(listening.WaitOne(30000), "the back-office stand-in did not start");
 
-            CompactRebootManager.RebootMgr.GetRebootMgr(null); // made by InvokableForm in the app
             string dbFile = Path.Combine(Folder, "app.db");
             Db = new DBHelperOneCon("Data Source=" + dbFile, "SQLITE", dbFile);
             new CompactTranslationManager.DbHelperMgr(Db);
-            string conMgrDb = Path.Combine(Folder, "conmgr.db");
-            ConMgr = ConnectionMgr.GetConnectionMgr("127.0.0.1", "127.0.0.1", Port, new Apn("GPRS", "GPRS", "internet", "", ""),
-                "Data Source=" + conMgrDb, "SQLITE", conMgrDb, 1, 1, 1, 1, 1, -1, 30, -1, 10, 60, 60, Folder);
             ConMgr.MessageReceivedNoUINotifier += m => { lock (Received) Received.Add(m); return false; };
             SynchroClientStatusList synchros = new SynchroClientStatusList();
             synchros.Add("translation", (byte)'T', "translation", 4);
             ConMgr.EnableSynchronization(Mock.Of<ISynchronizable>(s => s.GetSynchroStatusList() == synchros && s.GetSynchroStatus("translation") == synchros.GetItem("translation")));
             ConMgr.EnableConnection(Mock.Of<IConnectable>(c => c.GetId() == Serial && c.IsAuthenticated() == true));
             ConMgr.StartPollingNow();
-        }
-
-        static int FreePort()
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            return port;
         }
 
         /// <summary>Waits up to 60 s for a line of the stand-in's log.</summary>
@@ -89,13 +100,15 @@ namespace MobileApp.Tests
 
         public void Dispose()
         {
-            ConMgr.Dispose();
+            ConMgr.StopAssync();
+            SpinWait.SpinUntil(() => ConMgr.CancelAll, 10000);
             _backOffice.Kill();
             _backOffice.WaitForExit();
             Directory.Delete(Folder, true);
         }
     }
 
+    [Collection("ConnectionMgr")]
     public class ConnectionTests : IClassFixture<BackOfficeFixture>
     {
         readonly BackOfficeFixture _bo;
@@ -116,7 +129,7 @@ namespace MobileApp.Tests
         [Fact]
         public void ARefusedSerialGetsMinusOne()
         {
-            Client client = new Client(_bo.Port, _bo.Folder);
+            Client client = new Client(_bo.ConMgr.Port, _bo.Folder);
             Assert.True(client.Start());
             DataMessageList answer = client.RequestMessages("REFUSED-SERIAL", false, false, null, true, true, null, null, new DataMessageList(), new DataMessageList());
             Assert.Equal(-1, answer.List.Single(m => m.CategoryName == "Authenticate_V2").Content);
