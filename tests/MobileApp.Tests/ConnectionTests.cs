@@ -7,7 +7,6 @@ using System.Threading;
 using CompactConnectionManager;
 using CompactDatabaseManager;
 using CompactDataTransfer;
-using CompactInternetManager;
 using CompactSynchroManagerClient;
 using Moq;
 using Xunit;
@@ -15,44 +14,16 @@ using Xunit;
 namespace MobileApp.Tests
 {
     /// <summary>
-    /// The app's connection manager, one per process as in the app: made on first use as MainFormBase.InitConMgr
-    /// makes it (on the main thread, after the main form's RebootMgr), on a free port, polling every second once
-    /// started. The tests that use it are in the "ConnectionMgr" collection, so they run one at a time.
-    /// </summary>
-    static class AppConnection
-    {
-        static readonly Lazy<ConnectionMgr> _manager = new Lazy<ConnectionMgr>(() =>
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "connection-tests");
-            if (Directory.Exists(dir)) Directory.Delete(dir, true);
-            string db = Path.Combine(Directory.CreateDirectory(dir).FullName, "conmgr.db");
-            CompactRebootManager.RebootMgr.GetRebootMgr(new CompactFormManager.ControlInvoker(null));
-            // on the main thread, where the telephony listener that it registers is then called
-            ConnectionMgr manager = null;
-            ManualResetEvent made = new ManualResetEvent(false);
-            new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() =>
-            {
-                manager = ConnectionMgr.GetConnectionMgr("127.0.0.1", "127.0.0.1", LicenceMgrTests.FreePort(), new Apn("test", "test", "internet", "", ""),
-                    "Data Source = " + db + ";temp file directory=" + dir, "SQLITE", db, 1, 1, 1, 1, 1, 0, 30, -1, 3, 0, 0, dir);
-                made.Set();
-            });
-            Assert.True(made.WaitOne(30000));
-            return manager;
-        });
-
-        public static ConnectionMgr Manager => _manager.Value;
-    }
-
-    /// <summary>
-    /// The back-office stand-in (stubs/BackOffice, a child process in a temporary folder) on the connection
-    /// manager's port, and the manager polling it as an authenticated device that synchronizes translations.
-    /// IConnectable and ISynchronizable, which MainFormBase implements in the app, are mocks here.
+    /// The back-office stand-in (stubs/BackOffice, a child process in a temporary folder) on the port of the tests'
+    /// connection manager (one per process, as in the app; the tests that use it are in the "ConnectionMgr"
+    /// collection, one at a time), and the manager polling it every second as an authenticated device that
+    /// synchronizes translations. IConnectable and ISynchronizable, which MainFormBase implements, are mocks here.
     /// </summary>
     public sealed class BackOfficeFixture : IDisposable
     {
         public const string Serial = "TEST-DEVICE";
         public readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "backoffice-" + Guid.NewGuid().ToString("N"))).FullName;
-        public readonly ConnectionMgr ConMgr = AppConnection.Manager;
+        public readonly ConnectionMgr ConMgr = LicenceMgrTests.ConnectionManager();
         public readonly DBHelperBase Db;
         public readonly List<DataMessage> Received = new List<DataMessage>();
         public readonly List<string> Log = new List<string>();
@@ -81,6 +52,7 @@ namespace MobileApp.Tests
             synchros.Add("translation", (byte)'T', "translation", 4);
             ConMgr.EnableSynchronization(Mock.Of<ISynchronizable>(s => s.GetSynchroStatusList() == synchros && s.GetSynchroStatus("translation") == synchros.GetItem("translation")));
             ConMgr.EnableConnection(Mock.Of<IConnectable>(c => c.GetId() == Serial && c.IsAuthenticated() == true));
+            ConMgr.ResetPollingInterval(1, 1);
             ConMgr.StartPollingNow();
         }
 
