@@ -8,15 +8,26 @@ using Xunit;
 
 namespace MobileApp.Tests
 {
-    /// <summary>The program as start.sh runs it: the Android host starts MainActivity, with the back-office and
-    /// licence stand-ins on the ports that the shipped config names.</summary>
-    public class StartTests
+    /// <summary>The program as start.sh runs it, once for the tests of the "Program" collection: the Android host
+    /// starts MainActivity, with the back-office and licence stand-ins on the ports that the shipped config names.</summary>
+    public sealed class ProgramFixture : IDisposable
     {
-        static Process Run(string dir, string exe, string args, StringBuilder output)
+        public readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "program-" + Guid.NewGuid())).FullName;
+        public readonly StringBuilder BackOffice = new StringBuilder(), Licence = new StringBuilder(), Host = new StringBuilder();
+        readonly Process[] _processes;
+
+        public ProgramFixture()
+        {
+            Process backOffice = Run("BackOffice.exe", "5555 5556", BackOffice), licence = Run("LicenseService.exe", "8085", Licence);
+            Thread.Sleep(1000);
+            _processes = new[] { Run("AndroidHost.exe", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MobileApp.dll") + "\"", Host), backOffice, licence };
+        }
+
+        Process Run(string exe, string args, StringBuilder output)
         {
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe);
-            var info = new ProcessStartInfo("mono", "\"" + path + "\" " + args) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            info.EnvironmentVariables["ANDROID_HOST_ROOT"] = Path.Combine(dir, "device");
+            var info = new ProcessStartInfo("mono", "\"" + path + "\" " + args) { WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            info.EnvironmentVariables["ANDROID_HOST_ROOT"] = Path.Combine(Dir, "device");
             var p = new Process { StartInfo = info };
             p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             p.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
@@ -26,13 +37,14 @@ namespace MobileApp.Tests
             return p;
         }
 
-        static string Logs(string dir)
+        /// <summary>The app's log files on the device and the zipped ones it sent to the back office.</summary>
+        public string Logs()
         {
             var text = new StringBuilder();
-            foreach (string f in Directory.GetFiles(dir, "*.txt", SearchOption.AllDirectories))
+            foreach (string f in Directory.GetFiles(Dir, "*.txt", SearchOption.AllDirectories))
                 using (var r = new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)))
                     text.Append(r.ReadToEnd());
-            foreach (string f in Directory.GetFiles(Directory.CreateDirectory(Path.Combine(dir, "received")).FullName, "*.zip", SearchOption.AllDirectories))
+            foreach (string f in Directory.GetFiles(Directory.CreateDirectory(Path.Combine(Dir, "received")).FullName, "*.zip", SearchOption.AllDirectories))
                 using (var zip = new ZipFile(f))
                     foreach (ZipEntry e in zip)
                         using (var r = new StreamReader(zip.GetInputStream(e)))
@@ -40,44 +52,56 @@ namespace MobileApp.Tests
             return text.ToString();
         }
 
+        /// <summary>A line for the back office to push (inbox.txt): "cmd SERIAL CODE [text]" or "msg SERIAL CATEGORY [json]".</summary>
+        public void Push(string line)
+        {
+            File.AppendAllText(Path.Combine(Dir, "inbox.txt"), line + "\n");
+        }
+
+        public bool WaitFor(Func<bool> condition, int seconds = 120)
+        {
+            for (int i = 0; i < seconds && !condition(); i++)
+                Thread.Sleep(1000);
+            return condition();
+        }
+
+        public void Dispose()
+        {
+            foreach (Process p in _processes)
+                p.Kill();
+        }
+    }
+
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture> { }
+
+    [Collection("Program")]
+    public class StartTests
+    {
+        readonly ProgramFixture _program;
+
+        public StartTests(ProgramFixture program)
+        {
+            _program = program;
+        }
+
         [Fact]
         public void TheProgramStartsAuthenticatesAndShowsTheLicenceRequest()
         {
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid())).FullName;
-            StringBuilder backOffice = new StringBuilder(), licence = new StringBuilder(), host = new StringBuilder();
-            Process[] processes =
-            {
-                Run(dir, "BackOffice.exe", "5555 5556", backOffice),
-                Run(dir, "LicenseService.exe", "8085", licence),
-            };
-            Thread.Sleep(1000);
-            Process app = Run(dir, "AndroidHost.exe", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MobileApp.dll") + "\"", host);
-            try
-            {
-                Func<bool> started = () => backOffice.ToString().Contains("> SendLogDir") && licence.ToString().Contains("IsAuthorizedV2") && Logs(dir).Contains("Authenticated");
-                for (int i = 0; i < 120 && !started(); i++)
-                    Thread.Sleep(1000);
-                Assert.True(started(), host.ToString());
+            Assert.True(_program.WaitFor(() => _program.BackOffice.ToString().Contains("> SendLogDir") && _program.Licence.ToString().Contains("IsAuthorizedV2") && _program.Logs().Contains("Authenticated")), _program.Host.ToString());
 
-                // The start as the host ran it, then the app's own steps as its log tells them.
-                Assert.Contains("Start activity MobileProject.MainActivity", host.ToString());
-                Assert.Contains("Foreground service MobileProject.MainService", host.ToString());
-                string log = Logs(dir);
-                Assert.Contains("LoadMainform", log);
-                Assert.Contains("InitMainForm", log);
-                Assert.Contains("status : NOT_LICENSED", log);
-                Assert.Contains("locking mainform due to license", log);
-                Assert.Contains("showing request form", log);
-                // The back office gave the device its id and heard the start.
-                Assert.Contains("-> id ", backOffice.ToString());
-                Assert.Contains("> Started_V3", backOffice.ToString());
-            }
-            finally
-            {
-                app.Kill();
-                foreach (Process p in processes)
-                    p.Kill();
-            }
+            // The start as the host ran it, then the app's own steps as its log tells them.
+            Assert.Contains("Start activity MobileProject.MainActivity", _program.Host.ToString());
+            Assert.Contains("Foreground service MobileProject.MainService", _program.Host.ToString());
+            string log = _program.Logs();
+            Assert.Contains("LoadMainform", log);
+            Assert.Contains("InitMainForm", log);
+            Assert.Contains("status : NOT_LICENSED", log);
+            Assert.Contains("locking mainform due to license", log);
+            Assert.Contains("showing request form", log);
+            // The back office gave the device its id and heard the start.
+            Assert.Contains("-> id ", _program.BackOffice.ToString());
+            Assert.Contains("> Started_V3", _program.BackOffice.ToString());
         }
     }
 }
