@@ -17,9 +17,10 @@ namespace CompactUtilities
     public static partial class Utility
     {
         /// <summary>
-        /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes).
+        /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes,
+        /// 254 and 255 the job and application event groups).
         /// </summary>
-        public const byte UNDEFINED_BYTE = 254;
+        public const byte UNDEFINED_BYTE = 253;
 
         private const string _keyboardIcon = "CompactProjects.Resources.drawable." + nameof(ToolbarIcons.Keyboard) + ".png";
 
@@ -124,22 +125,31 @@ namespace CompactUtilities
             get { return Device.IsInvokeRequired; }
         }
 
+        /// <summary>
+        /// Runs the action at once on the main thread, else posts it there.
+        /// </summary>
         public static void BeginInvokeOnMainThread(Action action)
         {
-            Device.BeginInvokeOnMainThread(action);
+            if (InvokeRequired)
+                Device.BeginInvokeOnMainThread(action);
+            else
+                action();
         }
 
         /// <summary>
-        /// Runs the action on the main thread and returns when it is done.
+        /// Runs the action on the main thread and returns when it is done (at once on the main thread).
         /// </summary>
         public static void InvokeOnMainThread(Action action)
         {
-            Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
+            if (InvokeRequired)
+                Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
+            else
+                action();
         }
 
         public static object Invoke(Delegate method, params object[] args)
         {
-            return Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult();
+            return InvokeRequired ? Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult() : method.DynamicInvoke(args);
         }
 
         #endregion

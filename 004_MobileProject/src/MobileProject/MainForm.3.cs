@@ -78,7 +78,7 @@ namespace MobileProject
         private const string _tAndTLoginSyncNameConst = "TAndTLogin";
         private const string _tAndTGeofencingSyncNameConst = "TAndTGeofencing";
         private const string _tAndTInfoTraficSyncNameConst = "TAndTInfoTrafic";
-        private const string _jobSynchroNameConst = "Job";
+        private const string _jobSynchroNameConst = "project";
         private const string _jobObjectNameConst = "job";
         #endregion
 

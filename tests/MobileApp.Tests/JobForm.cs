@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Xml;
+using CompactConnectionManager;
+using CompactDatabaseManager;
+using CompactDataTransfer;
+using CompactJobManager;
+using PersistenceMgr = CompactPersistenceManager.PersistenceMgr;
+using CompactUtilities;
+using MobileProject;
+using OpenNETCF.Windows.Forms;
+using Xunit;
+
+namespace MobileApp.Tests
+{
+    /// <summary>
+    /// The main form as InitMainForm leaves it for the job screens: MainForm without its constructor (which would start
+    /// the whole program on the shipped ports), with its controls, the app's database holding the back office's jobs,
+    /// its own JobMgr (not the process's one) wired as InitJobManager wires it, the message parameters and synchros of
+    /// the shipped config, and the tests' connection manager, whose queue holds what the form sends.
+    /// </summary>
+    sealed class JobForm
+    {
+        const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        public readonly MainForm Form = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+        public readonly DbHelper Db;
+        public readonly JobMgr JobMgr;
+        public readonly ConnectionMgr ConMgr = LicenceMgrTests.ConnectionManager();
+        /// <summary>The screens the form went to (MainForm's GoTo* methods, recorded in place of the screen switch).</summary>
+        public readonly List<string> GoneTo = new List<string>();
+
+        public JobForm(string jobManagerXml = null)
+        {
+            Xamarin.Forms.Forms.Init(null, null);
+            // the form layer as MainFormBase's constructor makes it (InvokableForm, at the shipped screen scale)
+            typeof(CompactFormManager.InvokableForm).GetConstructor(All, null, new[] { typeof(int) }, null).Invoke(Form, new object[] { 2 });
+            // what the field initializers of MainForm and MainFormBase and MainForm's InitializeCustomComponent make:
+            // controls, lists (the persisted ones named after their field), counters, locks; no manager
+            foreach (FieldInfo f in typeof(MainForm).GetFields(All | BindingFlags.DeclaredOnly).Concat(typeof(MainFormBase).GetFields(All | BindingFlags.DeclaredOnly)))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(Form) != null || t.IsAbstract || t.IsArray || t.Name.EndsWith("Mgr") || t.Name.EndsWith("Manager"))
+                    continue;
+                if (t == typeof(string))
+                    f.SetValue(Form, string.Empty);
+                else if (t == typeof(ListBox2Derived))
+                    f.SetValue(Form, new ListBox2Derived(Form));
+                else if (t.GetConstructor(new[] { typeof(string), typeof(bool) }) != null && !t.Namespace.StartsWith("System"))
+                    f.SetValue(Form, Activator.CreateInstance(t, f.Name, true));
+                else if (t.GetConstructor(Type.EmptyTypes) != null && (t == typeof(object) || t.Namespace.StartsWith("System.Collections") || !t.Namespace.StartsWith("System") || t.Namespace.EndsWith("Windows.Forms")))
+                    f.SetValue(Form, Activator.CreateInstance(t));
+            }
+            Set("_logger24274", new XPFCore.Services.Utils.PrefixLoggerDecorator("#24274 : ", new ServiceLocation.Adapters.LoggerAdapter()));
+            Set("_loadCapacity", -1);
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "jobform-" + Guid.NewGuid())).FullName;
+            Db = new DbHelper("Data Source=" + Path.Combine(dir, "mobile.db"), "SQLITE", Path.Combine(dir, "mobile.db"));
+            // the back office's jobs (stubs/BackOffice/data.json), as SynchroConfig.xml's job insertQuery stores them
+            foreach (object[] job in new[] {
+                new object[] { 101, "ORD-101", "LOAD", "<JOB><WELRODEX_ADD_ON><BARCODES>4000001;4000002</BARCODES></WELRODEX_ADD_ON></JOB>", "Main depot", 1, 0 },
+                new object[] { 102, "ORD-102", "UNLOAD", "<JOB><WELRODEX_ADD_ON><BARCODES>4000001</BARCODES></WELRODEX_ADD_ON></JOB>", "Customer yard", 2, 1 },
+                new object[] { 103, "ORD-103", "TANKUP", "<JOB><WELRODEX_ADD_ON/></JOB>", "Fuel station", 3, 0 } })
+                Db.ExecuteNonQuery("INSERT INTO job (job_id, job_cust_id, job_type, job_executed, job_cancelled, job_content, job_latitude, job_longitude, job_startdatetime, job_address_name, job_address_street, job_address_no, job_address_country, job_address_zip, job_address_city, job_status, job_index, job_to_sign) VALUES (?, ?, ?, 0, 0, ?, 50850300, 4351700, ?, ?, '', '', 'BE', '1000', 'Brussels', 'TODO', ?, ?)",
+                    DBTools.GetParameterList(job[0], job[1], job[2], job[3], new DateTime(2024, 5, 2, 7, 0, 0), job[4], job[5], job[6]));
+            XmlDocument config = new XmlDocument();
+            config.Load(Utility.GetEmbeddedResourceStream("MobileCfg_prod.xml"));
+            XmlElement jobManager = config.DocumentElement["jobManager"];
+            if (jobManagerXml != null)
+                jobManager.InnerXml += jobManagerXml;
+            JobMgr = (JobMgr)Activator.CreateInstance(typeof(JobMgr), All, null, new object[] { Db, "UNDEFINED", jobManager }, null);
+            Set("_this", new Screens(Form, GoneTo).GetTransparentProxy());
+            Set("_dbMobile", Db);
+            Set("_pm", new PersistenceMgr("Data Source = " + Path.Combine(dir, "pm.db"), "SQLITE", Path.Combine(dir, "pm.db")));
+            Set("_jobMgrEnabled", true);
+            Call("RegisterServicesBase");
+            Set("_jobMgr", JobMgr);
+            Call("ConfigureSynchro", "MobileCfg_prod.xml");
+            Call("InitDataMessageParameters");
+            foreach (string e in new[] { "JobChanged", "JobAborted", "JobCanceled" })
+            {
+                EventInfo ev = typeof(JobMgr).GetEvent(e);
+                ev.AddEventHandler(JobMgr, Delegate.CreateDelegate(ev.EventHandlerType, Form, typeof(MainFormBase).GetMethod(e, All)));
+            }
+            // InitModuleManager: the process's ModuleMgr, made again for this form
+            var moduleMgr = (CompactModuleManager.ModuleMgr)Activator.CreateInstance(typeof(CompactModuleManager.ModuleMgr), All, null,
+                new object[] { Form, Form.GetMainPanel(), Form.GetJobPanel() }, null);
+            typeof(CompactModuleManager.ModuleMgr).GetField("_moduleMgr", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, moduleMgr);
+            Set("_moduleMgr", moduleMgr);
+            moduleMgr.Setup();
+            // InitMainForm's panels of the modules and submodules
+            Form.InitModules();
+            Call("InitAllSubmodulesBase");
+            JobMgr.EnableJob(Form);
+            Assert.True(OnMain(JobMgr.StartUndefinedJob));
+            Call("FillListBoxTask");
+        }
+
+        /// <summary>Launches a planned job at its drive phase (LaunchLoadJob, LaunchUnloadJob), once the form has handled each change.</summary>
+        public JobBase Launch(int id)
+        {
+            JobBase job = JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == id);
+            Assert.True(OnMain(() => JobMgr.LaunchJob(job, job.GetDrivingPhaseTypeStr(), new JobCategory())));
+            return job;
+        }
+
+        public void Set(string field, object value) => Field(field).SetValue(Form, value);
+        public object Get(string field) => Field(field).GetValue(Form);
+
+        static FieldInfo Field(string name)
+        {
+            for (Type t = typeof(MainForm); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, All | BindingFlags.DeclaredOnly);
+                if (f != null) return f;
+            }
+            throw new MissingFieldException(name);
+        }
+
+        /// <summary>A method of the form (MainForm's or MainFormBase's, the overload taking as many arguments), run on the main thread.</summary>
+        public object Call(string method, params object[] args)
+        {
+            for (Type t = typeof(MainForm); t != null; t = t.BaseType)
+                foreach (MethodInfo m in t.GetMethods(All | BindingFlags.DeclaredOnly).Where(m => m.Name == method && m.GetParameters().Length == args.Length))
+                    if (m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok))
+                        return OnMain(() => m.Invoke(Form, args));
+            throw new MissingMethodException(method);
+        }
+
+        public static T OnMain<T>(Func<T> f)
+        {
+            T result = default(T);
+            Exception error = null;
+            Utility.InvokeOnMainThread(() => { try { result = f(); } catch (Exception e) { error = e is TargetInvocationException ? e.InnerException : e; } });
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+            return result;
+        }
+
+        /// <summary>The content (flattened) of the last message of that category queued with that text, waiting up to 20 s for it.</summary>
+        public string WaitSent(string category, string text)
+        {
+            var queue = (DataMessageList)typeof(ConnectionMgr).GetProperty("MsgsToSend", All).GetValue(ConMgr);
+            string sent = null;
+            SpinWait.SpinUntil(() =>
+            {
+                lock (queue.SyncRoot)
+                    sent = queue.List.Where(m => m.CategoryName == category).Select(m => Flat(m.Content)).LastOrDefault(c => c.Contains(text));
+                return sent != null;
+            }, 20000);
+            lock (queue.SyncRoot)
+                Assert.True(sent != null, "no " + category + " with " + text + " in " + string.Join("\n", queue.List.Select(m => m.CategoryName + " " + Flat(m.Content))));
+            return sent;
+        }
+
+        /// <summary>MainForm's side of MainFormBase (IMainForm): MainForm itself, but for the screen switches.</summary>
+        sealed class Screens : RealProxy
+        {
+            readonly MainForm _form;
+            readonly List<string> _goneTo;
+
+            public Screens(MainForm form, List<string> goneTo) : base(typeof(IMainForm)) { _form = form; _goneTo = goneTo; }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                if (call.MethodName.StartsWith("GoTo"))
+                {
+                    _goneTo.Add(call.MethodName.Substring(4));
+                    return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+                }
+                try { return new ReturnMessage(call.MethodBase.Invoke(_form, call.Args), null, 0, call.LogicalCallContext, call); }
+                catch (TargetInvocationException e) { return new ReturnMessage(e.InnerException, call); }
+            }
+        }
+
+        /// <summary>The driver's answers to the next dialogs, by the button tapped (pbYES, pbNO, pbOK…).</summary>
+        public static void Answer(params string[] buttons)
+        {
+            var answers = new Queue<string>(buttons);
+            CompactFormManager.ConfirmForm.ShowConfirmFormElementNotifier += Tap;
+            void Tap(CompactFormManager.ConfirmFormElement cfe)
+            {
+                string name;
+                lock (answers)
+                {
+                    if (answers.Count == 0) return;
+                    name = answers.Dequeue();
+                    if (answers.Count == 0) CompactFormManager.ConfirmForm.ShowConfirmFormElementNotifier -= Tap;
+                }
+                var button = (System.Windows.Forms.PictureBox)typeof(CompactFormManager.ConfirmFormElement).GetFields(All)
+                    .Select(f => f.GetValue(cfe)).Single(c => (c as System.Windows.Forms.PictureBox)?.Name == name);
+                // tapped once the dialog waits for it (ShowDialog clears the result as it starts)
+                ThreadPool.QueueUserWorkItem(_ => { Thread.Sleep(500); button.Click(button, EventArgs.Empty); });
+            }
+        }
+
+        /// <summary>A message's content as text, its arrays flattened.</summary>
+        public static string Flat(object o) => o is object[] a ? "[" + string.Join("|", a.Select(Flat)) + "]" : Convert.ToString(o);
+
+    }
+}
