@@ -76,7 +76,7 @@ namespace AndroidHost
         }
 
         #region Activities
-        /// <summary>An intent for one of the app's activities starts it; any other is for apps this device doesn't have:
+        /// <summary>An intent for one of the app's activities starts it, an APK goes to the package installer; any other is for apps this device doesn't have:
         /// it is logged, and a caller waiting for a result gets Canceled.</summary>
         internal static void StartActivity(Intent intent, Activity caller, int requestCode)
         {
@@ -84,6 +84,14 @@ namespace AndroidHost
             if (type != null && Package.Declares("activity", type))
             {
                 Post(() => Launch(type));
+                return;
+            }
+            if (intent.Type == "application/vnd.android.package-archive")
+            {
+                // The package installer: it reads the APK and waits for the user to confirm the install (no user here).
+                string path = System.Text.RegularExpressions.Regex.Replace(intent.Data.ToString(), "^(file://|content://[^/]+/root)", "");
+                var apk = Android.Content.PM.PackageManager.Instance.GetPackageArchiveInfo(path, 0);
+                Log.Info("PackageInstaller", "START " + intent + ": install " + (apk == null ? "refused, not a package: " + path : apk.PackageName + " " + apk.VersionName + " (" + apk.VersionCode + ") from " + path + "?"));
                 return;
             }
             Log.Info("ActivityManager", "START " + intent + ": no activity here to show it");

@@ -43,12 +43,14 @@ namespace Android.OS
     public static class Process
     {
         public static int MyPid() => System.Diagnostics.Process.GetCurrentProcess().Id;
-        /// <summary>Killing this process ends the app: its main loop stops. The host process itself (a test run) goes on.</summary>
+        /// <summary>Killing this process ends the app: its main loop stops, and as on Android the call doesn't return
+        /// (the calling thread ends). The host process itself (a test run) goes on.</summary>
         public static void KillProcess(int pid)
         {
             if (pid != MyPid()) return;
             Log.Info("Process", "Sending signal. PID: " + pid + " SIG: 9");
             Looper.MainLooper.Quit();
+            Thread.CurrentThread.Abort();
         }
     }
 
@@ -122,6 +124,7 @@ namespace Android.OS
                     me._queue.RemoveAt(0);
                 }
                 try { next(); }
+                catch (ThreadAbortException) when (me._quit) { Thread.ResetAbort(); return; } // killed (Process.KillProcess)
                 catch (Exception ex)
                 {
                     if (AndroidEnvironment.Raise(ex)) continue;

@@ -15,7 +15,9 @@ namespace AndroidHost
                 Console.Error.WriteLine("Usage: AndroidHost.exe <app assembly>");
                 return 2;
             }
-            return Host.Run(Assembly.LoadFrom(args[0]));
+            int code = Host.Run(Assembly.LoadFrom(args[0]));
+            Environment.Exit(code); // the app's process ends with the app, its other threads with it
+            return code;
         }
     }
 }

@@ -2,6 +2,7 @@
 // CompactDataTransfer.DataClientBase: int32 length + zlib(header + CompactFormatter data)), gives each
 // device serial a stable id, acknowledges messages by GUID, answers ClockSynch_V2 and Synchronize
 // (rows from data.json), pushes commands and messages typed on the console or written to inbox.txt,
+// offers an update (an APK file, "update SERIAL FILE") in the answer to the device's next update request,
 // and serves GET outstanding_checklist_damages over HTTP. Usage: BackOffice [port] [httpPort] [dataFile]
 using System;
 using System.Collections;
@@ -33,6 +34,7 @@ namespace BackOffice
         private static readonly Dictionary<string, List<object[]>> _queues = new Dictionary<string, List<object[]>>();
         private static readonly Dictionary<string, int> _clientSyncIds = new Dictionary<string, int>(); // "serial/code" -> syncId
         private static readonly Dictionary<byte, string> _categories = new Dictionary<byte, string>();
+        private static readonly Dictionary<string, string> _updates = new Dictionary<string, string>(); // serial -> APK offered
         private static string _dataFile;
         private static DateTime _dataTime;
         private static JObject _data;
@@ -61,7 +63,7 @@ namespace BackOffice
             Background(() => { while (true) ServeHttp(http.GetContext()); });
             Background(WatchInbox);
             Log("listening on 127.0.0.1:" + port + ", HTTP on 127.0.0.1:" + httpPort + ", data " + _dataFile);
-            Log("commands: cmd SERIAL CODE [text]  |  msg SERIAL CATEGORY [json content]");
+            Log("commands: cmd SERIAL CODE [text]  |  msg SERIAL CATEGORY [json content]  |  update SERIAL APKFILE");
 
             string line;
             while ((line = Console.ReadLine()) != null)
@@ -96,8 +98,12 @@ namespace BackOffice
             int p = 0;
             string serial = Encoding.ASCII.GetString(req, p + 1, req[p]); // FileHelper.GetBytesFromString
             p += 1 + req[p];
+            int alreadyReceived = -1;
             if (req[p++] == 1)
+            {
+                alreadyReceived = ToInt(req, p);
                 p += 4 + 1 + req[p + 4] + 1 + req[p + 5 + req[p + 4]] + 3; // update request: type, group, name, version
+            }
             p += 2; // first, last
             bool hasStatus = req[p++] == 1, hasArgs = req[p++] == 1;
             p++; // has messages
@@ -140,6 +146,14 @@ namespace BackOffice
             int deviceId = DeviceId(serial);
             lock (_lock)
             {
+                // An update offered to this device goes in the answer to its next update request, in place of the messages.
+                if (alreadyReceived >= 0 && _updates.TryGetValue(serial, out string apk))
+                {
+                    _updates.Remove(serial);
+                    byte[] bytes = File.ReadAllBytes(apk).Skip(alreadyReceived).ToArray();
+                    Log(serial + " < update " + apk + " from byte " + alreadyReceived + ", " + bytes.Length + " bytes");
+                    return Concat(new byte[] { 1 }, IntBytes(4 + bytes.Length), IntBytes(deviceId), new byte[] { 1 }, IntBytes(alreadyReceived), bytes);
+                }
                 _connections[serial] = stream;
                 if (deviceId != -1 && _queues.TryGetValue(serial, out List<object[]> queue))
                 {
@@ -216,8 +230,14 @@ namespace BackOffice
                     object data = w.Length < 4 ? null : code == 0 ? w[3].Select(c => (object)(byte)c).ToArray() : (object)w[3];
                     Push(w[1], code, data);
                 }
+                else if (w.Length == 3 && w[0] == "update")
+                {
+                    lock (_lock)
+                        _updates[w[1]] = Path.GetFullPath(w[2]);
+                    Log(w[1] + " offered update " + w[2]);
+                }
                 else if (line.Trim().Length > 0)
-                    Log("usage: cmd SERIAL CODE [text]  |  msg SERIAL CATEGORY [json content]");
+                    Log("usage: cmd SERIAL CODE [text]  |  msg SERIAL CATEGORY [json content]  |  update SERIAL APKFILE");
             }
             catch (Exception ex)
             {

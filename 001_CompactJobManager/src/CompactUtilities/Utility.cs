@@ -130,16 +130,19 @@ namespace CompactUtilities
         }
 
         /// <summary>
-        /// Runs the action on the main thread and returns when it is done.
+        /// Runs the action on the main thread and returns when it is done (at once when already on it).
         /// </summary>
         public static void InvokeOnMainThread(Action action)
         {
-            Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
+            if (!InvokeRequired)
+                action();
+            else
+                Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
         }
 
         public static object Invoke(Delegate method, params object[] args)
         {
-            return Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult();
+            return !InvokeRequired ? method.DynamicInvoke(args) : Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult();
         }
 
         #endregion
