@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using CrossPlatformModule.Utils.JsApi;
 using JsonLib;
@@ -33,6 +35,32 @@ namespace MobileApp.Tests
 
             Assert.Equal("(function(arg){if(window.__welrodexClientCodeCallBackHandler){window.__welrodexClientCodeCallBackHandler(arg);}})"
                 + "(" + JSONObject.Stringify("{\"callback\":\"cb7\",\"arg\":\"hi!\",\"docGuid\":\"g1\"}") + ")", script);
+        }
+
+        [Fact]
+        public void DialPhoneNumberRaisesTheDialIntentWithTheNumber()
+        {
+            Xamarin.Forms.Forms.Init(null, null);
+            ServiceLocator.Parameters.SetProvider(this);
+            // The main form is the phone manager (MainFormBase.RegisterServicesBase).
+            ServiceLocator.PhoneManager = (MobileProject.MainFormBase)FormatterServices.GetUninitializedObject(typeof(MobileProject.MainFormBase));
+            WebBrowser wb = new WebBrowser();
+            JavascriptApi api = new JavascriptApi(new WebBrowserAdapter(wb), "wbTest");
+            // The host logs each intent it is asked to start (Android.Util.Log, on standard error).
+            TextWriter stderr = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(TextWriter.Synchronized(log));
+            try
+            {
+                wb.CallCS("<call><action>DialPhoneNumber</action><callback>cb1</callback><guid>g1</guid><arg>+32 470 12 34 56</arg></call>");
+                for (int i = 0; i < 50 && !log.ToString().Contains("START Intent"); i++)
+                    System.Threading.Thread.Sleep(100);
+            }
+            finally
+            {
+                Console.SetError(stderr);
+            }
+            Assert.Contains("START Intent { act=android.intent.action.DIAL dat=tel:+32 470 12 34 56 ", log.ToString());
         }
     }
 }
