@@ -86,10 +86,9 @@ namespace CompactUpdateManager
 			return mv.Name == _name && mv.Major == _maj && mv.Minor == _min && mv.Build == _bld;
 		}
 		/// <summary>
-		/// Hides object.ToString instead of overriding it, so a call through an object reference
-		/// does not give "major.minor.build". Name is not included, e.g. 2.1.7.
+		/// "major.minor.build"; Name is not included, e.g. 2.1.7.
 		/// </summary>
-		public string ToString()
+		public override string ToString()
 		{
 			return _maj + "." + _min + "." + _bld;
 		}
