@@ -137,19 +137,19 @@ namespace CompactUtilities
         }
 
         /// <summary>
-        /// Runs the action on the main thread and returns when it is done (at once on the main thread).
+        /// Runs the action on the main thread and returns when it is done (at once when already on it).
         /// </summary>
         public static void InvokeOnMainThread(Action action)
         {
-            if (InvokeRequired)
-                Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
-            else
+            if (!InvokeRequired)
                 action();
+            else
+                Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
         }
 
         public static object Invoke(Delegate method, params object[] args)
         {
-            return InvokeRequired ? Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult() : method.DynamicInvoke(args);
+            return !InvokeRequired ? method.DynamicInvoke(args) : Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult();
         }
 
         #endregion
