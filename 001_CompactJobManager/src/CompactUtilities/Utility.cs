@@ -18,7 +18,7 @@ namespace CompactUtilities
     {
         /// <summary>
         /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes,
-        /// 254 and 255 the job and application event groups).
+        /// 254 the JobEvent group code).
         /// </summary>
         public const byte UNDEFINED_BYTE = 253;
 
