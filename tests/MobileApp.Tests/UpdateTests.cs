@@ -36,6 +36,9 @@ namespace MobileApp.Tests
             {
                 Assert.True(_program.WaitFor(() => _program.BackOffice.ToString().Contains("new device ")), _program.BackOffice.ToString());
                 string serial = Regex.Match(_program.BackOffice.ToString(), @"new device (\S+) ->").Groups[1].Value;
+                // Once the planning has come and its notice is up (no driver logged in): the update's notice then shows
+                // above it and counts down.
+                Assert.True(_program.WaitFor(() => _program.BackOffice.ToString().Contains("> JobEvent")), _program.BackOffice.ToString());
                 _program.Push("update " + serial + " " + apk);
 
                 // Downloaded over the polls, then SetUpdateReady -> InstallUpdate hands the APK to the package installer.
