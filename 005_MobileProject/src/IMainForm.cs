@@ -50,6 +50,18 @@ namespace MobileProject
 		/// </summary>
 		byte GetLoginMgtGroupCode();
 
+		string GetLoadCapactityCategoryName();
+
+		string GetLoadCapactityGroupName();
+
+		byte GetLoadCapactityGroupCode();
+
+		string GetParkingCategoryName();
+
+		string GetParkingGroupName();
+
+		byte GetParkingGroupCode();
+
 		/// <summary>
 		/// Returns the type whose values are passed as Object to ModuleEqualsToCurrent,
 		/// SetCurrentModule and DoInitModule.

@@ -640,6 +640,12 @@ namespace MobileProject
       _logoffCategoryName = _this.GetLogoffCategoryName();
       _loginMgtGroupName = _this.GetLoginMgtGroupName();
       _loginMgtGroupCode = _this.GetLoginMgtGroupCode();
+      _loadCapacityCategoryName = _this.GetLoadCapactityCategoryName();
+      _loadCapacityGrpName = _this.GetLoadCapactityGroupName();
+      _loadCapacityGrpCode = _this.GetLoadCapactityGroupCode();
+      _parkingCategoryName = _this.GetParkingCategoryName();
+      _parkingGrpName = _this.GetParkingGroupName();
+      _parkingGrpCode = _this.GetParkingGroupCode();
 
       // Job category names are read only when the job manager is enabled and stay unset otherwise.
       if (_jobMgrEnabled)

@@ -37,7 +37,8 @@ namespace MobileApp.Tests
         /// <summary>The screens the form went to (MainForm's GoTo* methods, recorded in place of the screen switch).</summary>
         public readonly List<string> GoneTo = new List<string>();
 
-        public JobForm(string jobManagerXml = null)
+        /// <param name="jobManager">changes to the shipped config's jobManager section</param>
+        public JobForm(Action<XmlElement> jobManager = null)
         {
             Xamarin.Forms.Forms.Init(null, null);
             // the form layer as MainFormBase's constructor makes it (InvokableForm, at the shipped screen scale)
@@ -71,10 +72,9 @@ namespace MobileApp.Tests
                     DBTools.GetParameterList(job[0], job[1], job[2], job[3], new DateTime(2024, 5, 2, 7, 0, 0), job[4], job[5], job[6]));
             XmlDocument config = new XmlDocument();
             config.Load(Utility.GetEmbeddedResourceStream("MobileCfg_prod.xml"));
-            XmlElement jobManager = config.DocumentElement["jobManager"];
-            if (jobManagerXml != null)
-                jobManager.InnerXml += jobManagerXml;
-            JobMgr = (JobMgr)Activator.CreateInstance(typeof(JobMgr), All, null, new object[] { Db, "UNDEFINED", jobManager }, null);
+            XmlElement jobManagerNode = config.DocumentElement["jobManager"];
+            jobManager?.Invoke(jobManagerNode);
+            JobMgr = (JobMgr)Activator.CreateInstance(typeof(JobMgr), All, null, new object[] { Db, "UNDEFINED", jobManagerNode }, null);
             Set("_this", new Screens(Form, GoneTo).GetTransparentProxy());
             Set("_dbMobile", Db);
             Set("_pm", new PersistenceMgr("Data Source = " + Path.Combine(dir, "pm.db"), "SQLITE", Path.Combine(dir, "pm.db")));
@@ -102,12 +102,29 @@ namespace MobileApp.Tests
             Call("FillListBoxTask");
         }
 
-        /// <summary>Launches a planned job at its drive phase (LaunchLoadJob, LaunchUnloadJob), once the form has handled each change.</summary>
-        public JobBase Launch(int id)
+        /// <summary>Launches a planned job at that phase, its drive phase by default (LaunchLoadJob, LaunchUnloadJob).</summary>
+        public JobBase Launch(int id, string phase = null)
         {
             JobBase job = JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == id);
-            Assert.True(OnMain(() => JobMgr.LaunchJob(job, job.GetDrivingPhaseTypeStr(), new JobCategory())));
+            Assert.True(OnMain(() => JobMgr.LaunchJob(job, phase ?? job.GetDrivingPhaseTypeStr(), new JobCategory())));
             return job;
+        }
+
+        /// <summary>Whether a dialog with that message is up; the driver dismisses it (pbOK).</summary>
+        public static bool Shown(string message)
+        {
+            var dialogs = (System.Collections.ArrayList)typeof(CompactFormManager.ConfirmForm).GetField("_confirmFormList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var dialog = OnMain(() => dialogs.Cast<CompactFormManager.ConfirmFormElement>().LastOrDefault(d => d.Shown && d.Message.Contains(message)));
+            if (dialog != null)
+                Tap(dialog, "pbOK");
+            return dialog != null;
+        }
+
+        static void Tap(CompactFormManager.ConfirmFormElement cfe, string name)
+        {
+            var button = (System.Windows.Forms.PictureBox)typeof(CompactFormManager.ConfirmFormElement).GetFields(All)
+                .Select(f => f.GetValue(cfe)).Single(c => (c as System.Windows.Forms.PictureBox)?.Name == name);
+            button.Click(button, EventArgs.Empty);
         }
 
         public void Set(string field, object value) => Field(field).SetValue(Form, value);
@@ -183,20 +200,18 @@ namespace MobileApp.Tests
         public static void Answer(params string[] buttons)
         {
             var answers = new Queue<string>(buttons);
-            CompactFormManager.ConfirmForm.ShowConfirmFormElementNotifier += Tap;
-            void Tap(CompactFormManager.ConfirmFormElement cfe)
+            CompactFormManager.ConfirmForm.ShowConfirmFormElementNotifier += Next;
+            void Next(CompactFormManager.ConfirmFormElement cfe)
             {
                 string name;
                 lock (answers)
                 {
                     if (answers.Count == 0) return;
                     name = answers.Dequeue();
-                    if (answers.Count == 0) CompactFormManager.ConfirmForm.ShowConfirmFormElementNotifier -= Tap;
+                    if (answers.Count == 0) CompactFormManager.ConfirmForm.ShowConfirmFormElementNotifier -= Next;
                 }
-                var button = (System.Windows.Forms.PictureBox)typeof(CompactFormManager.ConfirmFormElement).GetFields(All)
-                    .Select(f => f.GetValue(cfe)).Single(c => (c as System.Windows.Forms.PictureBox)?.Name == name);
                 // tapped once the dialog waits for it (ShowDialog clears the result as it starts)
-                ThreadPool.QueueUserWorkItem(_ => { Thread.Sleep(500); button.Click(button, EventArgs.Empty); });
+                ThreadPool.QueueUserWorkItem(_ => { Thread.Sleep(500); Tap(cfe, name); });
             }
         }
 
