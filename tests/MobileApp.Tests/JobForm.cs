@@ -127,7 +127,8 @@ namespace MobileApp.Tests
             button.Click(button, EventArgs.Empty);
         }
 
-        public void Set(string field, object value) => Field(field).SetValue(Form, value);
+        /// <summary>Sets a field of the form on the main thread (after what runs there now).</summary>
+        public void Set(string field, object value) => OnMain(() => { Field(field).SetValue(Form, value); return 0; });
         public object Get(string field) => Field(field).GetValue(Form);
 
         static FieldInfo Field(string name)

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 13: problems, cancelled driving and wrong order reach the back office with their reason.</summary>
+    /// <summary>Job 13: problems, a cancelled drive or job and a wrong order reach the back office with their reason.</summary>
     [Collection("ConnectionMgr")]
     public class ProblemTests
     {
@@ -34,6 +34,27 @@ namespace MobileApp.Tests
             Assert.Contains("NON_BLOCKING_ANOMALY_CODE|LATE", done);
             Assert.Contains("NON_BLOCKING_ANOMALY_DESCRIPTION|Road works", done);
             Assert.Contains("ANOMALY_CODE|CLOSED", done);
+
+            // driving cancelled with its reason: the job is aborted
+            f.Launch(102);
+            f.Set("_selectedCancelDrivingElt", new MobileListElement(3, 7, "ROAD_CLOSED", true, false, false, null));
+            ((TextBox)f.Call("GetTextBoxCancelDrivingOther")).Text = "Bridge closed";
+            JobForm.Answer("pbYES");
+            f.Call("CancelDrivingDone");
+            Assert.Contains("Bridge closed", f.WaitSent("JobDone", "|102|UNLOADING|"));
+
+            // a planned job cancelled with its reason
+            f.Set("_selectedJob", f.JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == 103));
+            f.Set("_selectedCancelPlannedJobElt", new MobileListElement(5, 8, "NOT_NEEDED", true, false, false, null));
+            ((TextBox)f.Call("GetTextBoxCancelPlannedJobDescription")).Text = "Tank full";
+            JobForm.Answer("pbYES");
+            f.Call("CancelPlannedJobDone");
+            Assert.Contains("[NOT_NEEDED] - Tank full", f.WaitSent("JobDone", "|103|TANKING UP|"));
+
+            // a planned job taken out of order, with its reason
+            f.Set("_selectedJob", f.JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == 103));
+            f.Call("ManagePlanningWrongOrder", "NEAREST", "closer first");
+            Assert.Contains("[PLANNING_WRONG_ORDER|NEAREST-closer first|", f.WaitSent("ApplicationEvent", "PLANNING_WRONG_ORDER"));
         }
     }
 }
