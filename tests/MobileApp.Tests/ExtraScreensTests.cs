@@ -24,8 +24,8 @@ namespace MobileApp.Tests
             ((TextBox)f.Call("GetTextBoxTankUpKm")).Text = "123456";
             JobForm.Answer("pbYES");
             f.Call("TankingUpDone");
-            string done = f.WaitSent("JobDone", "|103|TANKING UP|");
-            Assert.Contains("TANKING_UP_ORGANISATION|[SHELL]", done);
+            string done = f.WaitSent("JobDone", "TANKING_UP_ORGANISATION|[SHELL]");
+            Assert.Contains("|103|TANKING UP|", done);
             Assert.Contains("TANKING_UP_KM|123456", done);
             Assert.Contains("TANKING_UP_LITERS|45", done);
 

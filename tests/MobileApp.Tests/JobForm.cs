@@ -4,8 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml;
@@ -34,17 +32,18 @@ namespace MobileApp.Tests
         public readonly DbHelper Db;
         public readonly JobMgr JobMgr;
         public readonly ConnectionMgr ConMgr = LicenceMgrTests.ConnectionManager();
-        /// <summary>The screens the form went to (MainForm's GoTo* methods, recorded in place of the screen switch).</summary>
-        public readonly List<string> GoneTo = new List<string>();
+        readonly HashSet<DataMessage> _queuedBefore;
 
         /// <param name="jobManager">changes to the shipped config's jobManager section</param>
         public JobForm(Action<XmlElement> jobManager = null)
         {
+            lock (Queue.SyncRoot)
+                _queuedBefore = new HashSet<DataMessage>(Queue.List);
             Xamarin.Forms.Forms.Init(null, null);
             // the form layer as MainFormBase's constructor makes it (InvokableForm, at the shipped screen scale)
             typeof(CompactFormManager.InvokableForm).GetConstructor(All, null, new[] { typeof(int) }, null).Invoke(Form, new object[] { 2 });
-            // what the field initializers of MainForm and MainFormBase and MainForm's InitializeCustomComponent make:
-            // controls, lists (the persisted ones named after their field), counters, locks; no manager
+            // what the field initializers of MainForm and MainFormBase make: controls, lists (the persisted ones named
+            // after their field), counters, locks; no manager. Then MainForm's own controls and screens.
             foreach (FieldInfo f in typeof(MainForm).GetFields(All | BindingFlags.DeclaredOnly).Concat(typeof(MainFormBase).GetFields(All | BindingFlags.DeclaredOnly)))
             {
                 Type t = f.FieldType;
@@ -59,6 +58,12 @@ namespace MobileApp.Tests
                 else if (t.GetConstructor(Type.EmptyTypes) != null && (t == typeof(object) || t.Namespace.StartsWith("System.Collections") || !t.Namespace.StartsWith("System") || t.Namespace.EndsWith("Windows.Forms")))
                     f.SetValue(Form, Activator.CreateInstance(t));
             }
+            Set("_jobDetailsHeadBuilder", new CrossPlatformModule.Utils.JsApi.HtmlHeadBuilder("job_detail_head_resources_v3"));
+            Set("_appEventIntegratorJsScript", new CrossPlatformModule.Utils.JsApi.HtmlHeadBuilder("app_event_integrator_resources"));
+            foreach (var p in new[] { new[] { "_planningUpdateHead", "planning_update_head_v2" }, new[] { "_planningUpdateBody", "planning_update_body" },
+                new[] { "_addCustomInfoTemplate", "add_custom_info" }, new[] { "_checkListDoneTemplate", "checklist_done_v2" } })
+                Set(p[0], new CompactUtilities.SynchronizedParameters.SynchedParameter<string>(p[1], Convert.ToString, CompactUtilities.SynchronizedParameters.ParameterType.PROJECT, string.Empty));
+            Form.InitializeCustomComponent();
             Set("_logger24274", new XPFCore.Services.Utils.PrefixLoggerDecorator("#24274 : ", new ServiceLocation.Adapters.LoggerAdapter()));
             Set("_loadCapacity", -1);
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "jobform-" + Guid.NewGuid())).FullName;
@@ -75,7 +80,7 @@ namespace MobileApp.Tests
             XmlElement jobManagerNode = config.DocumentElement["jobManager"];
             jobManager?.Invoke(jobManagerNode);
             JobMgr = (JobMgr)Activator.CreateInstance(typeof(JobMgr), All, null, new object[] { Db, "UNDEFINED", jobManagerNode }, null);
-            Set("_this", new Screens(Form, GoneTo).GetTransparentProxy());
+            Set("_this", Form);
             Set("_dbMobile", Db);
             Set("_pm", new PersistenceMgr("Data Source = " + Path.Combine(dir, "pm.db"), "SQLITE", Path.Combine(dir, "pm.db")));
             Set("_jobMgrEnabled", true);
@@ -88,13 +93,11 @@ namespace MobileApp.Tests
                 EventInfo ev = typeof(JobMgr).GetEvent(e);
                 ev.AddEventHandler(JobMgr, Delegate.CreateDelegate(ev.EventHandlerType, Form, typeof(MainFormBase).GetMethod(e, All)));
             }
-            // InitModuleManager: the process's ModuleMgr, made again for this form
-            var moduleMgr = (CompactModuleManager.ModuleMgr)Activator.CreateInstance(typeof(CompactModuleManager.ModuleMgr), All, null,
-                new object[] { Form, Form.GetMainPanel(), Form.GetJobPanel() }, null);
-            typeof(CompactModuleManager.ModuleMgr).GetField("_moduleMgr", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, moduleMgr);
-            Set("_moduleMgr", moduleMgr);
-            moduleMgr.Setup();
-            // InitMainForm's panels of the modules and submodules
+            // the modules and their panels as InitMainForm makes them, the process's ModuleMgr made again for this form
+            typeof(CompactModuleManager.ModuleMgr).GetField("_moduleMgr", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null,
+                Activator.CreateInstance(typeof(CompactModuleManager.ModuleMgr), All, null, new object[] { Form, Form.GetMainPanel(), Form.GetJobPanel() }, null));
+            Call("InitModuleManager");
+            Call("SetupJobManagerModules");
             Form.InitModules();
             Call("InitAllSubmodulesBase");
             JobMgr.EnableJob(Form);
@@ -160,41 +163,23 @@ namespace MobileApp.Tests
             return result;
         }
 
-        /// <summary>The content (flattened) of the last message of that category queued with that text, waiting up to 20 s for it.</summary>
+        DataMessageList Queue => (DataMessageList)typeof(ConnectionMgr).GetProperty("MsgsToSend", All).GetValue(ConMgr);
+
+        /// <summary>The content (flattened) of the last message of that category that this form queued with that text,
+        /// waiting up to 20 s for it.</summary>
         public string WaitSent(string category, string text)
         {
-            var queue = (DataMessageList)typeof(ConnectionMgr).GetProperty("MsgsToSend", All).GetValue(ConMgr);
+            var queue = Queue;
             string sent = null;
             SpinWait.SpinUntil(() =>
             {
                 lock (queue.SyncRoot)
-                    sent = queue.List.Where(m => m.CategoryName == category).Select(m => Flat(m.Content)).LastOrDefault(c => c.Contains(text));
+                    sent = queue.List.Where(m => m.CategoryName == category && !_queuedBefore.Contains(m)).Select(m => Flat(m.Content)).LastOrDefault(c => c.Contains(text));
                 return sent != null;
             }, 20000);
             lock (queue.SyncRoot)
                 Assert.True(sent != null, "no " + category + " with " + text + " in " + string.Join("\n", queue.List.Select(m => m.CategoryName + " " + Flat(m.Content))));
             return sent;
-        }
-
-        /// <summary>MainForm's side of MainFormBase (IMainForm): MainForm itself, but for the screen switches.</summary>
-        sealed class Screens : RealProxy
-        {
-            readonly MainForm _form;
-            readonly List<string> _goneTo;
-
-            public Screens(MainForm form, List<string> goneTo) : base(typeof(IMainForm)) { _form = form; _goneTo = goneTo; }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                if (call.MethodName.StartsWith("GoTo"))
-                {
-                    _goneTo.Add(call.MethodName.Substring(4));
-                    return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
-                }
-                try { return new ReturnMessage(call.MethodBase.Invoke(_form, call.Args), null, 0, call.LogicalCallContext, call); }
-                catch (TargetInvocationException e) { return new ReturnMessage(e.InnerException, call); }
-            }
         }
 
         /// <summary>The driver's answers to the next dialogs, by the button tapped (pbYES, pbNO, pbOK…).</summary>
@@ -218,6 +203,5 @@ namespace MobileApp.Tests
 
         /// <summary>A message's content as text, its arrays flattened.</summary>
         public static string Flat(object o) => o is object[] a ? "[" + string.Join("|", a.Select(Flat)) + "]" : Convert.ToString(o);
-
     }
 }

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using CompactJobManager;
 using CompactListManager;
+using MobileProject;
 using Xunit;
 
 namespace MobileApp.Tests
@@ -23,17 +24,17 @@ namespace MobileApp.Tests
             f.Set("_selectedProblemElt", new MobileListElement(7, 4, "LATE", false, true, false, null));
             description.Text = "Road works";
             f.Call("ProblemDone");
-            Assert.Equal("LoadingWaitingScreen", f.GoneTo.Last());
+            Assert.Equal(JobSubmodule.LoadingPh2, f.Get("_currentJobSubmodule"));
 
             // a blocking one ends the job once the driver confirms
             f.Set("_selectedProblemElt", new MobileListElement(8, 4, "CLOSED", false, false, false, null));
             description.Text = "";
             JobForm.Answer("pbYES");
             f.Call("ProblemDone");
-            string done = f.WaitSent("JobDone", "|101|LOADING|");
+            string done = f.WaitSent("JobDone", "ANOMALY_CODE|CLOSED");
+            Assert.Contains("|101|LOADING|", done);
             Assert.Contains("NON_BLOCKING_ANOMALY_CODE|LATE", done);
             Assert.Contains("NON_BLOCKING_ANOMALY_DESCRIPTION|Road works", done);
-            Assert.Contains("ANOMALY_CODE|CLOSED", done);
 
             // driving cancelled with its reason: the job is aborted
             f.Launch(102);
@@ -41,7 +42,7 @@ namespace MobileApp.Tests
             ((TextBox)f.Call("GetTextBoxCancelDrivingOther")).Text = "Bridge closed";
             JobForm.Answer("pbYES");
             f.Call("CancelDrivingDone");
-            Assert.Contains("Bridge closed", f.WaitSent("JobDone", "|102|UNLOADING|"));
+            Assert.Contains("|102|UNLOADING|", f.WaitSent("JobDone", "Bridge closed"));
 
             // a planned job cancelled with its reason
             f.Set("_selectedJob", f.JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == 103));
@@ -49,7 +50,7 @@ namespace MobileApp.Tests
             ((TextBox)f.Call("GetTextBoxCancelPlannedJobDescription")).Text = "Tank full";
             JobForm.Answer("pbYES");
             f.Call("CancelPlannedJobDone");
-            Assert.Contains("[NOT_NEEDED] - Tank full", f.WaitSent("JobDone", "|103|TANKING UP|"));
+            Assert.Contains("|103|TANKING UP|", f.WaitSent("JobDone", "[NOT_NEEDED] - Tank full"));
 
             // a planned job taken out of order, with its reason
             f.Set("_selectedJob", f.JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == 103));
