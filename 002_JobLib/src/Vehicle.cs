@@ -1,8 +1,8 @@
 namespace JobLib
 {
 	/// <summary>
-	/// Declares its own Id, Name and Reference, hiding Entity's; values set here are not seen
-	/// through an Entity reference.
+	/// Declares its own Id, Name and Reference, hiding Entity's; only the constructor with id, name
+	/// and reference also sets Entity's, other values set here are not seen through an Entity reference.
 	/// </summary>
 	public class Vehicle : Entity
 	{
@@ -28,7 +28,7 @@ namespace JobLib
 			_reference = reference;
 		}
 		
-		public Vehicle(int id, string name, string reference) 
+		public Vehicle(int id, string name, string reference) : base(id, name, reference, string.Empty, EntityCategory.VEHICLE)
 		{
 			_id = id;
 			_name = name;

@@ -1,77 +1,89 @@
 using System;
-using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
-using System.Xml;
-using CompactJobManager;
-using CompactListManager;
+using System.Threading;
+using System.Windows.Forms;
 using CompactModuleManager;
-using CompactUtilities;
+using CompactProjects.ServiceLocator.Services;
+using MobileProject;
 using OpenNETCF.Windows.Forms;
 using Xunit;
 
 namespace MobileApp.Tests
 {
-    /// <summary>The checklist over the running program's back office (its HTTP API on the port the shipped config names).</summary>
-    [Collection("Program")]
+    /// <summary>Job 10: the checklist of a vehicle, with the back office's outstanding damages, answered and sent.</summary>
+    [Collection("ConnectionMgr")]
     public class CheckListTests
     {
-        public CheckListTests(ProgramFixture program)
-        {
-            Xamarin.Forms.Forms.Init(null, null);
-        }
+        const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         [Fact]
-        public void ItemsAreAnsweredOverTheOutstandingDamagesAndGiveTheResult()
+        public void ItemsAreAnsweredOverTheOutstandingDamagesAndTheResultIsSent()
         {
-            var user = new ModuleUser();
-            // the CHECKLIST group of stubs/BackOffice/data.json, and its translation
-            user.Answers["GetMobileList"] = a => new MobileList { new MobileListElement(1, 1, "MIRROR", false, false, false, null),
-                new MobileListElement(2, 1, "TYRES", true, false, false, null), new MobileListElement(3, 1, "LIGHTS", false, false, false, null) };
-            user.Answers["Translate"] = a => (string)a[0] == "DAMAGED_REPORT" ? "Damage already reported" : a[0];
-            var module = new CheckListStopModule(user.Proxy, "CHECKLIST");
-            module.ConfigureModule(CheckListConfig());
-            bool done = false;
-            module.Exit = () => done = module.ExitReason == StopModule.ExitReasonEnum.DONE;
-            ((IMobileListModule)module).GetMobileList();
-            ((IFillListBoxModule)module).FillListBox();
-            module.SetTreatedEntity("1-ABC-123", "Vehicle");
-            module.Setup(false);
+            // the back office's HTTP API: the shipped config's (the back-office stand-in's port), here a stand-in of this test's own
+            ServerApiService api = ServerApiService.Instance;
+            Assert.Equal(new Uri("http://127.0.0.1:5556/"), Field<Uri>(api, "_baseAddress"));
+            int port = LicenceMgrTests.FreePort();
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackOffice.exe");
+            var backOffice = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + LicenceMgrTests.FreePort() + " " + port)
+                { WorkingDirectory = Path.GetTempPath(), UseShellExecute = false, RedirectStandardOutput = true });
+            try
+            {
+                backOffice.StandardOutput.ReadLine();
+                typeof(ServerApiService).GetField("_baseAddress", All).SetValue(api, new Uri("http://127.0.0.1:" + port + "/"));
+                var f = new JobForm();
 
-            module.Init(false);
+                // from the stops menu: the vehicle is identified first
+                f.Call("LaunchCheckList", false);
+                Assert.Equal(JobSubmodule.EntityId, f.Get("_currentJobSubmodule"));
+                object idView = Field<object>(((dynamic)f.Get("_moduleMgr")).EntityIdModule.Instance, "_view");
+                Field<TextBox>(idView, "_tbId").Text = "1-ABC-123";
+                Raise(idView, "OnForward");
 
-            var list = (ListBox2Derived)typeof(CheckListStopModule).GetField("lbCheckList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(module);
-            Assert.Equal(new[] { "Damage already reported", "", "" }, new[] { list.Items[0].SecondaryText, list.Items[1].SecondaryText, list.Items[2].SecondaryText });
+                // its checklist: the mirror already reported damaged
+                Assert.Equal(JobSubmodule.CheckList, f.Get("_currentJobSubmodule"));
+                var module = (CheckListStopModule)f.Call("get_CheckListStopModule");
+                var list = Field<ListBox2Derived>(module, "lbCheckList");
+                Assert.Equal(new[] { "[DAMAGED_REPORT]", "", "" }, list.Items.Cast<ListItemDerived>().Select(i => i.SecondaryText));
+
+                // the mirror not OK (a second tap, confirmed, described), the others OK; forward needs every item answered
+                Tap(list, 0);
+                Tap(list, 1);
+                Forward(module);
+                Assert.True(JobForm.Shown("CheckListNotAllChecked"));
+                JobForm.Answer("pbYES");
+                Tap(list, 0);
+                Assert.True(SpinWait.SpinUntil(() => Field<bool>(module, "_viewSwitch"), 10000));
+                object details = Field<object>(Field<object>(module, "_logicModule"), "_view");
+                Field<TextBox>(details, "_tbAddInfo").Text = "Cracked glass";
+                Raise(details, "OnForward");
+                Tap(list, 2);
+                JobForm.Answer("pbYES");
+                Forward(module);
+                string done = f.WaitSent("JobDone", "CHECKLIST_V3");
+                Assert.Contains("<CHECK><ITEM_CODE>MIRROR</ITEM_CODE><STATUS>NOT_OK</STATUS><DESCRIPTION>Cracked glass</DESCRIPTION>", done);
+                Assert.Contains("<CHECK><ITEM_CODE>TYRES</ITEM_CODE><STATUS>OK</STATUS></CHECK>", done);
+                Assert.Contains("<ENTITY><ID_STRING>1-ABC-123</ID_STRING><ID_KIND>VEHICLE_BY_REF</ID_KIND></ENTITY>", done);
+            }
+            finally
+            {
+                backOffice.Kill();
+            }
         }
 
-        internal static CheckListConfig CheckListConfig()
+        static T Field<T>(object o, string name)
         {
-            var config = new XmlDocument();
-            config.Load(Utility.GetEmbeddedResourceStream("MobileCfg_prod.xml"));
-            XmlNode jobManager = config.DocumentElement["jobManager"];
-            return JobManagerConfig.GetConfig(jobManager).CheckListConfig;
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(name, All | BindingFlags.DeclaredOnly) is FieldInfo f) return (T)f.GetValue(o);
+            throw new MissingFieldException(name);
         }
-    }
 
-    /// <summary>The main form's side of a module (ModuleBase.IUser, IModulable), answering from Answers and recording the calls.</summary>
-    sealed class ModuleUser : RealProxy
-    {
-        public readonly Dictionary<string, Func<object[], object>> Answers = new Dictionary<string, Func<object[], object>>();
-        public readonly List<string> Calls = new List<string>();
+        static void Raise(object view, string e) => JobForm.OnMain(() => { ((Action)Field<Delegate>(view, e)).Invoke(); return 0; });
 
-        public ModuleUser() : base(typeof(IModulable)) { }
+        static void Tap(ListBox2Derived list, int row) => JobForm.OnMain(() => { list.SelectedIndex = row; list.Click(list, EventArgs.Empty); return 0; });
 
-        public IModulable Proxy => (IModulable)GetTransparentProxy();
-
-        public override IMessage Invoke(IMessage msg)
-        {
-            var call = (IMethodCallMessage)msg;
-            Calls.Add(call.MethodName);
-            Type type = ((MethodInfo)call.MethodBase).ReturnType;
-            object result = Answers.TryGetValue(call.MethodName, out var answer) ? answer(call.Args)
-                : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
-            return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-        }
+        static void Forward(CheckListStopModule module) => JobForm.OnMain(() => { var p = Field<PictureBox>(module, "pbCheckListFwd"); p.Click(p, EventArgs.Empty); return 0; });
     }
 }

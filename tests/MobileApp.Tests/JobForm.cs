@@ -47,7 +47,7 @@ namespace MobileApp.Tests
             foreach (FieldInfo f in typeof(MainForm).GetFields(All | BindingFlags.DeclaredOnly).Concat(typeof(MainFormBase).GetFields(All | BindingFlags.DeclaredOnly)))
             {
                 Type t = f.FieldType;
-                if (f.GetValue(Form) != null || t.IsAbstract || t.IsArray || t.Name.EndsWith("Mgr") || t.Name.EndsWith("Manager"))
+                if (f.GetValue(Form) != null || t.IsAbstract || t.IsArray || t.Name.EndsWith("Mgr") || t.Name.EndsWith("Manager") || f.Name == "_currentCheckListJobSubmodule")
                     continue;
                 if (t == typeof(string))
                     f.SetValue(Form, string.Empty);
@@ -82,8 +82,16 @@ namespace MobileApp.Tests
             JobMgr = (JobMgr)Activator.CreateInstance(typeof(JobMgr), All, null, new object[] { Db, "UNDEFINED", jobManagerNode }, null);
             Set("_this", Form);
             Set("_dbMobile", Db);
+            Call("InitListMgr");
+            // the back office's CHECKLIST list and vehicle 1
+            Db.ExecuteNonQuery("INSERT INTO mobile_list_group (mlg_id, mlg_code) VALUES (1, 'CHECKLIST')");
+            foreach (object[] item in new[] { new object[] { 1, "MIRROR", 0, 1 }, new object[] { 2, "TYRES", 1, 2 }, new object[] { 3, "LIGHTS", 0, 3 } })
+                Db.ExecuteNonQuery("INSERT INTO mobile_list (ml_id, ml_grp_id, ml_code, ml_need_description, ml_param1, ml_index, ml_param2, ml_hint_code) VALUES (?, 1, ?, ?, 0, ?, 0, NULL)",
+                    DBTools.GetParameterList(item[0], item[1], item[2], item[3]));
+            Db.ExecuteNonQuery("INSERT INTO vehicle (v_id, v_name, v_reference) VALUES (1, 'Truck 1', '1-ABC-123')");
             Set("_pm", new PersistenceMgr("Data Source = " + Path.Combine(dir, "pm.db"), "SQLITE", Path.Combine(dir, "pm.db")));
             Set("_jobMgrEnabled", true);
+            Set("_posMgr", OnMain(CompactPositionManager.PositionMgr.GetAndroidPositionMgr));
             Call("RegisterServicesBase");
             Set("_jobMgr", JobMgr);
             Call("ConfigureSynchro", "MobileCfg_prod.xml");
@@ -100,6 +108,8 @@ namespace MobileApp.Tests
             Call("SetupJobManagerModules");
             Form.InitModules();
             Call("InitAllSubmodulesBase");
+            Call("InitMobileList");
+            Call("SetDrawModeBase");
             JobMgr.EnableJob(Form);
             Assert.True(OnMain(JobMgr.StartUndefinedJob));
             Call("FillListBoxTask");

@@ -261,7 +261,9 @@ namespace MobileProject
                 case Phase.PhaseType.OTHER: return JobSubmodule.Other;
                 case Phase.PhaseType.POLICECUSTOMS: return JobSubmodule.PoliceCustoms;
                 case Phase.PhaseType.BREAKDOWN: return JobSubmodule.Breakdown;
-                case Phase.PhaseType.CHECKLIST: return CurrentCheckListJobSubmoduleBase != null ? (JobSubmodule)CurrentCheckListJobSubmoduleBase : JobSubmodule.CheckList;
+                // with an entity to check, it is identified first (OnStopDone hands it on to the check list)
+                case Phase.PhaseType.CHECKLIST: return CurrentCheckListJobSubmoduleBase != null ? (JobSubmodule)CurrentCheckListJobSubmoduleBase
+                    : JobMgrConfig.CheckListEntityEnabled ? JobSubmodule.EntityId : JobSubmodule.CheckList;
                 default: return JobSubmodule.None;
             }
         }
