@@ -18,6 +18,8 @@ using Xunit;
 namespace MobileApp.Tests
 {
     // The main form is the parameters provider; this one has no parameter set, so defaults apply.
+    // Not beside the job form tests, which set the same services, dialogs and main form.
+    [Collection("ConnectionMgr")]
     public class JavascriptApiTests : IParametersProvider
     {
         public string GetProjectParameterString(string key) { return null; }
