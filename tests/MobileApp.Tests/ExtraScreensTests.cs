@@ -12,7 +12,7 @@ namespace MobileApp.Tests
         [Fact]
         public void TheValuesEnteredAreCheckedAndSent()
         {
-            var f = new JobForm(jobManager => jobManager["extraScreens"].SetAttribute("parking", "true"));
+            var f = new JobForm(config => config["jobManager"]["extraScreens"].SetAttribute("parking", "true"));
 
             // tanking up at a station that asks for km and litres: the km must be a number
             f.Launch(103, "TANKUP");

@@ -34,8 +34,8 @@ namespace MobileApp.Tests
         public readonly ConnectionMgr ConMgr = LicenceMgrTests.ConnectionManager();
         readonly HashSet<DataMessage> _queuedBefore;
 
-        /// <param name="jobManager">changes to the shipped config's jobManager section</param>
-        public JobForm(Action<XmlElement> jobManager = null)
+        /// <param name="changes">changes to the shipped config</param>
+        public JobForm(Action<XmlElement> changes = null)
         {
             lock (Queue.SyncRoot)
                 _queuedBefore = new HashSet<DataMessage>(Queue.List);
@@ -77,9 +77,8 @@ namespace MobileApp.Tests
                     DBTools.GetParameterList(job[0], job[1], job[2], job[3], new DateTime(2024, 5, 2, 7, 0, 0), job[4], job[5], job[6]));
             XmlDocument config = new XmlDocument();
             config.Load(Utility.GetEmbeddedResourceStream("MobileCfg_prod.xml"));
-            XmlElement jobManagerNode = config.DocumentElement["jobManager"];
-            jobManager?.Invoke(jobManagerNode);
-            JobMgr = (JobMgr)Activator.CreateInstance(typeof(JobMgr), All, null, new object[] { Db, "UNDEFINED", jobManagerNode }, null);
+            changes?.Invoke(config.DocumentElement);
+            JobMgr = (JobMgr)Activator.CreateInstance(typeof(JobMgr), All, null, new object[] { Db, "UNDEFINED", config.DocumentElement["jobManager"] }, null);
             Set("_this", Form);
             Set("_dbMobile", Db);
             Call("InitListMgr");
@@ -89,8 +88,10 @@ namespace MobileApp.Tests
                 Db.ExecuteNonQuery("INSERT INTO mobile_list (ml_id, ml_grp_id, ml_code, ml_need_description, ml_param1, ml_index, ml_param2, ml_hint_code) VALUES (?, 1, ?, ?, 0, ?, 0, NULL)",
                     DBTools.GetParameterList(item[0], item[1], item[2], item[3]));
             Db.ExecuteNonQuery("INSERT INTO vehicle (v_id, v_name, v_reference) VALUES (1, 'Truck 1', '1-ABC-123')");
+            Db.ExecuteNonQuery("INSERT INTO trailer (trl_id, trl_name, trl_reference, trl_barcode) VALUES (1, 'Trailer 1', 'T-001', '8712345000011')");
             Set("_pm", new PersistenceMgr("Data Source = " + Path.Combine(dir, "pm.db"), "SQLITE", Path.Combine(dir, "pm.db")));
             Set("_jobMgrEnabled", true);
+            Set("_productConfig", CompactModuleManager.ProductConfig.GetConfig(config.DocumentElement["product_config"]));
             Set("_posMgr", OnMain(CompactPositionManager.PositionMgr.GetAndroidPositionMgr));
             Call("RegisterServicesBase");
             Set("_jobMgr", JobMgr);
