@@ -84,6 +84,7 @@ namespace Android.Content
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent SetDataAndType(Uri data, string type) { Data = data; Type = type; return this; }
         public Intent PutExtra(string name, IParcelable value) { _extras[name] = value; return this; }
+        internal object GetExtra(string name) => _extras.TryGetValue(name, out object value) ? value : null;
         public override string ToString() => "Intent { act=" + Action + " dat=" + Data + " typ=" + Type + " flg=0x" + ((int)Flags).ToString("x") + " cmp=" + Component?.ClassName + " }";
     }
 
@@ -125,11 +126,12 @@ namespace Android.Content.PM
     {
         internal static readonly PackageManager Instance = new PackageManager();
 
-        /// <summary>Only this app's own activities are installed here, so an implicit intent (camera, maps…) finds none.</summary>
+        /// <summary>This app's own activities and the camera are installed here, so another implicit intent (maps…) finds none.</summary>
         public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)
         {
             var found = new List<ResolveInfo>();
-            if (intent.Component != null && Host.Package.Declares("activity", intent.Component.Type)) found.Add(new ResolveInfo());
+            if (intent.Component != null && Host.Package.Declares("activity", intent.Component.Type) || intent.Action == Android.Provider.MediaStore.ActionImageCapture)
+                found.Add(new ResolveInfo());
             return found;
         }
 

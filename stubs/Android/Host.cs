@@ -1,7 +1,7 @@
 // Stand-in for the Android host: the Android system's side for the one app it runs. It reads the app's
 // manifest and resource values (embedded in the app assembly, as in an APK), starts the launcher activity,
 // creates the services, keeps the device's folders and system services.
-// Settings: ANDROID_HOST_ROOT (the device's storage; default <temp>/android-host), ANDROID_HOST_GPS (see LocationManager).
+// A camera answers picture requests. Settings: ANDROID_HOST_ROOT (the device's storage; default <temp>/android-host), ANDROID_HOST_GPS (see LocationManager).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -92,6 +92,15 @@ namespace AndroidHost
                 string path = System.Text.RegularExpressions.Regex.Replace(intent.Data.ToString(), "^(file://|content://[^/]+/root)", "");
                 var apk = Android.Content.PM.PackageManager.Instance.GetPackageArchiveInfo(path, 0);
                 Log.Info("PackageInstaller", "START " + intent + ": install " + (apk == null ? "refused, not a package: " + path : apk.PackageName + " " + apk.VersionName + " (" + apk.VersionCode + ") from " + path + "?"));
+                return;
+            }
+            if (intent.Action == Android.Provider.MediaStore.ActionImageCapture)
+            {
+                // The camera: it takes a picture (a small JPEG) into the file the caller names and answers OK.
+                string picture = System.Text.RegularExpressions.Regex.Replace(intent.GetExtra(Android.Provider.MediaStore.ExtraOutput).ToString(), "^(file://|content://[^/]+/root)", "");
+                File.WriteAllBytes(picture, Convert.FromBase64String("/9j/4AAQSkZJRgABAQEASABIAAD/2wBDAP//////////////////////////////////////////////////////////////////////////////////////wgALCAABAAEBAREA/8QAFBABAAAAAAAAAAAAAAAAAAAAAP/aAAgBAQABPxA="));
+                Log.Info("Camera", "picture taken: " + picture);
+                if (caller != null && requestCode >= 0) Post(() => caller.DeliverResult(requestCode, Result.Ok, null));
                 return;
             }
             Log.Info("ActivityManager", "START " + intent + ": no activity here to show it");

@@ -213,6 +213,6 @@ namespace MobileApp.Tests
         }
 
         /// <summary>A message's content as text, its arrays flattened.</summary>
-        public static string Flat(object o) => o is object[] a ? "[" + string.Join("|", a.Select(Flat)) + "]" : Convert.ToString(o);
+        public static string Flat(object o) => o is object[] a ? "[" + string.Join("|", a.Select(Flat)) + "]" : o is byte[] b ? "byte[" + b.Length + "]" : Convert.ToString(o);
     }
 }
