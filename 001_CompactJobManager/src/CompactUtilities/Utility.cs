@@ -17,9 +17,10 @@ namespace CompactUtilities
     public static partial class Utility
     {
         /// <summary>
-        /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes).
+        /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes,
+        /// 254 the JobEvent group code).
         /// </summary>
-        public const byte UNDEFINED_BYTE = 254;
+        public const byte UNDEFINED_BYTE = 253;
 
         private const string _keyboardIcon = "CompactProjects.Resources.drawable." + nameof(ToolbarIcons.Keyboard) + ".png";
 
@@ -134,11 +135,14 @@ namespace CompactUtilities
         /// </summary>
         public static void InvokeOnMainThread(Action action)
         {
+            // On the main thread the posted action would wait behind the caller forever.
+            if (!InvokeRequired) { action(); return; }
             Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
         }
 
         public static object Invoke(Delegate method, params object[] args)
         {
+            if (!InvokeRequired) return method.DynamicInvoke(args);
             return Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult();
         }
 
