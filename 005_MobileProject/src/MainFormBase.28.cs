@@ -241,6 +241,9 @@ namespace MobileProject
 				TrailerRef = SelectedTrailer.Reference;
 			}
 			SendLogin(DriverId, VehicleId, TrailerId, TrailerRef, Km);
+			// The first login starts the undefined job that the start recovers while logged in.
+			if (_jobMgrEnabled && CurrentJobBase == null)
+				JobMgr.StartUndefinedJob();
 			ComingFromLogin = true;
 			PlaySound(SoundManager.Sound.SUCCESS);
 			ApplicationStarted();

@@ -1,0 +1,125 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Android.OS;
+using CompactDataTransfer;
+using MobileProject;
+using ServiceLocation;
+using Xunit;
+using Process = System.Diagnostics.Process;
+
+namespace MobileApp.Tests
+{
+    /// <summary>
+    /// The program started in-process as start.sh starts it (MainActivity on the Android host stand-in), in an application
+    /// domain of its own (its singletons apart from the other tests'), with a back-office stand-in of its own: its data
+    /// client is pointed at that stand-in's port once made, before it first connects (the program of the "Program"
+    /// collection holds the shipped port). The licence is refused (or its service is not there), so the program is
+    /// locked; the tests of the jobs behind that lock call its code.
+    /// </summary>
+    public sealed class InProcessProgram : IDisposable
+    {
+        public readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "inprocess-" + Guid.NewGuid())).FullName;
+        public readonly StringBuilder BackOffice = new StringBuilder();
+        readonly Process _backOffice;
+        readonly AppDomain _domain = AppDomain.CreateDomain("program", null, AppDomain.CurrentDomain.SetupInformation);
+
+        public InProcessProgram()
+        {
+            int port = LicenceMgrTests.FreePort();
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackOffice.exe");
+            _backOffice = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " " + LicenceMgrTests.FreePort())
+            { WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true });
+            _backOffice.OutputDataReceived += (s, e) => { lock (BackOffice) BackOffice.AppendLine(e.Data); };
+            _backOffice.BeginOutputReadLine();
+            Assert.True(WaitFor(() => BackOffice.ToString().Contains("listening"), 30));
+            _domain.SetData("root", Path.Combine(Dir, "device"));
+            _domain.SetData("port", port);
+            _domain.DoCallBack(Start);
+            // Synchronised from the back office: drivers, vehicles, parameters, jobs.
+            Assert.True(WaitFor(() => BackOffice.ToString().Contains("SYN_DONE")), BackOffice.ToString());
+        }
+
+        static void Start()
+        {
+            string root = (string)AppDomain.CurrentDomain.GetData("root");
+            System.Environment.SetEnvironmentVariable("ANDROID_HOST_ROOT", root);
+            new Thread(() => AndroidHost.Host.Run(typeof(MainForm).Assembly)) { IsBackground = true }.Start();
+            Assert.True(SpinWait.SpinUntil(() => { try { return DataClient.GetDataClient() != null; } catch (ApplicationException) { return false; } }, 60000));
+            typeof(SocketClient).GetField("_port", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(DataClient.GetDataClient(), AppDomain.CurrentDomain.GetData("port"));
+            Assert.True(SpinWait.SpinUntil(() => Form != null && Form.MainBinder != null && Form.MainBinder.IsServiceLoaded, 120000));
+        }
+
+        /// <summary>The program's main form (in its domain).</summary>
+        public static MainForm Form => (MainForm)ServiceLocator.InvokableForm;
+
+        /// <summary>Runs body in the program's domain, on its main thread.</summary>
+        public void Run(Action body)
+        {
+            _domain.SetData("body", body);
+            _domain.DoCallBack(RunBody);
+            string error = (string)_domain.GetData("error");
+            Assert.True(error == null, error);
+        }
+
+        static void RunBody()
+        {
+            var body = (Action)AppDomain.CurrentDomain.GetData("body");
+            string error = null;
+            var done = new ManualResetEvent(false);
+            new Handler(Looper.MainLooper).Post(() =>
+            {
+                try { body(); }
+                catch (Exception e) { error = e.ToString(); }
+                done.Set();
+            });
+            done.WaitOne();
+            AppDomain.CurrentDomain.SetData("error", error);
+        }
+
+        /// <summary>A field or property of the program's object, by name, as its own code reads it.</summary>
+        public static T Get<T>(object o, string name)
+        {
+            for (Type t = o as Type ?? o.GetType(); t != null; t = t.BaseType)
+            {
+                BindingFlags all = (o is Type ? BindingFlags.Static : BindingFlags.Instance) | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                FieldInfo f = t.GetField(name, all);
+                if (f != null) return (T)f.GetValue(o is Type ? null : o);
+                PropertyInfo p = t.GetProperty(name, all);
+                if (p != null) return (T)p.GetValue(o is Type ? null : o);
+            }
+            throw new MissingMemberException(o.GetType().Name, name);
+        }
+
+        /// <summary>The driver's tap on a button or picture of the program.</summary>
+        public static void Tap(object o, string name)
+        {
+            object control = Get<object>(o, name);
+            if (control is System.Windows.Forms.PictureBox picture)
+                picture.OnTap(null);
+            else
+                ((Xamarin.Forms.IButtonController)control).SendClicked();
+        }
+
+        /// <summary>The web view of a page of the program (its JavascriptApi).</summary>
+        public static System.Windows.Forms.WebBrowser Browser(object javascriptApi) => Get<System.Windows.Forms.WebBrowser>(Get<object>(javascriptApi, "_wb"), "_wb");
+
+        public bool WaitFor(Func<bool> condition, int seconds = 60)
+        {
+            for (int i = 0; i < seconds * 10 && !condition(); i++)
+                Thread.Sleep(100);
+            return condition();
+        }
+
+        public void Dispose()
+        {
+            _backOffice.Kill();
+        }
+    }
+
+    [CollectionDefinition("InProcessProgram")]
+    public class InProcessProgramCollection : ICollectionFixture<InProcessProgram> { }
+}

@@ -1,0 +1,189 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using CompactFormManager;
+using CompactJobManager;
+using CompactModuleManager;
+using MobileProject;
+using OpenNETCF.Windows.Forms;
+using Xunit;
+using static MobileApp.Tests.InProcessProgram;
+
+namespace MobileApp.Tests
+{
+    /// <summary>The jobs behind the licence lock, done on the in-process program as the driver does them; the back office's
+    /// log shows what reached it.</summary>
+    [Collection("InProcessProgram")]
+    public class JobsBehindTheLicenceTests
+    {
+        readonly InProcessProgram _p;
+
+        public JobsBehindTheLicenceTests(InProcessProgram p)
+        {
+            _p = p;
+            // lets the program finish what the test before started (a picture also takes one tap per half second)
+            Thread.Sleep(1000);
+        }
+
+        [Fact]
+        public void ASyncedDriverLogsInWithVehicleTrailerAndKmAWrongCodeIsRefusedLogOffIsSent()
+        {
+            _p.Run(() =>
+            {
+                Tap(Form, "bStartingScreenLogin");
+                var login = Get<LoginModule>(Form, "_loginModule");
+                login.TbLoginDriver.Text = "john";
+                login.TbLoginDriverPasswd.Text = "0000";
+                login.TbLoginVehicle.Text = "1-ABC-123";
+                login.TbLoginTrailer.Text = "T-001";
+                Tap(login, "pbLoginFwd");
+                Assert.False(Get<bool>(Form, "IsLogged"));
+            });
+            Thread.Sleep(600); // the forward picture takes one tap per half second
+            _p.Run(() =>
+            {
+                Get<LoginModule>(Form, "_loginModule").TbLoginDriverPasswd.Text = "1234";
+                Tap(Get<LoginModule>(Form, "_loginModule"), "pbLoginFwd");
+                var km = Get<VehicleKmModule>(Form, "_vehicleKmModule");
+                km.TbVehicleKm.Text = "123456";
+                Tap(km, "pbVehicleKmFwd");
+                Assert.True(Get<bool>(Form, "IsLogged"));
+                // before the licence check that follows every start of the application logs the driver off
+                Tap(Form, "bLogoff");
+                Assert.False(Get<bool>(Form, "IsLogged"));
+            });
+
+            // driver, vehicle, trailer id and reference, km
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> LogOff_V3 \\[\"\\w+\", \\[1, 1, 1, \"T-001\", ")), _p.BackOffice.ToString());
+            // the refused code sent nothing
+            Assert.Single(Regex.Matches(_p.BackOffice.ToString(), "> Login_V5 \\[\"\\w+\", \\[1, 1, 1, \"T-001\", 123456, ").Cast<Match>());
+        }
+
+        [Fact]
+        public void TheBackOfficesJobsLandInTheJobTableAndThePlanningIsAcknowledged()
+        {
+            Assert.True(_p.WaitFor(() => _p.BackOffice.ToString().Contains("> JobEvent ")), _p.BackOffice.ToString());
+            Assert.Matches("> JobEvent \\[\"\\w+\", \\[\"PLANNING_RECEIVED\", [-0-9T:]+, \\[101, 102, 103\\], ", _p.BackOffice.ToString());
+            _p.Run(() => Assert.Equal(3L, Get<DbHelperFwk>(Form, "_dbMobile").ExecuteScalar("SELECT COUNT(*) FROM job WHERE job_id IN (101, 102, 103)")));
+        }
+
+        [Fact]
+        public void ThePlanningListsTheJobsThroughTheSyncedXslAndAJobsDetailsShow()
+        {
+            _p.Run(() =>
+            {
+                LogIn();
+                Tap(Form, "btnMenuPlanning");
+                // planning_head_xsl and planning_body_xsl, the back office's parameters, over the planned jobs' list
+                string page = Html(PlanningPage());
+                Assert.Contains("<title>Planning</title>", page);
+                var planned = Get<JobList>(Form, "PlannedJobs").Cast<JobBase>().Select(j => j.Id).ToList();
+                var rows = Get<ListBox2Derived>(Form, "lbPlanning").Items.Cast<ListItemDerived>().Select(i => i.Text.GetHashCode()).ToList();
+                Assert.Subset(new HashSet<int>(planned), new HashSet<int> { 102, 103 });
+                Assert.Equal(rows, Regex.Matches(page, "<li id=\"(-?\\d+)\">").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)));
+                // the page's script sends the id of the row tapped
+                PlanningPage().CallCS("<call><action>ItemSelected</action><arg>" + rows[planned.IndexOf(102)] + "</arg><callback>cb1</callback><guid>g1</guid></call>");
+            });
+            Thread.Sleep(1000);
+            _p.Run(() =>
+            {
+                Assert.Equal(102, Get<JobBase>(Form, "SelectedJobBase").Id);
+                Assert.Equal(JobSubmodule.DetailsPlanning, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                string details = Html(Get<object>(Form, "wbPlanningDetails"));
+                Assert.Contains("Industrieweg, 5", details);
+                Assert.Contains("1800 - Vilvoorde", details);
+            });
+        }
+
+        [Fact]
+        public void APlannedJobRunsThroughDriveWaitAndLoadToDoneAndEachStepIsSent()
+        {
+            _p.Run(LogIn);
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                LogIn();
+                Tap(Form, "btnMenuPlanning");
+                var planning = Get<ListBox2Derived>(Form, "lbPlanning");
+                planning.SelectedIndex = planning.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("Main depot"));
+                planning.Click(planning, System.EventArgs.Empty);
+                Form.OnForwardCommand(); // details: start the job
+                Assert.Equal("101 DRIVE", Current());
+                Form.OnForwardCommand(); // arrived: loading or waiting?
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("msgLoadOrWaiting", "pbNO"));
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                Assert.Equal("101 WAITLOADUNLOAD", Current());
+                Form.OnForwardCommand();
+                Assert.Equal("101 LOAD", Current());
+                Form.OnForwardCommand(); // loaded: finish the job?
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("FinishJob", "pbYES"));
+
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 101, \"LOADING\""), 30), _p.BackOffice.ToString());
+            string log = _p.BackOffice.ToString();
+            foreach (string phase in new[] { "DRIVE", "WAITLOADUNLOAD", "LOAD" })
+                Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[101, \"LOADING\", \"" + phase + "\", ", log);
+            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+        }
+
+        [Fact]
+        public void ARestStopStartsEndsAndIsSent()
+        {
+            _p.Run(LogIn);
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                LogIn();
+                Tap(Form, "btnMenuStop");
+                var rest = ((Xamarin.Forms.StackLayout)((Xamarin.Forms.ScrollView)Get<System.Windows.Forms.Panel>(Form, "pnStops").Content).Content).Children
+                    .OfType<System.Windows.Forms.Button>().Single(b => b.Text.Contains("REST"));
+                ((Xamarin.Forms.IButtonController)rest).SendClicked();
+                Assert.Equal("-1 REST", Current());
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Tap(Get<StopModule>(Form, "StopModule"), "bStopDone"));
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("FinishJob", "pbYES"));
+
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, -1, \"RESTING\""), 30), _p.BackOffice.ToString());
+            Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[-1, \"RESTING\", \"REST\", [-0-9T:]+, \"CURRENT\"", _p.BackOffice.ToString());
+            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+        }
+
+        /// <summary>The driver logs in (john, Truck 1, no trailer, no km). The licence check that follows each start of the
+        /// application logs him off again once the main thread is free; until then the app's screens are not locked.</summary>
+        static void LogIn()
+        {
+            Tap(Form, "bStartingScreenLogin");
+            var login = Get<LoginModule>(Form, "_loginModule");
+            login.TbLoginDriver.Text = "john";
+            login.TbLoginDriverPasswd.Text = "1234";
+            login.TbLoginVehicle.Text = "1-ABC-123";
+            login.TbLoginTrailer.Text = "";
+            Tap(login, "pbLoginFwd");
+            Get<VehicleKmModule>(Form, "_vehicleKmModule").TbVehicleKm.Text = "";
+            Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmFwd");
+            Assert.True(Get<bool>(Form, "IsLogged"));
+        }
+
+        static string Current() => Get<JobBase>(Form, "CurrentJobBase").Id + " " + Get<JobBase>(Form, "CurrentJobBase").CurrentPhase.Type;
+
+        static System.Windows.Forms.WebBrowser PlanningPage() => ((Xamarin.Forms.Grid)Get<System.Windows.Forms.Panel>(Form, "pnPlanning").Content).Children
+            .OfType<Xamarin.Forms.Grid>().SelectMany(g => g.Children).OfType<System.Windows.Forms.WebBrowser>().First();
+
+        static string Html(object page) => ((Xamarin.Forms.HtmlWebViewSource)(page as System.Windows.Forms.WebBrowser ?? Browser(page)).Source).Html;
+
+        /// <summary>The driver's answer to the dialog the program shows (ConfirmForm), by its picture.</summary>
+        static void Answer(string message, string picture)
+        {
+            var dialog = Get<System.Collections.ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>().Last(d => d.Message.Contains(message));
+            Tap(dialog, picture);
+        }
+    }
+}
