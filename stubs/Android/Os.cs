@@ -43,12 +43,14 @@ namespace Android.OS
     public static class Process
     {
         public static int MyPid() => System.Diagnostics.Process.GetCurrentProcess().Id;
-        /// <summary>Killing this process ends the app: its main loop stops. The host process itself (a test run) goes on.</summary>
+        /// <summary>Killing this process ends the app: its main loop stops and, as on a device, the calling thread goes
+        /// no further (off the main thread). The host process itself (a test run) goes on.</summary>
         public static void KillProcess(int pid)
         {
             if (pid != MyPid()) return;
             Log.Info("Process", "Sending signal. PID: " + pid + " SIG: 9");
             Looper.MainLooper.Quit();
+            if (!Looper.MainLooper.IsCurrentThread) Thread.CurrentThread.Abort();
         }
     }
 

@@ -15,7 +15,9 @@ namespace AndroidHost
                 Console.Error.WriteLine("Usage: AndroidHost.exe <app assembly>");
                 return 2;
             }
-            return Host.Run(Assembly.LoadFrom(args[0]));
+            // The app's own threads end with it, as its process does on a device.
+            Environment.Exit(Host.Run(Assembly.LoadFrom(args[0])));
+            return 0;
         }
     }
 }

@@ -124,7 +124,8 @@ namespace BackOffice
                 if (group == 4) i += 2; // SPLITTED: name, remaining bytes
                 else if (group == 1) { subGroupCode = (byte)items[i]; i += 2; } // DBSYNCHRO: code, toSync
                 else if (group == 2 || group == 5) subGroupCode = (byte)items[i++]; // ACK_ORDERED, SYNCHRONIZE: code
-                Log(serial + " > " + category + " " + Show(content));
+                // A command's answer (LogCommand) is ASCII text.
+                Log(serial + " > " + category + " " + Show(category == "LogCommand" && content is byte[] text ? Encoding.ASCII.GetString(text) : content));
                 // A file sent by the device (logs, database, pictures): { name, bytes }, kept under received/SERIAL.
                 if (content is object[] file && file.Length == 2 && file[0] is string fileName && file[1] is byte[] bytes)
                     File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(Path.Combine("received", serial)).FullName, Path.GetFileName(fileName)), bytes);

@@ -1901,6 +1901,22 @@ namespace CompactConnectionManager
                     }
                     break;
                 case _clockSynchMsgCategory:
+                    // The answer carries the server's time: the clock is set to it, the dates held move
+                    // by the same delta, and the UI pass is told (the start waits for it).
+                    if (m.Content is DateTime)
+                    {
+                        long deltaTick = ((DateTime)m.Content - TimeZoneHelper.TimeZoneHelper.DateTimeNow()).Ticks;
+                        try
+                        {
+                            DateHelper.SetDateTime((DateTime)m.Content, false);
+                            OnClockSynchNoUI(deltaTick);
+                        }
+                        catch (ApplicationException ex)
+                        {
+                            SpecificLogger.Debug(SpecificLogger.Type.Clock, ex.Message);
+                        }
+                    }
+                    msgChecked = true;
                     break;
                 default:
                     msgChecked = OnMessageReceivedNoUI(m);

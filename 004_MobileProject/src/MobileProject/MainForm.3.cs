@@ -70,7 +70,7 @@ namespace MobileProject
         private const string _parkingCategoryNameConst = "Parking";
         private const string _parkingGrpNameConst = "Parking";
         private const string _projectSyncNameConst = "Project";
-        private const string _tAndTMessengerSyncNameConst = "TAndTMessenger";
+        private const string _tAndTMessengerSyncNameConst = "messenger";
         private const string _customMessengerSyncNameConst = "CustomMessenger";
         private const string _tAndTParameterSyncNameConst = "_tAndTParameter_";
         private const string _parameterSyncNameConst = "Parameter";
