@@ -15,9 +15,9 @@ namespace AndroidHost
                 Console.Error.WriteLine("Usage: AndroidHost.exe <app assembly>");
                 return 2;
             }
-            // The app's own threads end with it, as its process does on a device.
-            Environment.Exit(Host.Run(Assembly.LoadFrom(args[0])));
-            return 0;
+            int code = Host.Run(Assembly.LoadFrom(args[0]));
+            Environment.Exit(code); // the app's process ends with the app, its other threads with it
+            return code;
         }
     }
 }
