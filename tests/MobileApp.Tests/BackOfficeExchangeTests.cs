@@ -29,9 +29,16 @@ namespace MobileApp.Tests
             Assert.True(_program.WaitFor(() => BackOffice.Contains("-> id ")), BackOffice);
             string serial = Regex.Match(BackOffice, @"new device (\S+) -> id").Groups[1].Value;
 
-            _program.Push("cmd " + serial + " 0x09 SELECT 6*7 AS answer");
-
-            Assert.True(_program.WaitFor(() => BackOffice.Split('\n').Any(l => l.Contains("> LogCommand") && l.Contains("SELECT 6*7 AS answer") && l.Contains("'42'"))), BackOffice);
+            // pushed again while unanswered: the app may be restarting (another test's update) when it is first pushed
+            int waited = 0;
+            Assert.True(_program.WaitFor(() =>
+            {
+                if (BackOffice.Split('\n').Any(l => l.Contains("> LogCommand") && l.Contains("SELECT 6*7 AS answer") && l.Contains("'42'")))
+                    return true;
+                if (waited++ % 20 == 0)
+                    _program.Push("cmd " + serial + " 0x09 SELECT 6*7 AS answer");
+                return false;
+            }, 180), BackOffice);
         }
 
         [Fact]
