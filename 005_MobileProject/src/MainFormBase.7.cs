@@ -402,7 +402,7 @@ namespace MobileProject
         {
             Logger.In();
 
-            _mobileVersionFromConfig = Utility.GetPackageVersion() + " (" + Launcher.GetCurrentVersion().ToString() + ")";
+            _mobileVersionFromConfig = Utility.GetPackageVersion() + " (" + Launcher.GetCurrentVersion() + ")";
             Logger.Out();
         }
 
