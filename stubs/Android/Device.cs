@@ -59,6 +59,7 @@ namespace Android.Locations
         readonly Dictionary<string, Location> _last = new Dictionary<string, Location>();
         bool _fixed;
         Timer _replay;
+        Queue<string> _fixes; // the file's fixes not given yet: a restart of the GPS goes on from there
 
         public bool IsProviderEnabled(string provider) => provider == GpsProvider;
         public bool AddGpsStatusListener(GpsStatus.IListener listener) { lock (_statusListeners) _statusListeners.Add(listener); return true; }
@@ -112,7 +113,7 @@ namespace Android.Locations
             Status(GpsEvent.Started);
             string file = System.Environment.GetEnvironmentVariable("ANDROID_HOST_GPS");
             if (string.IsNullOrEmpty(file)) return;
-            var fixes = new Queue<string>(File.ReadAllLines(file).Select(l => l.Split('#')[0].Trim()).Where(l => l.Length > 0));
+            var fixes = _fixes ?? (_fixes = new Queue<string>(File.ReadAllLines(file).Select(l => l.Split('#')[0].Trim()).Where(l => l.Length > 0)));
             _replay = new Timer(_ =>
             {
                 string line;

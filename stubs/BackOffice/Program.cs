@@ -1,7 +1,7 @@
 // Stand-in for the back-office server. It speaks the app's socket protocol on 127.0.0.1 (framing of
 // CompactDataTransfer.DataClientBase: int32 length + zlib(header + CompactFormatter data)), gives each
-// device serial a stable id, acknowledges messages by GUID, answers ClockSynch_V2 and Synchronize
-// (rows from data.json), pushes commands and messages typed on the console or written to inbox.txt,
+// device serial a stable id, acknowledges messages by GUID, answers ClockSynch_V2, Synchronize
+// (rows and changes from data.json) and AskFile (data.json "files"), pushes commands and messages typed on the console or written to inbox.txt,
 // and serves GET outstanding_checklist_damages over HTTP. Usage: BackOffice [port] [httpPort] [dataFile]
 using System;
 using System.Collections;
@@ -133,6 +133,9 @@ namespace BackOffice
                     answer.AddRange(new object[] { guid, category, DateTime.Now });
                 else if (category == "Synchronize")
                     answer.AddRange(new object[] { guid, "Synchronization", Synchronization(serial, subGroupCode, (int)content) });
+                else if (category == "AskFile") // { serial, { {key, lastWriteTime}... } } -> { {key, bytes, lastWriteTime}... } from data.json "files"
+                    answer.AddRange(new object[] { guid, category, ((object[])((object[])content)[1]).Cast<object[]>()
+                        .Where(f => Data()["files"]?[(string)f[0]] != null).Select(f => new object[] { f[0], Encoding.UTF8.GetBytes((string)Data()["files"][(string)f[0]]), f[1] }).ToArray() });
                 else if (group != 0) // every group but DEFAULT waits for a reply with its GUID
                     answer.AddRange(new object[] { guid, category, null });
             }
@@ -152,24 +155,32 @@ namespace BackOffice
             return Concat(new byte[] { 1 }, IntBytes(payload.Length), IntBytes(deviceId), new byte[] { 0 }, payload);
         }
 
-        /// <summary>Content of a Synchronization answer: { {tables, syncId, syncAll}, changeId, syncCode }.</summary>
+        /// <summary>Content of a Synchronization answer: { {tables, syncId, syncAll}, changeId, syncCode }. A client one
+        /// version behind gets that version's "changes" ({ table: [ ["INSERT"|"UPDATE"|"DELETE", rows or ids] ] }) when
+        /// data.json has them, any other client all the rows.</summary>
         private static object[] Synchronization(string serial, byte code, int changeId)
         {
             JObject synchro = (JObject)Data()["synchros"][((char)code).ToString()];
             int version = synchro == null ? 1 : (int)synchro["version"];
             bool all;
+            int clientSyncId;
             lock (_lock)
-                all = !_clientSyncIds.TryGetValue(serial + "/" + code, out int clientSyncId) || clientSyncId != version;
+                all = !_clientSyncIds.TryGetValue(serial + "/" + code, out clientSyncId) || clientSyncId != version;
+            JObject changes = clientSyncId + 1 == version ? synchro?["changes"]?[version.ToString()] as JObject : null;
             List<object> tables = new List<object>();
             int rows = 0;
-            if (synchro != null)
+            if (changes != null)
+                foreach (JProperty table in changes.Properties())
+                    tables.Add(new object[] { table.Name, table.Value.Select(c => new object[] { (string)c[0], new ArrayList(c[1].Select(Value).ToArray()) }).ToArray() });
+            else if (synchro != null)
                 foreach (JProperty table in ((JObject)synchro["tables"]).Properties())
                 {
                     ArrayList data = new ArrayList(table.Value["rows"].Select(Value).ToArray());
                     rows += data.Count;
                     tables.Add(new object[] { table.Name, all ? new object[] { new object[] { "INSERT", data } } : new object[0] });
                 }
-            Log(serial + " < Synchronization '" + (char)code + "' syncId " + version + (synchro == null ? " (unknown synchro code)" : all ? " syncAll, " + rows + " rows" : " no change"));
+            all &= changes == null;
+            Log(serial + " < Synchronization '" + (char)code + "' syncId " + version + (synchro == null ? " (unknown synchro code)" : changes != null ? " changes " + changes.ToString(Formatting.None) : all ? " syncAll, " + rows + " rows" : " no change"));
             return new object[] { new object[] { tables.ToArray(), version, all ? 1 : 0 }, changeId, code };
         }
 
@@ -307,6 +318,7 @@ namespace BackOffice
             {
                 case JTokenType.Array: return t.Select(Value).ToArray();
                 case JTokenType.Integer: long v = (long)t; return v >= int.MinValue && v <= int.MaxValue ? (object)(int)v : v;
+                case JTokenType.Object: return Encoding.UTF8.GetBytes((string)t["bytes"]); // { "bytes": "text" }: a file's content
                 default: return ((JValue)t).Value;
             }
         }

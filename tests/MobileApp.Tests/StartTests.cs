@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using ICSharpCode.SharpZipLib.Zip;
@@ -9,16 +10,22 @@ using Xunit;
 namespace MobileApp.Tests
 {
     /// <summary>The program as start.sh runs it, once for the tests of the "Program" collection: the Android host
-    /// starts MainActivity, with the back-office and licence stand-ins on the ports that the shipped config names.</summary>
+    /// starts MainActivity, with the back-office and licence stand-ins on the ports that the shipped config names.
+    /// The back office serves a copy of its data.json (DataFile, which a test may change); the GPS gives the fixes of
+    /// Track from its start: 30 s driving north of the depot zone, 50 s stopped at its centre, then driving again.</summary>
     public sealed class ProgramFixture : IDisposable
     {
+        static readonly string[] Track = Enumerable.Repeat("50.8600 4.3517 10", 30).Concat(Enumerable.Repeat("50.8503 4.3517 0", 50)).Concat(Enumerable.Repeat("50.8600 4.3517 10", 50)).ToArray();
         public readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "program-" + Guid.NewGuid())).FullName;
         public readonly StringBuilder BackOffice = new StringBuilder(), Licence = new StringBuilder(), Host = new StringBuilder();
+        public string DataFile { get { return Path.Combine(Dir, "data.json"); } }
         readonly Process[] _processes;
 
         public ProgramFixture()
         {
-            Process backOffice = Run("BackOffice.exe", "5555 5556", BackOffice), licence = Run("LicenseService.exe", "8085", Licence);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"), DataFile);
+            File.WriteAllLines(Path.Combine(Dir, "gps.fixes"), Track);
+            Process backOffice = Run("BackOffice.exe", "5555 5556 \"" + DataFile + "\"", BackOffice), licence = Run("LicenseService.exe", "8085", Licence);
             Thread.Sleep(1000);
             _processes = new[] { Run("AndroidHost.exe", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MobileApp.dll") + "\"", Host), backOffice, licence };
         }
@@ -28,6 +35,7 @@ namespace MobileApp.Tests
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe);
             var info = new ProcessStartInfo("mono", "\"" + path + "\" " + args) { WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             info.EnvironmentVariables["ANDROID_HOST_ROOT"] = Path.Combine(Dir, "device");
+            info.EnvironmentVariables["ANDROID_HOST_GPS"] = Path.Combine(Dir, "gps.fixes");
             var p = new Process { StartInfo = info };
             p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             p.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };

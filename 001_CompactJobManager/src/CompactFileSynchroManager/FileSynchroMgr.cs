@@ -227,7 +227,7 @@ namespace CompactFileSynchroManager
                 {
                     // The new file is written to a temp folder first so the live file stays
                     // untouched until the content is ready.
-                    string tempPath = flashDir + "\\" + _tempDir;
+                    string tempPath = Path.Combine(flashDir, _tempDir);
                     string backupFile = fts.DestFile + "_OLD";
 
                     FileHelper.CreateDir(tempPath);
@@ -240,7 +240,7 @@ namespace CompactFileSynchroManager
                     // existing target.
                     DeleteFile(backupFile);
 
-                    MoveSynchronizedFile(tempPath + "\\" + fts.DestFilename, fts.DestFile, backupFile, fts.ReadOnly);
+                    MoveSynchronizedFile(Path.Combine(tempPath, fts.DestFilename), fts.DestFile, backupFile, fts.ReadOnly);
                 }
                 else
                 {

@@ -103,7 +103,7 @@ namespace CompactFileSynchroManager
 
         public string           DestPath            { get { return _destPath; } }
         public string           DestFilename        { get { return _destFilename; } }
-        public string           DestFile            { get { return _destPath + "\\" + _destFilename; } }
+        public string           DestFile            { get { return System.IO.Path.Combine(_destPath, _destFilename); } }
 
         public bool             ReadOnly            { get { return _readOnly; } }
 
@@ -231,7 +231,7 @@ namespace CompactFileSynchroManager
             {
                 // The file is written under the temp folder with the destination filename, not to
                 // DestFile itself.
-                string destFileName = tempPath + "\\" + _destFilename;
+                string destFileName = System.IO.Path.Combine(tempPath, _destFilename);
 
                 // The write time is set after the bytes are written, because writing the bytes
                 // would otherwise stamp the current time on the file.

@@ -17,9 +17,10 @@ namespace CompactUtilities
     public static partial class Utility
     {
         /// <summary>
-        /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes).
+        /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes,
+        /// 254 and 255 the job and application event group codes of MainFormBase).
         /// </summary>
-        public const byte UNDEFINED_BYTE = 254;
+        public const byte UNDEFINED_BYTE = 253;
 
         private const string _keyboardIcon = "CompactProjects.Resources.drawable." + nameof(ToolbarIcons.Keyboard) + ".png";
 
@@ -130,15 +131,21 @@ namespace CompactUtilities
         }
 
         /// <summary>
-        /// Runs the action on the main thread and returns when it is done.
+        /// Runs the action on the main thread and returns when it is done (at once on the main thread,
+        /// whose queue would otherwise wait for itself).
         /// </summary>
         public static void InvokeOnMainThread(Action action)
         {
-            Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
+            if (!Device.IsInvokeRequired)
+                action();
+            else
+                Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
         }
 
         public static object Invoke(Delegate method, params object[] args)
         {
+            if (!Device.IsInvokeRequired)
+                return method.DynamicInvoke(args);
             return Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult();
         }
 

@@ -69,16 +69,16 @@ namespace MobileProject
         private const string _loginMgtGroupNameConst = "LoginMgt";
         private const string _parkingCategoryNameConst = "Parking";
         private const string _parkingGrpNameConst = "Parking";
-        private const string _projectSyncNameConst = "Project";
-        private const string _tAndTMessengerSyncNameConst = "TAndTMessenger";
+        private const string _projectSyncNameConst = "project";
+        private const string _tAndTMessengerSyncNameConst = "messenger";
         private const string _customMessengerSyncNameConst = "CustomMessenger";
-        private const string _tAndTParameterSyncNameConst = "_tAndTParameter_";
+        private const string _tAndTParameterSyncNameConst = "parameter";
         private const string _parameterSyncNameConst = "Parameter";
-        private const string _translationSyncNameConst = "Translation";
-        private const string _tAndTLoginSyncNameConst = "TAndTLogin";
-        private const string _tAndTGeofencingSyncNameConst = "TAndTGeofencing";
+        private const string _translationSyncNameConst = "translation";
+        private const string _tAndTLoginSyncNameConst = "login";
+        private const string _tAndTGeofencingSyncNameConst = "geofencing";
         private const string _tAndTInfoTraficSyncNameConst = "TAndTInfoTrafic";
-        private const string _jobSynchroNameConst = "Job";
+        private const string _jobSynchroNameConst = "project";
         private const string _jobObjectNameConst = "job";
         #endregion
 
