@@ -131,12 +131,11 @@ namespace CompactUtilities
         }
 
         /// <summary>
-        /// Runs the action on the main thread and returns when it is done (at once on the main thread,
-        /// whose queue would otherwise wait for itself).
+        /// Runs the action on the main thread and returns when it is done (at once when already on it).
         /// </summary>
         public static void InvokeOnMainThread(Action action)
         {
-            if (!Device.IsInvokeRequired)
+            if (!InvokeRequired)
                 action();
             else
                 Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
@@ -144,9 +143,7 @@ namespace CompactUtilities
 
         public static object Invoke(Delegate method, params object[] args)
         {
-            if (!Device.IsInvokeRequired)
-                return method.DynamicInvoke(args);
-            return Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult();
+            return !InvokeRequired ? method.DynamicInvoke(args) : Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult();
         }
 
         #endregion
