@@ -36,6 +36,8 @@ namespace MobileApp.Tests
             {
                 Assert.True(_program.WaitFor(() => _program.BackOffice.ToString().Contains("new device ")), _program.BackOffice.ToString());
                 string serial = Regex.Match(_program.BackOffice.ToString(), @"new device (\S+) ->").Groups[1].Value;
+                // After the login synchro, whose "LoginRefreshed" message (waiting for a tap) would cover the update's countdown.
+                Assert.True(_program.WaitFor(() => _program.Logs().Contains("Sync 'login' - synchronized - OK")), _program.Logs());
                 _program.Push("update " + serial + " " + apk);
 
                 // Downloaded over the polls, then SetUpdateReady -> InstallUpdate hands the APK to the package installer.

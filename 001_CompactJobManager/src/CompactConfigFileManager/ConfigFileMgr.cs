@@ -75,14 +75,14 @@ namespace CompactConfigFileManager
 
         /// <summary>
         /// Paths are joined by plain concatenation, so mobilePath must end with its own separator.
-        /// flashDir gets a "\\" added. Any failure is rethrown as ConfigFileException by Error.
+        /// The temp folder is joined under flashDir. Any failure is rethrown as ConfigFileException by Error.
         /// </summary>
         public void UpdateConfigFile(byte[] fileBytes, string mobilePath, string mobileFileName, bool readOnly, string flashDir)
         {
             string mobileFile = mobilePath + mobileFileName;
             string backupFile = mobileFile + "_OLD";
-            string tempCfgFileDir = flashDir + "\\" + _tempDir;
-            string tempCfgFile = tempCfgFileDir + "\\" + mobileFileName;
+            string tempCfgFileDir = Path.Combine(flashDir, _tempDir);
+            string tempCfgFile = Path.Combine(tempCfgFileDir, mobileFileName);
 
             try
             {
