@@ -17,9 +17,10 @@ namespace CompactUtilities
     public static partial class Utility
     {
         /// <summary>
-        /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes).
+        /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes,
+        /// 254 and 255 the job and application event group codes of MainFormBase).
         /// </summary>
-        public const byte UNDEFINED_BYTE = 254;
+        public const byte UNDEFINED_BYTE = 253;
 
         private const string _keyboardIcon = "CompactProjects.Resources.drawable." + nameof(ToolbarIcons.Keyboard) + ".png";
 
