@@ -1,7 +1,9 @@
 // Stand-in for the back-office server. It speaks the app's socket protocol on 127.0.0.1 (framing of
 // CompactDataTransfer.DataClientBase: int32 length + zlib(header + CompactFormatter data)), gives each
-// device serial a stable id, acknowledges messages by GUID, answers ClockSynch_V2 and Synchronize
-// (rows from data.json), pushes commands and messages typed on the console or written to inbox.txt,
+// device serial a stable id, acknowledges messages by GUID, answers ClockSynch_V2, Synchronize
+// (rows and changes from data.json) and AskFile (data.json "files"), pushes commands and messages
+// typed on the console or written to inbox.txt,
+// offers an update (an APK file, "update SERIAL FILE") in the answer to the device's next update request,
 // and serves GET outstanding_checklist_damages over HTTP. Usage: BackOffice [port] [httpPort] [dataFile]
 using System;
 using System.Collections;
@@ -33,6 +35,7 @@ namespace BackOffice
         private static readonly Dictionary<string, List<object[]>> _queues = new Dictionary<string, List<object[]>>();
         private static readonly Dictionary<string, int> _clientSyncIds = new Dictionary<string, int>(); // "serial/code" -> syncId
         private static readonly Dictionary<byte, string> _categories = new Dictionary<byte, string>();
+        private static readonly Dictionary<string, string> _updates = new Dictionary<string, string>(); // serial -> APK offered
         private static string _dataFile;
         private static DateTime _dataTime;
         private static JObject _data;
@@ -61,7 +64,7 @@ namespace BackOffice
             Background(() => { while (true) ServeHttp(http.GetContext()); });
             Background(WatchInbox);
             Log("listening on 127.0.0.1:" + port + ", HTTP on 127.0.0.1:" + httpPort + ", data " + _dataFile);
-            Log("commands: cmd SERIAL CODE [text]  |  msg SERIAL CATEGORY [json content]");
+            Log("commands: cmd SERIAL CODE [text]  |  msg SERIAL CATEGORY [json content]  |  update SERIAL APKFILE");
 
             string line;
             while ((line = Console.ReadLine()) != null)
@@ -96,8 +99,12 @@ namespace BackOffice
             int p = 0;
             string serial = Encoding.ASCII.GetString(req, p + 1, req[p]); // FileHelper.GetBytesFromString
             p += 1 + req[p];
+            int alreadyReceived = -1;
             if (req[p++] == 1)
+            {
+                alreadyReceived = ToInt(req, p);
                 p += 4 + 1 + req[p + 4] + 1 + req[p + 5 + req[p + 4]] + 3; // update request: type, group, name, version
+            }
             p += 2; // first, last
             bool hasStatus = req[p++] == 1, hasArgs = req[p++] == 1;
             p++; // has messages
@@ -124,7 +131,8 @@ namespace BackOffice
                 if (group == 4) i += 2; // SPLITTED: name, remaining bytes
                 else if (group == 1) { subGroupCode = (byte)items[i]; i += 2; } // DBSYNCHRO: code, toSync
                 else if (group == 2 || group == 5) subGroupCode = (byte)items[i++]; // ACK_ORDERED, SYNCHRONIZE: code
-                Log(serial + " > " + category + " " + Show(content));
+                // A command's answer (LogCommand) is ASCII text.
+                Log(serial + " > " + category + " " + Show(category == "LogCommand" && content is byte[] text ? Encoding.ASCII.GetString(text) : content));
                 // A file sent by the device (logs, database, pictures): { name, bytes }, kept under received/SERIAL.
                 if (content is object[] file && file.Length == 2 && file[0] is string fileName && file[1] is byte[] bytes)
                     File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(Path.Combine("received", serial)).FullName, Path.GetFileName(fileName)), bytes);
@@ -133,6 +141,9 @@ namespace BackOffice
                     answer.AddRange(new object[] { guid, category, DateTime.Now });
                 else if (category == "Synchronize")
                     answer.AddRange(new object[] { guid, "Synchronization", Synchronization(serial, subGroupCode, (int)content) });
+                else if (category == "AskFile") // { serial, { {key, lastWriteTime}... } } -> { {key, bytes, lastWriteTime}... } from data.json "files"
+                    answer.AddRange(new object[] { guid, category, ((object[])((object[])content)[1]).Cast<object[]>()
+                        .Where(f => Data()["files"]?[(string)f[0]] != null).Select(f => new object[] { f[0], Encoding.UTF8.GetBytes((string)Data()["files"][(string)f[0]]), f[1] }).ToArray() });
                 else if (group != 0) // every group but DEFAULT waits for a reply with its GUID
                     answer.AddRange(new object[] { guid, category, null });
             }
@@ -140,6 +151,14 @@ namespace BackOffice
             int deviceId = DeviceId(serial);
             lock (_lock)
             {
+                // An update offered to this device goes in the answer to its next update request, in place of the messages.
+                if (alreadyReceived >= 0 && _updates.TryGetValue(serial, out string apk))
+                {
+                    _updates.Remove(serial);
+                    byte[] bytes = File.ReadAllBytes(apk).Skip(alreadyReceived).ToArray();
+                    Log(serial + " < update " + apk + " from byte " + alreadyReceived + ", " + bytes.Length + " bytes");
+                    return Concat(new byte[] { 1 }, IntBytes(4 + bytes.Length), IntBytes(deviceId), new byte[] { 1 }, IntBytes(alreadyReceived), bytes);
+                }
                 _connections[serial] = stream;
                 if (deviceId != -1 && _queues.TryGetValue(serial, out List<object[]> queue))
                 {
@@ -152,24 +171,32 @@ namespace BackOffice
             return Concat(new byte[] { 1 }, IntBytes(payload.Length), IntBytes(deviceId), new byte[] { 0 }, payload);
         }
 
-        /// <summary>Content of a Synchronization answer: { {tables, syncId, syncAll}, changeId, syncCode }.</summary>
+        /// <summary>Content of a Synchronization answer: { {tables, syncId, syncAll}, changeId, syncCode }. A client one
+        /// version behind gets that version's "changes" ({ table: [ ["INSERT"|"UPDATE"|"DELETE", rows or ids] ] }) when
+        /// data.json has them, any other client all the rows.</summary>
         private static object[] Synchronization(string serial, byte code, int changeId)
         {
             JObject synchro = (JObject)Data()["synchros"][((char)code).ToString()];
             int version = synchro == null ? 1 : (int)synchro["version"];
             bool all;
+            int clientSyncId;
             lock (_lock)
-                all = !_clientSyncIds.TryGetValue(serial + "/" + code, out int clientSyncId) || clientSyncId != version;
+                all = !_clientSyncIds.TryGetValue(serial + "/" + code, out clientSyncId) || clientSyncId != version;
+            JObject changes = clientSyncId + 1 == version ? synchro?["changes"]?[version.ToString()] as JObject : null;
             List<object> tables = new List<object>();
             int rows = 0;
-            if (synchro != null)
+            if (changes != null)
+                foreach (JProperty table in changes.Properties())
+                    tables.Add(new object[] { table.Name, table.Value.Select(c => new object[] { (string)c[0], new ArrayList(c[1].Select(Value).ToArray()) }).ToArray() });
+            else if (synchro != null)
                 foreach (JProperty table in ((JObject)synchro["tables"]).Properties())
                 {
                     ArrayList data = new ArrayList(table.Value["rows"].Select(Value).ToArray());
                     rows += data.Count;
                     tables.Add(new object[] { table.Name, all ? new object[] { new object[] { "INSERT", data } } : new object[0] });
                 }
-            Log(serial + " < Synchronization '" + (char)code + "' syncId " + version + (synchro == null ? " (unknown synchro code)" : all ? " syncAll, " + rows + " rows" : " no change"));
+            all &= changes == null;
+            Log(serial + " < Synchronization '" + (char)code + "' syncId " + version + (synchro == null ? " (unknown synchro code)" : changes != null ? " changes " + changes.ToString(Formatting.None) : all ? " syncAll, " + rows + " rows" : " no change"));
             return new object[] { new object[] { tables.ToArray(), version, all ? 1 : 0 }, changeId, code };
         }
 
@@ -216,8 +243,14 @@ namespace BackOffice
                     object data = w.Length < 4 ? null : code == 0 ? w[3].Select(c => (object)(byte)c).ToArray() : (object)w[3];
                     Push(w[1], code, data);
                 }
+                else if (w.Length == 3 && w[0] == "update")
+                {
+                    lock (_lock)
+                        _updates[w[1]] = Path.GetFullPath(w[2]);
+                    Log(w[1] + " offered update " + w[2]);
+                }
                 else if (line.Trim().Length > 0)
-                    Log("usage: cmd SERIAL CODE [text]  |  msg SERIAL CATEGORY [json content]");
+                    Log("usage: cmd SERIAL CODE [text]  |  msg SERIAL CATEGORY [json content]  |  update SERIAL APKFILE");
             }
             catch (Exception ex)
             {
@@ -307,6 +340,7 @@ namespace BackOffice
             {
                 case JTokenType.Array: return t.Select(Value).ToArray();
                 case JTokenType.Integer: long v = (long)t; return v >= int.MinValue && v <= int.MaxValue ? (object)(int)v : v;
+                case JTokenType.Object: return Encoding.UTF8.GetBytes((string)t["bytes"]); // { "bytes": "text" }: a file's content
                 default: return ((JValue)t).Value;
             }
         }

@@ -18,7 +18,7 @@ namespace CompactUtilities
     {
         /// <summary>
         /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes,
-        /// 254 the JobEvent group code).
+        /// 254 and 255 the job and application event group codes of MainFormBase).
         /// </summary>
         public const byte UNDEFINED_BYTE = 253;
 
@@ -131,19 +131,19 @@ namespace CompactUtilities
         }
 
         /// <summary>
-        /// Runs the action on the main thread and returns when it is done.
+        /// Runs the action on the main thread and returns when it is done (at once when already on it).
         /// </summary>
         public static void InvokeOnMainThread(Action action)
         {
-            // On the main thread the posted action would wait behind the caller forever.
-            if (!InvokeRequired) { action(); return; }
-            Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
+            if (!InvokeRequired)
+                action();
+            else
+                Device.InvokeOnMainThreadAsync(action).GetAwaiter().GetResult();
         }
 
         public static object Invoke(Delegate method, params object[] args)
         {
-            if (!InvokeRequired) return method.DynamicInvoke(args);
-            return Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult();
+            return !InvokeRequired ? method.DynamicInvoke(args) : Device.InvokeOnMainThreadAsync(() => method.DynamicInvoke(args)).GetAwaiter().GetResult();
         }
 
         #endregion
