@@ -99,6 +99,7 @@ namespace MobileApp.Tests
         [Fact]
         public void APlannedJobRunsThroughDriveWaitAndLoadToDoneAndEachStepIsSent()
         {
+            // a login of its own first: the first one starts the undefined job, handled before a job replaces it
             _p.Run(LogIn);
             Thread.Sleep(1500);
             _p.Run(() =>
@@ -135,7 +136,7 @@ namespace MobileApp.Tests
         [Fact]
         public void ARestStopStartsEndsAndIsSent()
         {
-            _p.Run(LogIn);
+            _p.Run(LogIn); // as above
             Thread.Sleep(1500);
             _p.Run(() =>
             {
