@@ -14,7 +14,7 @@ namespace MobileApp.Tests
         [Fact]
         public void TheTrailerIsCheckedAndSent()
         {
-            var f = new JobForm(config => config["product_config"]["login"].SetAttribute("trailerEnabled", "true"));
+            var f = new JobForm();
             var stop = (StopModule)f.Call("get_StopModule");
             var trailer = (TextBox)typeof(StopModule).GetField("tbStop", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(stop);
 

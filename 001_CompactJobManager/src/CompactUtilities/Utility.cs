@@ -18,7 +18,7 @@ namespace CompactUtilities
     {
         /// <summary>
         /// "No code" value for category, synchro and group codes (0-69 and 255 are category codes,
-        /// 254 the JobEvent group code).
+        /// 254 and 255 the job and application event group codes of MainFormBase).
         /// </summary>
         public const byte UNDEFINED_BYTE = 253;
 
