@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using CompactJobManager;
 using CompactListManager;
 using Xunit;
 

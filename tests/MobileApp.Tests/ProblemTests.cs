@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using CompactJobManager;
 using CompactListManager;
@@ -14,10 +12,10 @@ namespace MobileApp.Tests
     public class ProblemTests
     {
         [Fact]
-        public void AProblemGoesWithTheJobAndABlockingOneEndsIt()
+        public void ProblemsCancelsAndAWrongOrderAreSentWithTheirReason()
         {
             var f = new JobForm();
-            JobBase job = f.Launch(101);
+            f.Launch(101);
             var description = (TextBox)f.Call("GetTextBoxProblem");
 
             // a non-blocking problem (Param1): noted on the job, the driver goes on waiting
