@@ -1,44 +1,47 @@
 using System;
+using System.Diagnostics;
 using System.IO;
-using CompactDataTransfer;
-using CompactPersistenceManager;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 namespace MobileApp.Tests
 {
     public class PersistenceTests
     {
-        // Holds its queue the way ConnectionMgr holds the messages it has still to send.
-        private class Outbox
+        [Fact]
+        public void ASecondStartOnTheSameDeviceRestoresTheMainFormsPersistedFields()
         {
-            private DataMessageList _msgsToSend = new DataMessageList("_msgsToSend", true);
-            public DataMessageList MsgsToSend { get { return _msgsToSend; } }
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "restart-" + Guid.NewGuid())).FullName;
+            string version = Regex.Match(Start(dir, 1), @"Version info => Previous : '' - Current : '([^']+)'").Groups[1].Value;
+            Assert.NotEmpty(version);
+
+            // The main form's _versionInfo, persisted by the first start, is read back by the second.
+            Assert.Contains("Version info => Previous : '" + version + "' - Current : '" + version + "'", Start(dir, 2));
         }
 
-        [Fact]
-        public void QueuedMessagesAreRecoveredFromTheDatabaseAfterARestart()
+        /// <summary>Starts the program on the host stand-in with the device folder under dir, stops it once it has checked its
+        /// versions and its licence for the n-th time (long before it first connects), and gives its logs.</summary>
+        static string Start(string dir, int n)
         {
-            string file = Path.Combine(Path.GetTempPath(), "persistence-" + Guid.NewGuid() + ".db");
-            DateTime at = new DateTime(2024, 5, 17, 8, 30, 0);
-            DataMessage queued = DataMessage.GetAckOrderedDataMsg("CODE", "CheckOut_V2", new object[] { 42, "done", at, new byte[] { 1, 2 }, null }, 2, "JobDone");
-
-            Outbox before = new Outbox();
-            using (PersistenceMgr pm = new PersistenceMgr("Data Source=" + file, "SQLITE", file))
+            var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AndroidHost.exe") + "\" \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MobileApp.dll") + "\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            info.EnvironmentVariables["ANDROID_HOST_ROOT"] = Path.Combine(dir, "device");
+            using (Process host = Process.Start(info))
             {
-                Assert.True(pm.RecoverState(before));
-                before.MsgsToSend.Add(queued);
-                before.MsgsToSend.Add(new DataMessage("GpsData", "second"));
-                before.MsgsToSend.RemoveAt(1);
+                host.BeginOutputReadLine();
+                host.BeginErrorReadLine();
+                string logs = "";
+                for (int i = 0; i < 120 && Regex.Matches(logs, "Checking license at start").Count < n; i++)
+                {
+                    Thread.Sleep(1000);
+                    try { logs = string.Concat(Directory.GetFiles(dir, "*.txt", SearchOption.AllDirectories).Select(f => { using (var r = new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))) return r.ReadToEnd(); })); }
+                    catch (IOException) { }
+                }
+                host.Kill();
+                host.WaitForExit();
+                return logs;
             }
-
-            Outbox after = new Outbox();
-            using (PersistenceMgr pm = new PersistenceMgr("Data Source=" + file, "SQLITE", file))
-            {
-                Assert.True(pm.RecoverState(after));
-            }
-            Assert.Equal(1, after.MsgsToSend.Count);
-            DataMessage recovered = after.MsgsToSend.GetItem(0);
-            Assert.Equal(queued.ToObjectTable(), recovered.ToObjectTable());
         }
     }
 }

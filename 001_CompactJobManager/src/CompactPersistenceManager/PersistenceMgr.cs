@@ -311,10 +311,9 @@ namespace CompactPersistenceManager
             int result = -1;
             try
             {
-                // Only non-public instance fields declared or visible on the runtime type are
-                // scanned. Private fields of base classes are not returned, and public fields are
-                // skipped.
-                foreach(FieldInfo fieldInfo in obj.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.SetField | BindingFlags.GetField))
+                // Only instance fields declared or visible on the runtime type are scanned.
+                // Private fields of base classes are not returned.
+                foreach(FieldInfo fieldInfo in obj.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.SetField | BindingFlags.GetField))
                 {
                         string fieldName = fieldInfo.Name;
                         foreach (object attribute in fieldInfo.GetCustomAttributes(false))
@@ -628,7 +627,7 @@ namespace CompactPersistenceManager
             bool result = false;
             try
             {
-                foreach (FieldInfo fieldInfo in obj.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.SetField | BindingFlags.GetField))
+                foreach (FieldInfo fieldInfo in obj.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.SetField | BindingFlags.GetField))
                 {
                     // Variables //
                     Type fieldType = fieldInfo.FieldType;
