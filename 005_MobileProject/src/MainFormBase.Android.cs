@@ -344,6 +344,22 @@ namespace MobileProject
 			_moduleMgr.SetJobSubmoduleContainer(jobSubmoduleContainer);
 		}
 
+		protected override void DoShowPanelCannotWork(string labelKey, LockScreenType lockScreenType)
+		{
+			Logger.In();
+			// Not over the licence forms: LicenceMgr clears _mustShowCannotWork while they are up.
+			if (!_mustShowCannotWork)
+				return;
+			lCannotWork.Text = Translate(labelKey);
+			ShowPanel(pnCannotWork, true, lockScreenType);
+		}
+
+		protected override void DoHidePanelCannotWork()
+		{
+			Logger.In();
+			HidePanel(pnCannotWork);
+		}
+
 		#region wait
 		/// <summary>
 		/// Waiting is counted per source, not per call. The dictionary is used as a set, so showing

@@ -15,15 +15,16 @@ namespace MobileApp.Tests
 {
     /// <summary>
     /// The program started in-process as start.sh starts it (MainActivity on the Android host stand-in), in an application
-    /// domain of its own (its singletons apart from the other tests'), with a back-office stand-in of its own: its data
-    /// client is pointed at that stand-in's port once made, before it first connects (the program of the "Program"
-    /// collection holds the shipped port). The licence is refused (or its service is not there), so the program is
-    /// locked; the tests of the jobs behind that lock call its code.
+    /// domain of its own (its singletons apart from the other tests'), with a back-office stand-in of its own, serving a
+    /// copy of its data.json (DataFile, which a test may change): its data client is pointed at that stand-in's port once
+    /// made, before it first connects (the program of the "Program" collection holds the shipped port). The licence is
+    /// refused (or its service is not there), so the program is locked; the tests of the jobs behind that lock call its code.
     /// </summary>
     public sealed class InProcessProgram : IDisposable
     {
         public readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "inprocess-" + Guid.NewGuid())).FullName;
         public readonly StringBuilder BackOffice = new StringBuilder();
+        public string DataFile { get { return Path.Combine(Dir, "data.json"); } }
         readonly Process _backOffice;
         readonly AppDomain _domain = AppDomain.CreateDomain("program", null, AppDomain.CurrentDomain.SetupInformation);
 
@@ -31,7 +32,8 @@ namespace MobileApp.Tests
         {
             int port = LicenceMgrTests.FreePort();
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackOffice.exe");
-            _backOffice = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " " + LicenceMgrTests.FreePort())
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"), DataFile);
+            _backOffice = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " " + LicenceMgrTests.FreePort() + " \"" + DataFile + "\"")
             { WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true });
             _backOffice.OutputDataReceived += (s, e) => { lock (BackOffice) BackOffice.AppendLine(e.Data); };
             _backOffice.BeginOutputReadLine();
