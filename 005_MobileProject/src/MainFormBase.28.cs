@@ -205,7 +205,9 @@ namespace MobileProject
 					return;
 				}
 			}
-			if (ProductConfig.LoginTrailerEnabled && (string)data[3] != string.Empty && !CheckAndGetTrailer((string)data[3]))
+			if (ProductConfig.LoginTrailerEnabled && (string)data[3] == string.Empty)
+				ResetLoginTrailer();
+			else if (ProductConfig.LoginTrailerEnabled && !CheckAndGetTrailer((string)data[3]))
 				return;
 			if (ProductConfig.LoginTripEnabled && trip == string.Empty)
 			{

@@ -53,11 +53,39 @@ namespace MobileApp.Tests
                 Tap(Form, "bLogoff");
                 Assert.False(Get<bool>(Form, "IsLogged"));
             });
+            Thread.Sleep(600);
+            _p.Run(() =>
+            {
+                // again: the km refused, the trailer taken off the login screen
+                Tap(Form, "bStartingScreenLogin");
+                var login = Get<LoginModule>(Form, "_loginModule");
+                login.TbLoginDriver.Text = "john";
+                login.TbLoginDriverPasswd.Text = "1234";
+                login.TbLoginVehicle.Text = "1-ABC-123";
+                login.TbLoginTrailer.Text = "T-001";
+                Tap(login, "pbLoginFwd");
+                Get<VehicleKmModule>(Form, "_vehicleKmModule").TbVehicleKm.Text = "12x";
+                Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmFwd");
+                Assert.False(Get<bool>(Form, "IsLogged"));
+            });
+            Thread.Sleep(600);
+            _p.Run(() =>
+            {
+                Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmBack");
+                Get<LoginModule>(Form, "_loginModule").TbLoginTrailer.Text = "";
+                Tap(Get<LoginModule>(Form, "_loginModule"), "pbLoginFwd");
+                Get<VehicleKmModule>(Form, "_vehicleKmModule").TbVehicleKm.Text = "654321";
+                Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmFwd");
+                Assert.True(Get<bool>(Form, "IsLogged"));
+                Tap(Form, "bLogoff");
+            });
 
             // driver, vehicle, trailer id and reference, km
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> LogOff_V3 \\[\"\\w+\", \\[1, 1, 1, \"T-001\", ")), _p.BackOffice.ToString());
             // the refused code sent nothing
             Assert.Single(Regex.Matches(_p.BackOffice.ToString(), "> Login_V5 \\[\"\\w+\", \\[1, 1, 1, \"T-001\", 123456, ").Cast<Match>());
+            // no trailer once its field is emptied
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> Login_V5 \\[\"\\w+\", \\[1, 1, -1, \"\", 654321, ")), _p.BackOffice.ToString());
         }
 
         [Fact]
