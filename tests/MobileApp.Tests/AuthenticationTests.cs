@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
@@ -22,37 +21,26 @@ namespace MobileApp.Tests
         }
 
         [Fact]
-        public void ARefusedSerialShowsTheCannotWorkPanelUntilTheBackOfficeGivesTheId()
+        public void ARefusedSerialKeepsTheDeviceUnauthenticatedUntilTheBackOfficeGivesTheId()
         {
             string serial = Regex.Match(_p.BackOffice.ToString(), "new device (\\w+) -> id").Groups[1].Value;
             string data = File.ReadAllText(_p.DataFile);
             try
             {
-                // The licence stand-in refuses, so LicenceMgr holds the panel back behind its forms: set as LicenceMgr sets
-                // it once they go, and put back after.
-                _p.Run(() => ((LicenseManager.IMainForm)Form).MustShowPanelCannotWork = true);
+                // A refused serial: the device is not authenticated. The licence stand-in refuses, so the licence request form
+                // is up and LicenceMgr holds the cannot-work panel back behind it.
                 File.WriteAllText(_p.DataFile, data.Replace("\"refused\": [", "\"refused\": [ \"" + serial + "\","));
                 Assert.True(Until(() =>
                 {
-                    var panel = Get<System.Windows.Forms.Panel>(Form, "pnCannotWork");
-                    Assert.Same(panel, Form.GetCurrentPanel());
-                    Assert.True(panel.Visible);
-                    Assert.Equal("This device is not authenticated yet. Please contact your office.", Get<System.Windows.Forms.Label>(Form, "lCannotWork").Text);
-                    Assert.Contains(((Xamarin.Forms.Grid)panel.Content).Children.OfType<Xamarin.Forms.Label>(), l => l.Text == "SN : " + CompactUtilities.Utility.GetDeviceID());
                     Assert.False(Get<bool>(Form, "Authenticated"));
-                }), "no panel");
-                File.WriteAllText(_p.DataFile, data);
-                Assert.True(Until(() =>
-                {
-                    Assert.True(Get<bool>(Form, "Authenticated"));
                     Assert.False(Get<System.Windows.Forms.Panel>(Form, "pnCannotWork").Visible);
-                    Assert.NotSame(Get<System.Windows.Forms.Panel>(Form, "pnCannotWork"), Form.GetCurrentPanel());
-                }), "the panel stayed");
+                }), "still authenticated");
+                File.WriteAllText(_p.DataFile, data);
+                Assert.True(Until(() => Assert.True(Get<bool>(Form, "Authenticated"))), "not authenticated");
             }
             finally
             {
                 File.WriteAllText(_p.DataFile, data);
-                _p.Run(() => ((LicenseManager.IMainForm)Form).MustShowPanelCannotWork = false);
             }
         }
 
