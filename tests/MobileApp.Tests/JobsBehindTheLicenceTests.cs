@@ -64,8 +64,8 @@ namespace MobileApp.Tests
         public void TheBackOfficesJobsLandInTheJobTableAndThePlanningIsAcknowledged()
         {
             Assert.True(_p.WaitFor(() => _p.BackOffice.ToString().Contains("> JobEvent ")), _p.BackOffice.ToString());
-            Assert.Matches("> JobEvent \\[\"\\w+\", \\[\"PLANNING_RECEIVED\", [-0-9T:]+, \\[101, 102, 103\\], ", _p.BackOffice.ToString());
-            _p.Run(() => Assert.Equal(3L, Get<DbHelperFwk>(Form, "_dbMobile").ExecuteScalar("SELECT COUNT(*) FROM job WHERE job_id IN (101, 102, 103)")));
+            Assert.Matches("> JobEvent \\[\"\\w+\", \\[\"PLANNING_RECEIVED\", [-0-9T:]+, \\[101, 102, 103, 104, 105\\], ", _p.BackOffice.ToString());
+            _p.Run(() => Assert.Equal(5L, Get<DbHelperFwk>(Form, "_dbMobile").ExecuteScalar("SELECT COUNT(*) FROM job WHERE job_id IN (101, 102, 103, 104, 105)")));
         }
 
         [Fact]
@@ -134,6 +134,64 @@ namespace MobileApp.Tests
         }
 
         [Fact]
+        public void PlannedWarehouseJobsShowTheirActivityForwardEndsThemAProblemGoesBackToWaitingAndIsSentWithTheJobDone()
+        {
+            _p.Run(LogIn); // as above
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                LogIn();
+                StartPlanned(104);
+                Assert.Equal("104 LOADING_WAREHOUSE", Current());
+                var activity = Get<LoadingWarehouseActivityModule>(Form, "_loadingWarehouseActivity").Module;
+                Assert.Equal(JobSubmodule.LoadingWarehouseActivity, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                Assert.Equal("ORD-104", activity.Sender);
+                Assert.Contains("Havenlaan, 2", activity.Address);
+                Assert.Equal("Contact : Jan Peeters", activity.Content);
+                Assert.Contains("Dock 3", activity.Instruction);
+                Tap(activity, "pbActivityOverviewFwd");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("FinishJob", "pbYES"));
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 104, \"LOADING AT WAREHOUSE\""), 30), _p.BackOffice.ToString());
+
+            _p.Run(() =>
+            {
+                LogIn();
+                StartPlanned(105);
+                Assert.Equal("105 UNLOADING_WAREHOUSE", Current());
+                var activity = Get<ActivityOverviewModule>(Form, "UnloadingWarehouseActivity");
+                Assert.Equal(JobSubmodule.UnloadingWarehouseActivity, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                Assert.Contains("Bergensesteenweg, 40", activity.Address);
+                Assert.Equal("Contact : Els Maes", activity.Content);
+                Tap(activity, "pbActivityOverviewFwd");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("FinishJob", "pbNO"));
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                // the activity's problem: back to waiting, on the problem screen
+                Form.OnActivityProblem();
+                Assert.Equal("105 WAITLOADUNLOAD", Current());
+                Assert.Equal(JobSubmodule.Problem, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                var problems = Get<ListBox2Derived>(Form, "lbProblem");
+                problems.SelectedIndex = problems.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("DAMAGED_GOODS"));
+                problems.Click(problems, System.EventArgs.Empty);
+                Form.OnForwardCommand();
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("FinishJobBlockingAnomaly", "pbYES"));
+
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 105, \"UNLOADING AT WAREHOUSE\".*DAMAGED_GOODS"), 30), _p.BackOffice.ToString());
+            string log = _p.BackOffice.ToString();
+            Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[104, \"LOADING AT WAREHOUSE\", \"LOADING_WAREHOUSE\", ", log);
+            foreach (string phase in new[] { "UNLOADING_WAREHOUSE", "WAITLOADUNLOAD" })
+                Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[105, \"UNLOADING AT WAREHOUSE\", \"" + phase + "\", ", log);
+            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+        }
+
+        [Fact]
         public void ARestStopStartsEndsAndIsSent()
         {
             _p.Run(LogIn); // as above
@@ -171,6 +229,16 @@ namespace MobileApp.Tests
             Get<VehicleKmModule>(Form, "_vehicleKmModule").TbVehicleKm.Text = "";
             Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmFwd");
             Assert.True(Get<bool>(Form, "IsLogged"));
+        }
+
+        /// <summary>The driver starts that planned job from the planning (a row a planned job) and its details.</summary>
+        static void StartPlanned(int id)
+        {
+            Tap(Form, "btnMenuPlanning");
+            var planning = Get<ListBox2Derived>(Form, "lbPlanning");
+            planning.SelectedIndex = Get<JobList>(Form, "PlannedJobs").Cast<JobBase>().Select(j => j.Id).ToList().IndexOf(id);
+            planning.Click(planning, System.EventArgs.Empty);
+            Form.OnForwardCommand();
         }
 
         static string Current() => Get<JobBase>(Form, "CurrentJobBase").Id + " " + Get<JobBase>(Form, "CurrentJobBase").CurrentPhase.Type;

@@ -772,8 +772,7 @@ namespace MobileProject
 				ExecuteNonQuery(querry);
 				querry = "INSERT INTO job_phase (jph_id, jph_jt_id, jph_pht_id, jph_sequence_id) VALUES (2, 'UNDEFINED', 'UNDEFINED', 1) ";
 				ExecuteNonQuery(querry);
-				// LOAD and UNLOAD are the only multi-phase types: drive, then wait, then the load
-				// or unload phase itself.
+				// LOAD and UNLOAD: drive, then wait, then the load or unload phase itself.
 				querry = "INSERT INTO job_phase (jph_id, jph_jt_id, jph_pht_id, jph_sequence_id) VALUES (3, 'LOAD', 'DRIVE', 1) ";
 				ExecuteNonQuery(querry);
 				querry = "INSERT INTO job_phase (jph_id, jph_jt_id, jph_pht_id, jph_sequence_id) VALUES (4, 'LOAD', 'WAITLOADUNLOAD', 2) ";
@@ -810,6 +809,9 @@ namespace MobileProject
 				ExecuteNonQuery(querry);
 				InsertJobPhase(20, "LOADING_WAREHOUSE", "LOADING_WAREHOUSE", 1);
 				InsertJobPhase(21, "UNLOADING_WAREHOUSE", "UNLOADING_WAREHOUSE", 1);
+				// A warehouse job starts at its activity; a problem there sends it back to waiting.
+				InsertJobPhase(27, "LOADING_WAREHOUSE", "WAITLOADUNLOAD", 2);
+				InsertJobPhase(28, "UNLOADING_WAREHOUSE", "WAITLOADUNLOAD", 2);
 				InsertJobPhase(22, "BREAKDOWN", "BREAKDOWN", 1);
 				InsertJobPhase(23, "UPLOAD_PICTURES", "UPLOAD_PICTURES", 1);
 				InsertJobPhase(24, "COUPLING", "COUPLING", 1);

@@ -38,7 +38,8 @@ namespace MobileProject
         CancelDriving, Problem, WaitingReason, TankingUp, JobDone,
         LoadCapacity, PartialAnomaly, ParcelAnomaly, Amount, Payment, FreePayment,
         Waiting, Resting, Private, Sleeping, DriveToQG, LoadingQG, GarageQG, Coupling, Uncoupling, Other,
-        PoliceCustoms, Breakdown, CheckList, EntityId, PlanningWrongOrder, Signature, SignatureDetails
+        PoliceCustoms, Breakdown, CheckList, EntityId, PlanningWrongOrder, Signature, SignatureDetails,
+        LoadingWarehouseActivity, UnloadingWarehouseActivity
     }
 
     public partial class MainForm

@@ -245,9 +245,13 @@ namespace MobileProject
             switch (CurrentPhaseType)
             {
                 case Phase.PhaseType.DRIVE: return load ? JobSubmodule.LoadingPh1 : JobSubmodule.UnloadingPh1;
-                case Phase.PhaseType.WAITLOADUNLOAD: return load ? JobSubmodule.LoadingPh2 : JobSubmodule.UnloadingPh2;
+                // a problem of the activity sends the driver back to this phase on the problem screen (OnActivityProblem)
+                case Phase.PhaseType.WAITLOADUNLOAD: return LastWaitingPhaseJobSubmodule == JobSubmodule.Problem ? JobSubmodule.Problem
+                    : load ? JobSubmodule.LoadingPh2 : JobSubmodule.UnloadingPh2;
                 case Phase.PhaseType.LOAD: return JobSubmodule.LoadingPh3;
                 case Phase.PhaseType.UNLOAD: return JobSubmodule.UnloadingPh3;
+                case Phase.PhaseType.LOADING_WAREHOUSE: return JobSubmodule.LoadingWarehouseActivity;
+                case Phase.PhaseType.UNLOADING_WAREHOUSE: return JobSubmodule.UnloadingWarehouseActivity;
                 case Phase.PhaseType.TANKUP: return JobSubmodule.TankingUp;
                 case Phase.PhaseType.WAIT: return LastWaitJobSubmodule == JobSubmodule.Waiting ? JobSubmodule.Waiting : JobSubmodule.WaitingReason;
                 case Phase.PhaseType.REST: return JobSubmodule.Resting;
@@ -285,6 +289,8 @@ namespace MobileProject
         public override object GetPlanningWrongOrderJobSubmodule() { return JobSubmodule.PlanningWrongOrder; }
         public override object GetSignatureJobSubmodule() { return JobSubmodule.Signature; }
         protected override object GetSignatureDetailsJobSubmodule() { return JobSubmodule.SignatureDetails; }
+        public override object GetLoadingWarehouseActivitySubmodule() { return JobSubmodule.LoadingWarehouseActivity; }
+        protected override object GetUnloadingWarehouseActivitySubmodule() { return JobSubmodule.UnloadingWarehouseActivity; }
         public override object GetLoginSubmodule() { return MainSubmodule.Login; }
         public override object GetVehicleKmSubmodule() { return MainSubmodule.VehicleKm; }
         #endregion
@@ -339,7 +345,8 @@ namespace MobileProject
 
         /// <summary>
         /// Back to the activity screen of the current job, after or instead of one of its sub
-        /// screens; jobs without an activity screen go back to their current phase.
+        /// screens; jobs without an activity screen go back to their current phase. A warehouse
+        /// job's activity screen is its only one: done there, the job is finished.
         /// </summary>
         public void GoToRightPhaseActivityScreen(Command cmd)
         {
@@ -347,6 +354,8 @@ namespace MobileProject
                 SwitchJob(JobSubmodule.LoadingPh3);
             else if (IsUnloadJob(CurrentJobBase))
                 SwitchJob(JobSubmodule.UnloadingPh3);
+            else if (cmd == Command.FORWARD && (CurrentJobType == Job.JobType.LOADING_WAREHOUSE || CurrentJobType == Job.JobType.UNLOADING_WAREHOUSE))
+                FinishPhase(false, true);
             else
                 GoToJobSubmodule();
         }
@@ -600,7 +609,6 @@ namespace MobileProject
         public void InitCustomCheckList(bool isBack) { CompactLogManager.Logger.In(); }
         public void OnCustomCheckListDone() { CompactLogManager.Logger.In(); }
         public void DBUpdated(string previousVersion) { CompactLogManager.Logger.Debug("DBUpdated from " + previousVersion); }
-        public void SetupCustomModules() { CompactLogManager.Logger.In(); }
 
         [Obsolete("SetCurrentInformation() is obsolete. Use JobInfo to store information on a job instead", true)]
         public void SetCurrentInformation() { }
@@ -658,6 +666,19 @@ namespace MobileProject
         {
             // An unload job always starts at the drive phase.
             LaunchJobMainMenu(Job.JobType.UNLOAD, Phase.PhaseType.DRIVE);
+        }
+
+        /// <summary>
+        /// A planned warehouse job starts at its phase, the activity; other planned jobs are not
+        /// launched from the planning.
+        /// </summary>
+        protected override void LaunchCustomJob()
+        {
+            Job.JobType jobType = Job.ToType(SelectedJobBase.Type);
+            if (jobType == Job.JobType.LOADING_WAREHOUSE)
+                LaunchJobMainMenu(jobType, Phase.PhaseType.LOADING_WAREHOUSE);
+            else if (jobType == Job.JobType.UNLOADING_WAREHOUSE)
+                LaunchJobMainMenu(jobType, Phase.PhaseType.UNLOADING_WAREHOUSE);
         }
 
         public void LaunchCheckList(bool showSuspendMsg)

@@ -882,5 +882,37 @@ namespace MobileProject
             ManageAutomaticMessage(JobSubmodule.LoadingPh3);
         }
         #endregion loads
+
+        #region warehouse
+
+        private LoadingWarehouseActivityModule _loadingWarehouseActivity;
+
+        public void SetupCustomModules()
+        {
+            CompactLogManager.Logger.In(this, "SetupCustomModules");
+
+            // The base sets up the unloading warehouse activity; the loading one is the project's,
+            // in the colour of its planning details.
+            if (JobMgrEnabled && JobMgrConfig.LoadingWarehouseEnabled)
+            {
+                _loadingWarehouseActivity = new LoadingWarehouseActivityModule(this, System.Drawing.Color.LightBlue);
+            }
+        }
+
+        public override void ExitLoadingWarehouseActivity()
+        {
+            CompactLogManager.Logger.In(this, "ExitLoadingWarehouseActivity");
+
+            switch (_loadingWarehouseActivity.Module.ExitReason)
+            {
+                case ActivityOverviewModule.ExitReasonEnum.BACK:
+                    AbortPhaseActivity();
+                    break;
+                case ActivityOverviewModule.ExitReasonEnum.FWD:
+                    PhaseActivityDone();
+                    break;
+            }
+        }
+        #endregion warehouse
     }
 }
