@@ -276,6 +276,9 @@ namespace MobileProject
                     }
 
                     _jobMgr = JobMgr.GetJobMgr(_dbMobile, undefinedJobText, _jobMgrConfigNode);
+                    // The time limits are read with the device's parameters: at start (InitMainForm,
+                    // before the first tick) and after each parameter synchro.
+                    OnGetDeviceParameters += UpdateTimeConfig;
 
                     JobMgr.JobChanged += JobChanged;
                     JobMgr.SuspendedJobAborted += SuspendedJobAborted;
@@ -300,6 +303,26 @@ namespace MobileProject
                     JobMgr.EnableJob(this);
             }
             Logger.Out();
+        }
+
+        /// <summary>
+        /// The limits of the undefined-time, inactivity, position-manager-inactivity and bad-state
+        /// checks, in seconds, from the synced parameters; JobManagerConfig's default where one is
+        /// absent.
+        /// </summary>
+        private void UpdateTimeConfig(bool refresh)
+        {
+            Logger.In();
+            int maxUndefined = JobManagerConfig._MAX_UNDEFINED_TIME;
+            int maxInactivity = JobManagerConfig._MAX_INACTIVITY_TIME;
+            int maxPosMgrInactivity = JobManagerConfig._MAX_POSMGR_INACTIVITY_TIME;
+            int maxBadState = JobManagerConfig._MAX_BADSTATE_TIME;
+            var ph = new ParameterHelper(GetParameterString, ParameterHelper.LogError);
+            ph.Get<int>(_maxUndefinedTimeKey, Convert.ToInt32, ref maxUndefined);
+            ph.Get<int>(_maxInactivityTimeKey, Convert.ToInt32, ref maxInactivity);
+            ph.Get<int>(_maxPosMgrInactivityTimeKey, Convert.ToInt32, ref maxPosMgrInactivity);
+            ph.Get<int>(_maxBadStateTimeKey, Convert.ToInt32, ref maxBadState);
+            JobMgrConfig.UpdateTimeConfig(maxUndefined, maxInactivity, maxPosMgrInactivity, maxBadState);
         }
         #endregion
 

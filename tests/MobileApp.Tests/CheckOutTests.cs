@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,20 +7,45 @@ using System.Runtime.Serialization;
 using System.Threading;
 using Android.OS;
 using CompactConnectionManager;
+using CompactDatabaseManager;
 using CompactFormManager;
 using CompactInternetManager;
 using CompactRebootManager;
 using MobileProject;
 using Moq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace MobileApp.Tests
 {
-    /// <summary>The check-out behind the licence screen, through MainFormBase's own code. Its restart kills the app's
-    /// process, so the app runs in an application domain of its own; the test (its host) goes on.</summary>
+    /// <summary>Job 27: the check-out behind the licence screen, through MainFormBase's own code. Its restart kills the
+    /// app's process, so the app runs in an application domain of its own; the test (its host) goes on. The inactivity
+    /// message on the job form.</summary>
     [Collection("ConnectionMgr")]
     public class CheckOutTests
     {
+        [Fact]
+        public void ADriverLeftIdlePastTheSyncedInactivityTimeGetsTheInactivityMessage()
+        {
+            var f = new JobForm();
+            // the back office's parameters (data.json) stored as the parameter synchro stores them, then read again as it does
+            var rows = (JArray)JObject.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json")))["synchros"]["R"]["tables"]["parameters"]["rows"];
+            foreach (JArray row in rows)
+                f.Db.ExecuteNonQuery("INSERT INTO parameters (param_id, param_name, param_value) VALUES (?, ?, ?)", DBTools.GetParameterList((int)row[0], (string)row[1], (string)row[2]));
+            f.Call("GetDeviceParameters", true);
+            int maxInactivity = int.Parse((string)rows.Single(r => (string)r[1] == "maxInactivityTime")[2]);
+
+            // a login ends as InitJobManagerApplicationStarted ends it: the inactivity watch starts, the undefined job lands on
+            // the menu (the parking panel hidden, as InitializeComponent leaves it); the driver leaves the device, the general
+            // timer ticks
+            ((System.Windows.Forms.Panel)f.Get("pnParking")).Visible = false;
+            var idle = Stopwatch.StartNew();
+            f.Call("StartInactivityTimer");
+            f.Call("GoToJobScreen");
+            Assert.True(SpinWait.SpinUntil(() => { f.Call("JobManagerGeneralTimerTick"); Thread.Sleep(1000); return JobForm.Shown("BigInactivity"); }, 30000));
+            Assert.InRange(idle.Elapsed.TotalSeconds, maxInactivity, 30);
+        }
+
         [Fact]
         public void ACheckOutIsQueuedAndTheRestartEndsTheAppButNotItsHost()
         {

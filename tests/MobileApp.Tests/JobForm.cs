@@ -102,6 +102,7 @@ namespace MobileApp.Tests
                 EventInfo ev = typeof(JobMgr).GetEvent(e);
                 ev.AddEventHandler(JobMgr, Delegate.CreateDelegate(ev.EventHandlerType, Form, typeof(MainFormBase).GetMethod(e, All)));
             }
+            Form.OnGetDeviceParameters += (Action<bool>)Delegate.CreateDelegate(typeof(Action<bool>), Form, typeof(MainFormBase).GetMethod("UpdateTimeConfig", All));
             // the modules and their panels as InitMainForm makes them, the process's ModuleMgr made again for this form
             typeof(CompactModuleManager.ModuleMgr).GetField("_moduleMgr", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null,
                 Activator.CreateInstance(typeof(CompactModuleManager.ModuleMgr), All, null, new object[] { Form, Form.GetMainPanel(), Form.GetJobPanel() }, null));
