@@ -8,6 +8,7 @@ using CompactUtilities;
 
 using CompactFormManager;
 
+using LicenseManager.Library;
 
 namespace LicenseManager {
 	public class LicenceMgr {
