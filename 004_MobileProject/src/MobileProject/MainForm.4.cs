@@ -23,8 +23,6 @@ namespace MobileProject
         private void pbCancelPlannedJobBack_Click(object sender, EventArgs e) { OnBackCommand(); }
         private void pbCancelPlannedJobFwd_Click(object sender, EventArgs e) { OnForwardCommand(); }
         private void pbUndefinedFwd_Click(object sender, EventArgs e) { OnForwardCommand(); }
-        private void pbLoadingPh1Fwd_Click(object sender, EventArgs e) { OnForwardCommand(); }
-        private void pbUnloadingPh1Fwd_Click(object sender, EventArgs e) { OnForwardCommand(); }
         private void pbLoadingPh2Back_Click(object sender, EventArgs e) { OnBackCommand(); }
         private void pbLoadingPh2Fwd_Click(object sender, EventArgs e) { OnForwardCommand(); }
         private void pbUnloadingPh2Back_Click(object sender, EventArgs e) { OnBackCommand(); }

@@ -843,17 +843,6 @@ namespace MobileProject
         private void StartSms() { ((IUrlOpener)this).Open("sms:"); }
         private void ShowGPSDebugPanel() { ShowPanel(pnGPSDebug, _MODULE_LEFT, _MODULE_TOP); }
         private void ShowDbbPhoneSettings() { ShowPanel(pnPhoneSettings, _MODULE_LEFT, _MODULE_TOP); }
-
-        /// <summary>
-        /// With parking enabled, the driver first says where the vehicle is left.
-        /// </summary>
-        private void LogOffClicked()
-        {
-            if (JobMgrEnabled && JobMgrConfig.ParkingEnabled)
-                SelectParking();
-            else
-                DoLogOff(false, false);
-        }
         #endregion
     }
 }
