@@ -34,11 +34,17 @@ namespace MobileApp.Tests
             string path = System.Text.RegularExpressions.Regex.Match(answer, @"Path\\+"":\\+""([^\\""]+)").Groups[1].Value;
             Assert.EndsWith("_welrodexJPG.jpg", path);
             Assert.True(File.Exists(path) && File.Exists(path + "_tb"), answer);
+            long length = new FileInfo(path).Length;
+            // the page deletes it: the picture and its thumbnail
+            answer = null;
+            page.CallCS("<call><action>DeletePicture</action><arg>" + path + "</arg><callback>cb2</callback><guid>g2</guid></call>");
+            Assert.True(SpinWait.SpinUntil(() => answer != null, 10000));
+            Assert.False(File.Exists(path) || File.Exists(path + "_tb"), answer);
 
             // the menu's picture goes to the back office
             f.Set("_picture", true); // settings@picture of the shipped config
             f.Call("bMenuPicture_Click", null, null);
-            Assert.StartsWith("[|[byte[" + new FileInfo(path).Length + "]|", f.WaitSent("PictureMsg", "byte["));
+            Assert.StartsWith("[|[byte[" + length + "]|", f.WaitSent("PictureMsg", "byte["));
         }
     }
 }
