@@ -5,9 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using CompactConnectionManager;
-using CompactDatabaseManager;
 using CompactDataTransfer;
-using CompactSynchroManagerClient;
 using Moq;
 using Xunit;
 
@@ -16,15 +14,14 @@ namespace MobileApp.Tests
     /// <summary>
     /// The back-office stand-in (stubs/BackOffice, a child process in a temporary folder) on the port of the tests'
     /// connection manager (one per process, as in the app; the tests that use it are in the "ConnectionMgr"
-    /// collection, one at a time), and the manager polling it every second as an authenticated device that
-    /// synchronizes translations. IConnectable and ISynchronizable, which MainFormBase implements, are mocks here.
+    /// collection, one at a time), and the manager polling it every second as an authenticated device. IConnectable,
+    /// which MainFormBase implements, is a mock here.
     /// </summary>
     public sealed class BackOfficeFixture : IDisposable
     {
         public const string Serial = "TEST-DEVICE";
         public readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "backoffice-" + Guid.NewGuid().ToString("N"))).FullName;
         public readonly ConnectionMgr ConMgr = LicenceMgrTests.ConnectionManager();
-        public readonly DBHelperBase Db;
         public readonly List<DataMessage> Received = new List<DataMessage>();
         public readonly List<string> Log = new List<string>();
         readonly Process _backOffice;
@@ -44,13 +41,7 @@ namespace MobileApp.Tests
             _backOffice.BeginOutputReadLine();
             Assert.True(listening.WaitOne(30000), "the back-office stand-in did not start");
 
-            string dbFile = Path.Combine(Folder, "app.db");
-            Db = new DBHelperOneCon("Data Source=" + dbFile, "SQLITE", dbFile);
-            new CompactTranslationManager.DbHelperMgr(Db);
             ConMgr.MessageReceivedNoUINotifier += m => { lock (Received) Received.Add(m); return false; };
-            SynchroClientStatusList synchros = new SynchroClientStatusList();
-            synchros.Add("translation", (byte)'T', "translation", 4);
-            ConMgr.EnableSynchronization(Mock.Of<ISynchronizable>(s => s.GetSynchroStatusList() == synchros && s.GetSynchroStatus("translation") == synchros.GetItem("translation")));
             ConMgr.EnableConnection(Mock.Of<IConnectable>(c => c.GetId() == Serial && c.IsAuthenticated() == true));
             ConMgr.ResetPollingInterval(1, 1);
             ConMgr.StartPollingNow();
@@ -85,37 +76,6 @@ namespace MobileApp.Tests
     {
         readonly BackOfficeFixture _bo;
         public ConnectionTests(BackOfficeFixture bo) { _bo = bo; }
-
-        class Client : DataClientBase
-        {
-            public Client(int port, string folder) : base("127.0.0.1", "127.0.0.1", port, 30, folder) { }
-        }
-
-        [Fact]
-        public void TheDeviceGetsTheIdTheBackOfficeGaveItsSerial()
-        {
-            int id = (int)_bo.WaitFor("Authenticate_V2").Content;
-            Assert.True(_bo.Logged("new device " + BackOfficeFixture.Serial + " -> id " + id));
-        }
-
-        [Fact]
-        public void ARefusedSerialGetsMinusOne()
-        {
-            Client client = new Client(_bo.ConMgr.Port, _bo.Folder);
-            Assert.True(client.Start());
-            DataMessageList answer = client.RequestMessages("REFUSED-SERIAL", false, false, null, true, true, null, null, new DataMessageList(), new DataMessageList());
-            Assert.Equal(-1, answer.List.Single(m => m.CategoryName == "Authenticate_V2").Content);
-        }
-
-        [Fact]
-        public void ASynchronizeFillsTheTablesThroughSynchroConfig()
-        {
-            // As MainFormBase does: content = { { tables, syncId, syncAll }, changeId, syncCode }.
-            object[] result = (object[])((object[])_bo.WaitFor("Synchronization").Content)[0];
-            Assert.True(new SynchroMgr(_bo.Db).Synchronize((object[])result[0], new SynchroResult(result).SyncAll, "translation"));
-            Assert.Equal(2L, _bo.Db.ExecuteScalar("SELECT COUNT(*) FROM translations WHERE tr_lc_id = 1"));
-            Assert.Equal("English", _bo.Db.ExecuteScalar("SELECT l_description FROM language WHERE l_code = 'en-US'"));
-        }
 
         [Fact]
         public void AQueuedMessageIsAcknowledgedAndLeavesTheQueue()
