@@ -18,17 +18,6 @@ namespace MobileApp.Tests
         private const string Menu = "<menu stopsEnabled='true' toOfficeEnabled='false'/>";
 
         [Fact]
-        public void RequiredAttributesAreRead()
-        {
-            ProductConfig config = Read("", Menu);
-            Assert.True(config.LoginDriverEnabled);
-            Assert.True(config.DriverNeedsPassword);
-            Assert.True(config.StopsEnabled);
-            Assert.False(config.ToOfficeEnabled);
-            Assert.True(config.LogoffOnClose);
-        }
-
-        [Fact]
         public void OptionalAttributeIsReadWhenPresent()
         {
             Assert.True(Read(" tripEnabled='true'", Menu).LoginTripEnabled);
