@@ -1,19 +1,19 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
+using System.Linq;
 using System.Runtime.Serialization;
+using System.Threading;
 using System.Windows.Forms;
-using Android.OS;
 using CrossPlatformModule.Utils.JsApi;
-using CompactDatabaseManager;
 using CompactFormManager;
-using CompactListManager;
 using JsonLib;
 using ServiceLocation;
 using ServiceLocation.Services;
 using XPFAndroidModules.ControlAdapters;
 using Xunit;
+using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
@@ -70,63 +70,66 @@ namespace MobileApp.Tests
             }
             Assert.Contains("START Intent { act=android.intent.action.DIAL dat=tel:+32 470 12 34 56 ", log.ToString());
         }
+    }
 
-        class Form : InvokableForm { public Form() : base(1) { } }
+    /// <summary>Job 30 on a page of the in-process program (its job details): the built-in actions answer through their
+    /// callbacks, over the program's own storage, synced lists and translations.</summary>
+    [Collection("InProcessProgram")]
+    public class ProgramsPageJavascriptApiTests
+    {
+        readonly InProcessProgram _p;
+        // what the page is asked to evaluate, in the program's domain
+        static readonly List<string> Scripts = new List<string>();
+
+        public ProgramsPageJavascriptApiTests(InProcessProgram p)
+        {
+            _p = p;
+        }
+
+        static WebBrowser Page() => Browser(Get<object>(InProcessProgram.Form, "wbPlanningDetails"));
+
+        static void Call(string callback, string action, string arg) =>
+            Page().CallCS("<call><action>" + action + "</action><callback>" + callback + "</callback><guid>g1</guid><arg>" + arg + "</arg></call>");
+
+        static void Answered(string callback, string arg)
+        {
+            lock (Scripts)
+                Assert.Contains(Scripts, s => s.EndsWith("(" + JSONObject.Stringify("{\"callback\":\"" + callback + "\",\"arg\":" + arg + ",\"docGuid\":\"g1\"}") + ")"));
+        }
 
         [Fact]
         public void TheBuiltInActionsAnswerThroughTheirCallbacks()
         {
-            Xamarin.Forms.Forms.Init(null, null);
-            ServiceLocator.Parameters.SetProvider(this);
-            // The main form is the persistent storage and the mobile lists, over its database.
-            string dbFile = Path.Combine(Path.GetTempPath(), "jsapi-" + Guid.NewGuid() + ".db");
-            MobileProject.DbHelper db = new MobileProject.DbHelper("Data Source=" + dbFile, "SQLITE", dbFile);
-            ListMgr lists = new ListMgr(db);
-            string version;
-            lists.UpdateDB(out version);
-            db.ExecuteNonQuery("INSERT INTO mobile_list_group (mlg_id, mlg_code) VALUES (?, ?)", DBTools.GetParameterList(1, "CHECKLIST"));
-            db.ExecuteNonQuery("INSERT INTO mobile_list (ml_id, ml_grp_id, ml_code, ml_need_description, ml_param1, ml_index, ml_param2, ml_hint_code) VALUES (?, ?, ?, ?, ?, ?, ?, ?)",
-                DBTools.GetParameterList(2, 1, "TYRES", 1, 0, 2, 0, null));
-            var mainForm = (MobileProject.MainForm)FormatterServices.GetUninitializedObject(typeof(MobileProject.MainForm));
-            typeof(MobileProject.MainFormBase).GetField("_dbMobile", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mainForm, db);
-            typeof(MobileProject.MainFormBase).GetField("_listMgr", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mainForm, lists);
-            ServiceLocator.PersistentStorage = mainForm;
-            ServiceLocator.MobileList = mainForm;
-            new Form();
-
-            WebBrowser wb = new WebBrowser();
-            List<string> scripts = new List<string>();
-            wb.EvalRequested += (sender, e) => { lock (scripts) scripts.Add(e.Script); };
-            JavascriptApi api = new JavascriptApi(new WebBrowserAdapter(wb), "wbTest");
-            Func<string, string, string> call = (action, arg) =>
+            _p.Run(() =>
             {
-                int n = scripts.Count;
-                wb.CallCS("<call><action>" + action + "</action><callback>cb1</callback><guid>g1</guid><arg>" + arg + "</arg></call>");
-                for (int i = 0; i < 100 && scripts.Count == n; i++)
-                    System.Threading.Thread.Sleep(100);
-                lock (scripts)
-                    return scripts.Count == n ? null : scripts[n].Substring(scripts[n].IndexOf("})(") + 3);
-            };
-            Func<string, string> answer = arg => JSONObject.Stringify("{\"callback\":\"cb1\",\"arg\":" + arg + ",\"docGuid\":\"g1\"}") + ")";
-
-            // The driver taps OK on the confirm message shown, once it waits for an answer.
-            ShowConfirmFormElementEventHandler tapOk = cfe => new Handler(Looper.MainLooper).PostDelayed(() =>
-                ((PictureBox)typeof(ConfirmFormElement).GetField("pbOK", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cfe)).OnTap(null), 300);
-            ConfirmForm.ShowConfirmFormElementNotifier += tapOk;
-            try
+                Page().EvalRequested += (sender, e) => { lock (Scripts) Scripts.Add(e.Script); };
+                Call("cb1", "ShowConfirmMsg", "<message>msgDone</message><translate>False</translate><sound>NONE</sound><fontsize>-1</fontsize><text></text><list></list>");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() =>
             {
-                Assert.Equal(answer("null"), call("ShowConfirmMsg", "<message>msgDone</message><translate>False</translate><sound>NONE</sound><fontsize>-1</fontsize><text></text><list></list>"));
-            }
-            finally
+                // the driver taps OK on the message shown
+                Tap(Get<ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>().Last(d => d.Message.Contains("msgDone")), "pbOK");
+                Call("cb2", "PersistentStore", "<key>tour</key><value>42</value>");
+                Call("cb3", "PersistentGet", "<keys><item>tour</item></keys><as_string>True</as_string>");
+                Call("cb4", "PersistentGet", "<keys><item>tour</item><item>none</item></keys><as_string>False</as_string>");
+                Call("cb5", "GetMobileList", "CHECKLIST");
+                Call("cb6", "Translate", "<keys><item>DAMAGED_REPORT</item></keys><force>False</force>");
+                Call("cb7", "Translate", "<keys><item>DAMAGED_REPORT</item></keys><force>True</force>");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() =>
             {
-                ConfirmForm.ShowConfirmFormElementNotifier -= tapOk;
-            }
-            Assert.Equal(answer("null"), call("PersistentStore", "<key>tour</key><value>42</value>"));
-            Assert.Equal(answer("\"42\""), call("PersistentGet", "<keys><item>tour</item></keys><as_string>True</as_string>"));
-            Assert.Equal(answer("{\"dict\":{\"tour\":\"42\",\"none\":null},\"list\":[\"42\",null]}"), call("PersistentGet", "<keys><item>tour</item><item>none</item></keys><as_string>False</as_string>"));
-            Assert.Equal(answer("[{\"Code\":\"TYRES\",\"Param1\":false,\"NeedDescriptione\":true,\"Translation\":\"TYRES\"}]"), call("GetMobileList", "CHECKLIST"));
-            Assert.Equal(answer("\"msgDone\""), call("Translate", "<keys><item>msgDone</item></keys><force>False</force>"));
-            Assert.Equal(answer("{\"msgDone\":\"msgDone\"}"), call("Translate", "<keys><item>msgDone</item></keys><force>True</force>"));
+                Answered("cb1", "null");
+                Answered("cb2", "null");
+                Answered("cb3", "\"42\"");
+                Answered("cb4", "{\"dict\":{\"tour\":\"42\",\"none\":null},\"list\":[\"42\",null]}");
+                // those needing no description first; codes with no translation show as [code]
+                Answered("cb5", "[{\"Code\":\"MIRROR\",\"Param1\":false,\"NeedDescriptione\":false,\"Translation\":\"[MIRROR]\"},{\"Code\":\"LIGHTS\",\"Param1\":false,\"NeedDescriptione\":false,\"Translation\":\"[LIGHTS]\"},"
+                    + "{\"Code\":\"TYRES\",\"Param1\":false,\"NeedDescriptione\":true,\"Translation\":\"[TYRES]\"}]");
+                Answered("cb6", "\"Damage already reported\"");
+                Answered("cb7", "{\"DAMAGED_REPORT\":\"Damage already reported\"}");
+            });
         }
     }
 }
