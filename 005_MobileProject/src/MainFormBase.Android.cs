@@ -475,7 +475,7 @@ namespace MobileProject
 			"<JOB version='1'><JOB_ID>"
 			+ job.Id
 			+ "</JOB_ID><JOB_STATUS>"
-			+ (job.Cancelled ? "CANCELED" : (job.Executed ? "EXECUTED" : (job.Id == this.CurrentJobBase.Id ? "CURRENT" : "TODO")))
+			+ (job.Cancelled ? "CANCELED" : (job.Executed ? "EXECUTED" : (this.CurrentJobBase != null && job.Id == this.CurrentJobBase.Id ? "CURRENT" : "TODO")))
 			+ "</JOB_STATUS><JOB_XML>"
 			+ job.WelrodexAddOnXmlNode.OuterXml
 			+ "</JOB_XML></JOB>";

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -82,6 +83,9 @@ namespace MobileApp.Tests
                 var rows = Get<ListBox2Derived>(Form, "lbPlanning").Items.Cast<ListItemDerived>().Select(i => i.Text.GetHashCode()).ToList();
                 Assert.Subset(new HashSet<int>(planned), new HashSet<int> { 102, 103 });
                 Assert.Equal(rows, Regex.Matches(page, "<li id=\"(-?\\d+)\">").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)));
+                // each job's name and city, from the job's XML
+                Assert.Contains("Customer yard<br>Vilvoorde", page);
+                Assert.Contains("Fuel station<br>Zaventem", page);
                 // the page's script sends the id of the row tapped
                 PlanningPage().CallCS("<call><action>ItemSelected</action><arg>" + rows[planned.IndexOf(102)] + "</arg><callback>cb1</callback><guid>g1</guid></call>");
             });
@@ -94,6 +98,10 @@ namespace MobileApp.Tests
                 Assert.Contains("Industrieweg, 5", details);
                 Assert.Contains("1800 - Vilvoorde", details);
             });
+            // the rows were first built with the planning's synchro, before any login
+            string logs = string.Concat(Directory.GetFiles(_p.Dir, "*.txt", SearchOption.AllDirectories).Select(f =>
+                new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)).ReadToEnd()));
+            Assert.DoesNotContain("Init job list item error", logs);
         }
 
         [Fact]
