@@ -333,6 +333,12 @@ namespace MobileProject
 				pnDebugOther.Container = panelContainer;
 			}
 
+			if (!pnParking.Initialized)
+			{
+				pnParking.Content = XPFAndroidModules.ViewHelper.GetListView(lbParking, lParking, null, null, null, null, null, pbParkingBack, pbParkingFwd);
+				pnParking.Container = panelContainer;
+			}
+
 			_pnWaiting.Content = new ActivityIndicator
 			{
 				HorizontalOptions = LayoutOptions.Center,

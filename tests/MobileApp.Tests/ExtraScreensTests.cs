@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using CompactListManager;
+using MobileProject;
 using Xunit;
 
 namespace MobileApp.Tests
@@ -11,7 +12,7 @@ namespace MobileApp.Tests
         [Fact]
         public void TheValuesEnteredAreCheckedAndSent()
         {
-            var f = new JobForm(config => config["jobManager"]["extraScreens"].SetAttribute("parking", "true"));
+            var f = new JobForm();
 
             // tanking up at a station that asks for km and litres: the km must be a number
             f.Launch(103, "TANKUP");
@@ -28,18 +29,25 @@ namespace MobileApp.Tests
             Assert.Contains("TANKING_UP_KM|123456", done);
             Assert.Contains("TANKING_UP_LITERS|45", done);
 
-            // the load capacity of a load job: refused until chosen, sent with the job done
+            // loaded, the load capacity is asked: refused until chosen, sent with the job done
             f.Launch(101, "LOAD");
-            f.Call("LoadCapacityDone");
+            f.Call("GoToJobSubmodule");
+            f.Call("OnForwardCommand");
+            Assert.Equal(JobSubmodule.LoadCapacity, f.Get("_currentJobSubmodule"));
+            f.Call("OnForwardCommand");
             Assert.True(JobForm.Shown("ChooseCapacity"));
-            f.Call("SelectLoadCapactity", 75);
-            f.Call("LoadCapacityDone");
-            f.Call("FinishJob", false);
+            JobForm.OnMain(() => { ((Xamarin.Forms.IButtonController)InProcessProgram.Button((Panel)f.Get("pnLoadCapacity"), "75%")).SendClicked(); return 0; });
+            JobForm.Answer("pbYES");
+            f.Call("OnForwardCommand");
             Assert.StartsWith("[|[75|", f.WaitSent("LoadCapacity", "[|[75|"));
 
-            // the parking chosen at log off
-            f.Set("_selectedParkingElt", new MobileListElement(2, 6, "DEPOT_NORTH", false, false, false, null));
-            f.Call("DoLogOff", false, false);
+            // at log off the driver chooses where the truck is left among the synced parking places
+            f.Call("LogOffClicked");
+            var parking = (OpenNETCF.Windows.Forms.ListBox2Derived)f.Get("lbParking");
+            Assert.Equal(2, parking.Items.Count);
+            JobForm.OnMain(() => { parking.SelectedIndex = 0; parking.Click(parking, System.EventArgs.Empty); return 0; });
+            var forward = (PictureBox)f.Get("pbParkingFwd");
+            JobForm.OnMain(() => { forward.Click(forward, System.EventArgs.Empty); return 0; });
             Assert.StartsWith("[|[[DEPOT_NORTH]|", f.WaitSent("Parking", "DEPOT_NORTH"));
         }
     }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -103,6 +105,11 @@ namespace MobileApp.Tests
             else
                 ((Xamarin.Forms.IButtonController)control).SendClicked();
         }
+
+        /// <summary>The button of a screen, by its text.</summary>
+        public static System.Windows.Forms.Button Button(Xamarin.Forms.Element screen, string text) => Views(screen).OfType<System.Windows.Forms.Button>().Single(b => b.Text == text);
+
+        static IEnumerable<Xamarin.Forms.Element> Views(Xamarin.Forms.Element e) => new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Views));
 
         /// <summary>The web view of a page of the program (its JavascriptApi).</summary>
         public static System.Windows.Forms.WebBrowser Browser(object javascriptApi) => Get<System.Windows.Forms.WebBrowser>(Get<object>(javascriptApi, "_wb"), "_wb");

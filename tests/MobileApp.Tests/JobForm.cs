@@ -42,6 +42,8 @@ namespace MobileApp.Tests
             Xamarin.Forms.Forms.Init(null, null);
             // the form layer as MainFormBase's constructor makes it (InvokableForm, at the shipped screen scale)
             typeof(CompactFormManager.InvokableForm).GetConstructor(All, null, new[] { typeof(int) }, null).Invoke(Form, new object[] { 2 });
+            // MainFormBase's designer controls (the parking screen), as its constructor makes them
+            typeof(MainFormBase).GetMethod("InitializeComponent", All | BindingFlags.DeclaredOnly).Invoke(Form, null);
             // what the field initializers of MainForm and MainFormBase make: controls, lists (the persisted ones named
             // after their field), counters, locks; no manager. Then MainForm's own controls and screens.
             foreach (FieldInfo f in typeof(MainForm).GetFields(All | BindingFlags.DeclaredOnly).Concat(typeof(MainFormBase).GetFields(All | BindingFlags.DeclaredOnly)))
@@ -82,11 +84,12 @@ namespace MobileApp.Tests
             Set("_this", Form);
             Set("_dbMobile", Db);
             Call("InitListMgr");
-            // the back office's CHECKLIST list and vehicle 1
-            Db.ExecuteNonQuery("INSERT INTO mobile_list_group (mlg_id, mlg_code) VALUES (1, 'CHECKLIST')");
-            foreach (object[] item in new[] { new object[] { 1, "MIRROR", 0, 1 }, new object[] { 2, "TYRES", 1, 2 }, new object[] { 3, "LIGHTS", 0, 3 } })
-                Db.ExecuteNonQuery("INSERT INTO mobile_list (ml_id, ml_grp_id, ml_code, ml_need_description, ml_param1, ml_index, ml_param2, ml_hint_code) VALUES (?, 1, ?, ?, 0, ?, 0, NULL)",
-                    DBTools.GetParameterList(item[0], item[1], item[2], item[3]));
+            // the back office's CHECKLIST, PARKING and PLANNING_WRONG_ORDER lists and vehicle 1
+            Db.ExecuteNonQuery("INSERT INTO mobile_list_group (mlg_id, mlg_code) VALUES (1, 'CHECKLIST'), (2, 'PARKING'), (3, 'PLANNING_WRONG_ORDER')");
+            foreach (object[] item in new[] { new object[] { 1, 1, "MIRROR", 0, 1 }, new object[] { 2, 1, "TYRES", 1, 2 }, new object[] { 3, 1, "LIGHTS", 0, 3 },
+                new object[] { 4, 2, "DEPOT_NORTH", 0, 1 }, new object[] { 5, 2, "DEPOT_SOUTH", 0, 2 }, new object[] { 6, 3, "NEAREST", 1, 1 }, new object[] { 7, 3, "CUSTOMER_REQUEST", 0, 2 } })
+                Db.ExecuteNonQuery("INSERT INTO mobile_list (ml_id, ml_grp_id, ml_code, ml_need_description, ml_param1, ml_index, ml_param2, ml_hint_code) VALUES (?, ?, ?, ?, 0, ?, 0, NULL)",
+                    DBTools.GetParameterList(item[0], item[1], item[2], item[3], item[4]));
             Db.ExecuteNonQuery("INSERT INTO vehicle (v_id, v_name, v_reference) VALUES (1, 'Truck 1', '1-ABC-123')");
             Db.ExecuteNonQuery("INSERT INTO trailer (trl_id, trl_name, trl_reference, trl_barcode) VALUES (1, 'Trailer 1', 'T-001', '8712345000011')");
             Set("_pm", new PersistenceMgr("Data Source = " + Path.Combine(dir, "pm.db"), "SQLITE", Path.Combine(dir, "pm.db")));

@@ -50,13 +50,20 @@ namespace MobileApp.Tests
                 km.TbVehicleKm.Text = "123456";
                 Tap(km, "pbVehicleKmFwd");
                 Assert.True(Get<bool>(Form, "IsLogged"));
-                // before the licence check that follows every start of the application logs the driver off
+                // before the licence check that follows every start of the application logs the driver off; he says where
+                // the truck is left first, among the back office's parking places
                 Tap(Form, "bLogoff");
+                var parking = Get<ListBox2Derived>(Form, "lbParking");
+                Assert.Collection(parking.Items.Cast<ListItemDerived>(), i => Assert.Contains("DEPOT_NORTH", i.Text), i => Assert.Contains("DEPOT_SOUTH", i.Text));
+                parking.SelectedIndex = 1;
+                parking.Click(parking, System.EventArgs.Empty);
+                Tap(Form, "pbParkingFwd");
                 Assert.False(Get<bool>(Form, "IsLogged"));
             });
 
-            // driver, vehicle, trailer id and reference, km
+            // driver, vehicle, trailer id and reference, km; the parking chosen
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> LogOff_V3 \\[\"\\w+\", \\[1, 1, 1, \"T-001\", ")), _p.BackOffice.ToString());
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> Parking \\[\"\\w+\", \\[\"[^\"]*DEPOT_SOUTH[^\"]*\", ")), _p.BackOffice.ToString());
             // the refused code sent nothing
             Assert.Single(Regex.Matches(_p.BackOffice.ToString(), "> Login_V5 \\[\"\\w+\", \\[1, 1, 1, \"T-001\", 123456, ").Cast<Match>());
         }
@@ -129,12 +136,16 @@ namespace MobileApp.Tests
                 Assert.Equal("101 WAITLOADUNLOAD", Current());
                 Form.OnForwardCommand();
                 Assert.Equal("101 LOAD", Current());
-                Form.OnForwardCommand(); // loaded: finish the job?
+                Form.OnForwardCommand(); // loaded: how full is the truck?
+                Assert.Equal(JobSubmodule.LoadCapacity, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                ((Xamarin.Forms.IButtonController)Button(Get<System.Windows.Forms.Panel>(Form, "pnLoadCapacity"), "75%")).SendClicked();
+                Form.OnForwardCommand(); // finish the job?
             });
             Thread.Sleep(1500);
             _p.Run(() => Answer("FinishJob", "pbYES"));
 
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 101, \"LOADING\""), 30), _p.BackOffice.ToString());
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> LoadCapacity \\[\"\\w+\", \\[75, "), 30), _p.BackOffice.ToString());
             string log = _p.BackOffice.ToString();
             foreach (string phase in new[] { "DRIVE", "WAITLOADUNLOAD", "LOAD" })
                 Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[101, \"LOADING\", \"" + phase + "\", ", log);

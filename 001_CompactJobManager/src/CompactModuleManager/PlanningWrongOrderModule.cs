@@ -99,6 +99,8 @@ namespace CompactModuleManager
         #region Misc methods
         private void Configure()
         {
+            modulePanel.Content = XPFAndroidModules.ViewHelper.GetListView(lbPlanningWrongOrder, lPlanningWrongOrder, new System.Windows.Forms.Label(), null, null,
+                bPlanningWrongOrderDescriptionKeyboard, tbPlanningWrongOrderDescription, pbPlanningWrongOrderBack, pbPlanningWrongOrderFwd);
         }
         #endregion
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using CompactPersistenceManager.Attributes;
 using CompactStyles;
@@ -101,9 +102,9 @@ namespace MobileProject
             lTankUpOrganisation = new Label { Name = "lTankUpOrganisation" }, lJobDone = new Label { Name = "lJobDone" };
         private readonly Button bWaitingReasonKeyb = new Button(), bTankUpKmKeyb = new Button(), bTankUpLitersKeyb = new Button(), bTankUpOrganisationKeyb = new Button();
 
-        // Controls of the load capacity, partial and parcel anomaly and payment screens, which this
-        // form does not lay out: the base logic still fills and reads them.
         private readonly System.Windows.Forms.Panel pnLoadCapacity = new System.Windows.Forms.Panel();
+        // Controls of the partial and parcel anomaly and payment screens, which this form does not
+        // lay out: the base logic still fills and reads them.
         private ListBox2Derived lbPartialAnomaly, lbParcelAnomaly, lbMethodsToPay;
         private readonly VScrollBar vsPartialAnomaly = new VScrollBar(), vsParcelAnomaly = new VScrollBar(), vsMethodsToPay = new VScrollBar();
         private readonly TextBox tbPartialNbParcel = new TextBox(), tbPartialDescription = new TextBox(), tbPaymentAmount = new TextBox(), tbPaymentAmountDue = new TextBox();
@@ -263,6 +264,15 @@ namespace MobileProject
                 Utility.InitFieldPanel(lTankUpKm, bTankUpKmKeyb, tbTankUpKm), Utility.InitFieldPanel(lTankUpLiters, bTankUpLitersKeyb, tbTankUpLiters)),
                 lTankingUp, ViewHelper.MakeBackBtn(NewPictureBox(pbBack_Click)), ViewHelper.MakeFwdBtn(NewPictureBox(pbFwd_Click)));
             pnJobDone.Content = ViewHelper.GetClassicView(lJobDone, null, ViewHelper.MakeBackBtn(NewPictureBox(pbBack_Click)), ViewHelper.MakeFwdBtn(NewPictureBox(pbFwd_Click)));
+            // one button per load capacity (percent) the driver can choose
+            var capacities = new List<View>();
+            foreach (int capacity in new[] { 0, 25, 50, 75, 100 })
+            {
+                var button = new Button { Text = capacity + "%" };
+                button.Click += (s, e) => SelectLoadCapactity(capacity);
+                capacities.Add(button);
+            }
+            pnLoadCapacity.Content = ViewHelper.GetClassicView(Stack(capacities.ToArray()), null, ViewHelper.MakeBackBtn(NewPictureBox(pbBack_Click)), ViewHelper.MakeFwdBtn(NewPictureBox(pbFwd_Click)));
 
             foreach (var panel in new[] { pnMain, pnOptions, pnJob, pnStartingScreen })
             {
@@ -273,7 +283,7 @@ namespace MobileProject
                 panel.Container = MainSubmoduleContainer;
             }
             foreach (var panel in new[] { pnUndefined, pnProblem, pnCancelDriving, pnLoadingPh1, pnLoadingPh2, pnLoadingPh3, pnUnloadingPh1,
-                pnUnloadingPh2, pnUnloadingPh3, pnWaitingReason, pnTankingUp, pnJobDone })
+                pnUnloadingPh2, pnUnloadingPh3, pnWaitingReason, pnTankingUp, pnJobDone, pnLoadCapacity })
             {
                 panel.Container = JobSubmoduleContainer;
             }

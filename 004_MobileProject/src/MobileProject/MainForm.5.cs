@@ -72,7 +72,7 @@ namespace MobileProject
             _jobSubmodules = new System.Windows.Forms.Panel[Enum.GetValues(typeof(JobSubmodule)).Length];
             new System.Windows.Forms.Panel[] { null, pnPlanning, pnDetailsPlanning, pnCancelPlannedJob, pnUndefined,
                 pnLoadingPh1, pnLoadingPh2, pnLoadingPh3, pnUnloadingPh1, pnUnloadingPh2, pnUnloadingPh3,
-                pnCancelDriving, pnProblem, pnWaitingReason, pnTankingUp, pnJobDone }.CopyTo(_jobSubmodules, 0);
+                pnCancelDriving, pnProblem, pnWaitingReason, pnTankingUp, pnJobDone, pnLoadCapacity }.CopyTo(_jobSubmodules, 0);
         }
 
         public void InitSubmodules()
@@ -339,11 +339,14 @@ namespace MobileProject
 
         /// <summary>
         /// Back to the activity screen of the current job, after or instead of one of its sub
-        /// screens; jobs without an activity screen go back to their current phase.
+        /// screens; jobs without an activity screen go back to their current phase. Forward from
+        /// the load capacity, the phase ends.
         /// </summary>
         public void GoToRightPhaseActivityScreen(Command cmd)
         {
-            if (IsLoadJob(CurrentJobBase))
+            if (cmd == Command.FORWARD && IsOnJobScreen(JobSubmodule.LoadCapacity))
+                FinishPhase(false, true);
+            else if (IsLoadJob(CurrentJobBase))
                 SwitchJob(JobSubmodule.LoadingPh3);
             else if (IsUnloadJob(CurrentJobBase))
                 SwitchJob(JobSubmodule.UnloadingPh3);
@@ -414,7 +417,13 @@ namespace MobileProject
                 case JobSubmodule.LoadingPh2:
                 case JobSubmodule.UnloadingPh2: ToNextPhase(false); break;
                 case JobSubmodule.LoadingPh3:
-                case JobSubmodule.UnloadingPh3: FinishPhase(false, true); break;
+                case JobSubmodule.UnloadingPh3:
+                    // the load capacity is asked first when the config asks for it
+                    if (_currentJobSubmodule == JobSubmodule.LoadingPh3 ? JobMgrConfig.LoadCapactityAtLoadingEnabled : JobMgrConfig.LoadCapactityAtUnloadingEnabled)
+                        GoToLoadCapacityScreen();
+                    else
+                        FinishPhase(false, true);
+                    break;
                 case JobSubmodule.CancelDriving: CancelDrivingDone(); break;
                 case JobSubmodule.Problem: ProblemDone(); break;
                 case JobSubmodule.WaitingReason: WaitingReasonDone(); break;
