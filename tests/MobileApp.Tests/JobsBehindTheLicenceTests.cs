@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -49,8 +50,14 @@ namespace MobileApp.Tests
                 km.TbVehicleKm.Text = "123456";
                 Tap(km, "pbVehicleKmFwd");
                 Assert.True(Get<bool>(Form, "IsLogged"));
-                // before the licence check that follows every start of the application logs the driver off
+                // before the licence check that follows every start of the application logs the driver off; he says where
+                // the truck is left first, among the back office's parking places
                 Tap(Form, "bLogoff");
+                var parking = Get<ListBox2Derived>(Form, "lbParking");
+                Assert.Collection(parking.Items.Cast<ListItemDerived>(), i => Assert.Contains("DEPOT_NORTH", i.Text), i => Assert.Contains("DEPOT_SOUTH", i.Text));
+                parking.SelectedIndex = 1;
+                parking.Click(parking, System.EventArgs.Empty);
+                Tap(Form, "pbParkingFwd");
                 Assert.False(Get<bool>(Form, "IsLogged"));
             });
             Thread.Sleep(600);
@@ -80,8 +87,9 @@ namespace MobileApp.Tests
                 Tap(Form, "bLogoff");
             });
 
-            // driver, vehicle, trailer id and reference, km
+            // driver, vehicle, trailer id and reference, km; the parking chosen
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> LogOff_V3 \\[\"\\w+\", \\[1, 1, 1, \"T-001\", ")), _p.BackOffice.ToString());
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> Parking \\[\"\\w+\", \\[\"[^\"]*DEPOT_SOUTH[^\"]*\", ")), _p.BackOffice.ToString());
             // the refused code sent nothing
             Assert.Single(Regex.Matches(_p.BackOffice.ToString(), "> Login_V5 \\[\"\\w+\", \\[1, 1, 1, \"T-001\", 123456, ").Cast<Match>());
             // no trailer once its field is emptied
@@ -110,6 +118,9 @@ namespace MobileApp.Tests
                 var rows = Get<ListBox2Derived>(Form, "lbPlanning").Items.Cast<ListItemDerived>().Select(i => i.Text.GetHashCode()).ToList();
                 Assert.Subset(new HashSet<int>(planned), new HashSet<int> { 102, 103 });
                 Assert.Equal(rows, Regex.Matches(page, "<li id=\"(-?\\d+)\">").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)));
+                // each job's name and city, from the job's XML
+                Assert.Contains("Customer yard<br>Vilvoorde", page);
+                Assert.Contains("Fuel station<br>Zaventem", page);
                 // the page's script sends the id of the row tapped
                 PlanningPage().CallCS("<call><action>ItemSelected</action><arg>" + rows[planned.IndexOf(102)] + "</arg><callback>cb1</callback><guid>g1</guid></call>");
             });
@@ -122,6 +133,10 @@ namespace MobileApp.Tests
                 Assert.Contains("Industrieweg, 5", details);
                 Assert.Contains("1800 - Vilvoorde", details);
             });
+            // the rows were first built with the planning's synchro, before any login
+            string logs = string.Concat(Directory.GetFiles(_p.Dir, "*.txt", SearchOption.AllDirectories).Select(f =>
+                new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)).ReadToEnd()));
+            Assert.DoesNotContain("Init job list item error", logs);
         }
 
         [Fact]
@@ -149,12 +164,16 @@ namespace MobileApp.Tests
                 Assert.Equal("101 WAITLOADUNLOAD", Current());
                 Form.OnForwardCommand();
                 Assert.Equal("101 LOAD", Current());
-                Form.OnForwardCommand(); // loaded: finish the job?
+                Form.OnForwardCommand(); // loaded: how full is the truck?
+                Assert.Equal(JobSubmodule.LoadCapacity, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                ((Xamarin.Forms.IButtonController)Button(Get<System.Windows.Forms.Panel>(Form, "pnLoadCapacity"), "75%")).SendClicked();
+                Form.OnForwardCommand(); // finish the job?
             });
             Thread.Sleep(1500);
             _p.Run(() => Answer("FinishJob", "pbYES"));
 
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 101, \"LOADING\""), 30), _p.BackOffice.ToString());
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> LoadCapacity \\[\"\\w+\", \\[75, "), 30), _p.BackOffice.ToString());
             string log = _p.BackOffice.ToString();
             foreach (string phase in new[] { "DRIVE", "WAITLOADUNLOAD", "LOAD" })
                 Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[101, \"LOADING\", \"" + phase + "\", ", log);
@@ -166,10 +185,9 @@ namespace MobileApp.Tests
         {
             _p.Run(LogIn); // as above
             Thread.Sleep(1500);
+            StartOutOfOrder(() => StartPlanned(104));
             _p.Run(() =>
             {
-                LogIn();
-                StartPlanned(104);
                 Assert.Equal("104 LOADING_WAREHOUSE", Current());
                 var activity = Get<LoadingWarehouseActivityModule>(Form, "_loadingWarehouseActivity").Module;
                 Assert.Equal(JobSubmodule.LoadingWarehouseActivity, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
@@ -183,10 +201,9 @@ namespace MobileApp.Tests
             _p.Run(() => Answer("FinishJob", "pbYES"));
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 104, \"LOADING AT WAREHOUSE\""), 30), _p.BackOffice.ToString());
 
+            StartOutOfOrder(() => StartPlanned(105));
             _p.Run(() =>
             {
-                LogIn();
-                StartPlanned(105);
                 Assert.Equal("105 UNLOADING_WAREHOUSE", Current());
                 var activity = Get<ActivityOverviewModule>(Form, "UnloadingWarehouseActivity");
                 Assert.Equal(JobSubmodule.UnloadingWarehouseActivity, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
@@ -267,6 +284,27 @@ namespace MobileApp.Tests
             planning.SelectedIndex = Get<JobList>(Form, "PlannedJobs").Cast<JobBase>().Select(j => j.Id).ToList().IndexOf(id);
             planning.Click(planning, System.EventArgs.Empty);
             Form.OnForwardCommand();
+        }
+
+        /// <summary>A planned job that is not the first one (start: StartPlanned): the driver confirms, gives a synced reason, and it starts.</summary>
+        void StartOutOfOrder(System.Action start)
+        {
+            _p.Run(LogIn);
+            _p.Run(start);
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("yesNoStartNotFirstJob", "pbYES"));
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                var wrongOrder = Get<PlanningWrongOrderModule>(Form, "PlanningWrongOrderModule");
+                var reasons = Get<ListBox2Derived>(wrongOrder, "lbPlanningWrongOrder");
+                reasons.SelectedIndex = reasons.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("CUSTOMER_REQUEST"));
+                reasons.Click(reasons, System.EventArgs.Empty);
+                Tap(wrongOrder, "pbPlanningWrongOrderFwd");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("SurePlanningWrongOrder", "pbYES"));
+            Thread.Sleep(1500);
         }
 
         static string Current() => Get<JobBase>(Form, "CurrentJobBase").Id + " " + Get<JobBase>(Form, "CurrentJobBase").CurrentPhase.Type;
