@@ -94,13 +94,20 @@ namespace CompactRebootManager
 			Reboot(reasonMsg, msg, delay, 0, 0, nowText, laterText);
 		}
 
-		/// <summary>
-		/// Only logs the request; the retry counts and delays are not stored in the fields the
-		/// dialog loop reads.
-		/// </summary>
 		public void Reboot(string reasonMsg, string msg, int delay, int laterRetries, int laterdelay, string nowText, string laterText)
 		{
 			SpecificLogger.Debug(SpecificLogger.Type.Reboot, "Reboot : " + msg + " - " + delay + " - " + laterRetries + " - " + laterdelay);
+
+			_reasonMsg += (_reasonMsg == "" ? "" : "\r\n") + reasonMsg;
+			_msg = msg;
+			_delay = delay;
+			_laterRetries = laterRetries;
+			_laterDelay = laterdelay;
+			_nowText = nowText;
+			_laterText = laterText;
+
+			_executeThread = new System.Threading.Thread(ExecuteReboot);
+			_executeThread.Start();
 		}
 
 		/// <summary>
@@ -251,10 +258,11 @@ namespace CompactRebootManager
 		{
 			bool dialogResult = false;
 
-			// Loops until the dialog returns OK; each refusal waits before asking again.
+			// Loops until the dialog returns OK; each refusal waits before asking again. The dialog is
+			// shown from this thread: on the UI thread ShowDialog cannot wait for the answer.
 			while (!dialogResult)
 			{
-				_controlInvoker.ManageSyncEvent(new MethodCallInvoker(ShowRebootFormDialog), "ShowRebootFormDialog");
+				ShowRebootFormDialog(null);
 
 				dialogResult = _dialogRes;
 
