@@ -24,6 +24,18 @@ namespace MobileProject
         /// </summary>
         public bool _started = false;
 
+        /// <summary>
+        /// Recreated by Android after its process was killed, the service runs with no activity, so
+        /// Xamarin.Forms, which MainForm's controls need, is initialised here then.
+        /// </summary>
+        static MainService()
+        {
+            if (!Xamarin.Forms.Forms.IsInitialized)
+            {
+                Xamarin.Forms.Forms.Init(Application.Context, null);
+            }
+        }
+
         public MainService()
         {
             
@@ -102,12 +114,16 @@ namespace MobileProject
         public void DoLoad()
         {
             // The main form loads off the calling thread so OnStartCommand returns promptly;
-            // IsServiceLoaded becomes true only after LoadMainform returns without throwing.
+            // IsServiceLoaded becomes true only after LoadMainform returns without throwing, on the
+            // binder of the activity that bound the service (a service recreated after a kill has none).
             Thread thread = new Thread(delegate ()
             {
                 CompactLogManager.Logger.Debug("MainService - Doing work");
                 base.LoadMainform();
-                MainBinder.IsServiceLoaded = true;
+                if (MainBinder != null)
+                {
+                    MainBinder.IsServiceLoaded = true;
+                }
                 CompactLogManager.Logger.Debug("MainService - Work complete");
             });
             thread.Start();
