@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds the program and starts it on the Android host stand-in, with the back-office and licence
-# stand-ins running on 127.0.0.1; all three stop when the program ends. Run folder (device storage,
+# stand-ins running on 127.0.0.1; all three stop when the program ends (the host brings the app back
+# after a kill while its sticky service runs, as Android does: that is no end). Run folder (device storage,
 # the stand-ins' logs and what the back office receives): $RUN_DIR, default ./run.
 # RUN_SECONDS=60 ./start.sh stops the program after that many seconds.
 set -euo pipefail

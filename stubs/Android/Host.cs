@@ -22,6 +22,7 @@ namespace AndroidHost
         static readonly List<Activity> _activities = new List<Activity>();
         static Package _package;
         static bool _exitWhenIdle;
+        static Type _sticky;
 
         internal static string Root => System.Environment.GetEnvironmentVariable("ANDROID_HOST_ROOT") ?? Path.Combine(Path.GetTempPath(), "android-host");
 
@@ -31,17 +32,34 @@ namespace AndroidHost
         /// <summary>The app: the given assembly, or else the loaded one that holds an AndroidManifest.xml.</summary>
         internal static Package Package => _package ?? (_package = new Package(AppDomain.CurrentDomain.GetAssemblies().First(a => !a.IsDynamic && a.GetManifestResourceNames().Contains("AndroidManifest.xml"))));
 
+        /// <summary>The sticky service that was started and not stopped, by name: Android starts the app's process again for it
+        /// once the process was killed.</summary>
+        public static string StickyService => Crash == null ? _sticky?.FullName : null;
+
+        /// <summary>Set by the launcher: starts a new process for the sticky service when the app's process is killed.</summary>
+        public static Action<string> Restart { get; set; }
+
         /// <summary>Starts the app as Android does, on the calling thread as main thread: the launcher activity
-        /// of the manifest, and runs the main loop until the app is killed, crashes, or has nothing left running.
+        /// of the manifest, or after a kill the sticky service (a new process recreates it, with no intent, and no
+        /// activity), and runs the main loop until the app is killed, crashes, or has nothing left running.
         /// Returns the exit code.</summary>
-        public static int Run(Assembly app)
+        public static int Run(Assembly app, string stickyService = null)
         {
             _package = new Package(app);
             _exitWhenIdle = true;
             Looper.PrepareMainLooper();
             Log.Info("PackageManager", _package.Name + " " + new Android.Content.PM.PackageInfo(_package.Manifest).VersionName + ", permissions: " + string.Join(", ", _package.Permissions));
-            var launcher = _package.Launcher;
-            Post(() => Launch(launcher));
+            if (stickyService == null)
+            {
+                var launcher = _package.Launcher;
+                Post(() => Launch(launcher));
+            }
+            else
+            {
+                var type = app.GetType(stickyService, true);
+                Log.Info("ActivityManager", "Restarting sticky service " + type.FullName + " in a new process");
+                Post(() => Start(type, null));
+            }
             Looper.Loop();
             return Crash == null ? 0 : 1;
         }
@@ -148,8 +166,14 @@ namespace AndroidHost
         {
             var type = ServiceType(intent);
             if (type == null) return null;
-            Post(() => { var service = Service(type); service.OnStartCommand(intent, 0, ++service.LastStartId); });
+            Post(() => Start(type, intent));
             return intent.Component;
+        }
+
+        static void Start(Type type, Intent intent)
+        {
+            var service = Service(type);
+            if (service.OnStartCommand(intent, 0, ++service.LastStartId) == StartCommandResult.Sticky) _sticky = type;
         }
 
         internal static bool BindService(Intent intent, IServiceConnection connection)
@@ -168,6 +192,7 @@ namespace AndroidHost
         internal static bool StopService(Type type)
         {
             if (type == null) return false;
+            if (_sticky == type) _sticky = null; // at once, as the system records the stop before the call returns
             Post(() =>
             {
                 if (!_services.TryGetValue(type, out var service)) return;

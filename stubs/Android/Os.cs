@@ -44,11 +44,13 @@ namespace Android.OS
     {
         public static int MyPid() => System.Diagnostics.Process.GetCurrentProcess().Id;
         /// <summary>Killing this process ends the app: its main loop stops, and as on Android the call doesn't return
-        /// (the calling thread ends). The host process itself (a test run) goes on.</summary>
+        /// (the calling thread ends). Run by AndroidHost.exe, a sticky service started brings the process back at once
+        /// (Host.Restart); the host process of a test run goes on.</summary>
         public static void KillProcess(int pid)
         {
             if (pid != MyPid()) return;
             Log.Info("Process", "Sending signal. PID: " + pid + " SIG: 9");
+            if (Host.StickyService != null) Host.Restart?.Invoke(Host.StickyService);
             Looper.MainLooper.Quit();
             Thread.CurrentThread.Abort();
         }

@@ -27,17 +27,7 @@ namespace MobileApp.Tests
             File.WriteAllLines(Path.Combine(Dir, "gps.fixes"), Track);
             Process backOffice = Run("BackOffice.exe", "5555 5556 \"" + DataFile + "\"", BackOffice), licence = Run("LicenseService.exe", "8085", Licence);
             Thread.Sleep(1000);
-            _processes = new[] { StartHost(), backOffice, licence };
-        }
-
-        Process StartHost() => Run("AndroidHost.exe", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MobileApp.dll") + "\"", Host);
-
-        /// <summary>Waits for the app to end (an app that kills itself, as for an update) and starts it again, as its user would.</summary>
-        public void Restart()
-        {
-            if (!_processes[0].WaitForExit(60000))
-                _processes[0].Kill();
-            _processes[0] = StartHost();
+            _processes = new[] { Run("AndroidHost.exe", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MobileApp.dll") + "\"", Host), backOffice, licence };
         }
 
         Process Run(string exe, string args, StringBuilder output)

@@ -32,25 +32,23 @@ namespace MobileApp.Tests
                 byte[] bytes = Encoding.UTF8.GetBytes(manifest.ToString());
                 zip.Write(bytes, 0, bytes.Length);
             }
-            try
-            {
-                Assert.True(_program.WaitFor(() => _program.BackOffice.ToString().Contains("new device ")), _program.BackOffice.ToString());
-                string serial = Regex.Match(_program.BackOffice.ToString(), @"new device (\S+) ->").Groups[1].Value;
-                // After the login synchro, whose "LoginRefreshed" message (waiting for a tap) would cover the update's countdown.
-                Assert.True(_program.WaitFor(() => _program.Logs().Contains("Sync 'login' - synchronized - OK")), _program.Logs());
-                _program.Push("update " + serial + " " + apk);
+            Assert.True(_program.WaitFor(() => _program.BackOffice.ToString().Contains("new device ")), _program.BackOffice.ToString());
+            string serial = Regex.Match(_program.BackOffice.ToString(), @"new device (\S+) ->").Groups[1].Value;
+            // After the login synchro, whose "LoginRefreshed" message (waiting for a tap) would cover the update's countdown.
+            Assert.True(_program.WaitFor(() => _program.Logs().Contains("Sync 'login' - synchronized - OK")), _program.Logs());
+            _program.Push("update " + serial + " " + apk);
 
-                // Downloaded over the polls, then SetUpdateReady -> InstallUpdate hands the APK to the package installer.
-                Assert.True(_program.WaitFor(() => _program.Host.ToString().Contains("PackageInstaller")), _program.BackOffice + "\n" + _program.Host);
-                Assert.Contains("typ=application/vnd.android.package-archive", _program.Host.ToString());
-                Assert.Contains("install " + (string)manifest.Root.Attribute("package") + " " + (string)manifest.Root.Attribute(android + "versionName") + " (" + versionCode + ")", _program.Host.ToString());
-                Assert.Contains("< update " + apk, _program.BackOffice.ToString());
-            }
-            finally
-            {
-                // The app kills itself 10 s after starting the installer.
-                _program.Restart();
-            }
+            // Downloaded over the polls, then SetUpdateReady -> InstallUpdate hands the APK to the package installer.
+            Assert.True(_program.WaitFor(() => _program.Host.ToString().Contains("PackageInstaller")), _program.BackOffice + "\n" + _program.Host);
+            Assert.Contains("typ=application/vnd.android.package-archive", _program.Host.ToString());
+            Assert.Contains("install " + (string)manifest.Root.Attribute("package") + " " + (string)manifest.Root.Attribute(android + "versionName") + " (" + versionCode + ")", _program.Host.ToString());
+            Assert.Contains("< update " + apk, _program.BackOffice.ToString());
+
+            // The app kills itself 10 s after starting the installer; the host starts its process again for its sticky
+            // service, which loads the main form again (no activity) and tells the back office it started.
+            Assert.True(_program.WaitFor(() => Regex.Matches(_program.BackOffice.ToString(), "> Started_V3").Count == 2), _program.BackOffice + "\n" + _program.Host);
+            Assert.Contains("Restarting sticky service MobileProject.MainService", _program.Host.ToString());
+            Assert.Single(Regex.Matches(_program.Host.ToString(), "Start activity"));
         }
     }
 }
