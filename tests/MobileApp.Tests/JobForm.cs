@@ -123,7 +123,7 @@ namespace MobileApp.Tests
         /// <summary>Launches a planned job at that phase, its drive phase by default (LaunchLoadJob, LaunchUnloadJob).</summary>
         public JobBase Launch(int id, string phase = null)
         {
-            JobBase job = JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == id);
+            JobBase job = OnMain(() => JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == id));
             Assert.True(OnMain(() => JobMgr.LaunchJob(job, phase ?? job.GetDrivingPhaseTypeStr(), new JobCategory())));
             return job;
         }

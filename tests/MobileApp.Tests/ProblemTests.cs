@@ -69,7 +69,7 @@ namespace MobileApp.Tests
             Assert.Contains("NON_BLOCKING_ANOMALY_DESCRIPTION|Road works", done);
 
             // a planned job cancelled with its reason
-            f.Set("_selectedJob", f.JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == 103));
+            f.Set("_selectedJob", JobForm.OnMain(() => f.JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == 103)));
             f.Set("_selectedCancelPlannedJobElt", new MobileListElement(5, 8, "NOT_NEEDED", true, false, false, null));
             ((TextBox)f.Call("GetTextBoxCancelPlannedJobDescription")).Text = "Tank full";
             JobForm.Answer("pbYES");
