@@ -1,55 +1,58 @@
-using System;
-using System.IO;
-using System.Reflection;
-using System.Runtime.Serialization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
 using CompactConnectionManager;
-using CompactMessenger;
-using CompactSynchroManagerClient;
-using MobileProject;
+using CompactUtilities;
 using Xunit;
+using Xunit.Sdk;
+using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>The messenger behind the licence screen, through MainFormBase's own messenger code.</summary>
-    [Collection("ConnectionMgr")]
+    /// <summary>Job 17 on the in-process program's messenger screen. The refused licence disables the messenger synchro
+    /// (LicenceMgr's lock), so the back office's message never lands (nor can a read be sent); what the driver writes is
+    /// shown, sent, acknowledged and taken off the queue.</summary>
+    [Collection("InProcessProgram")]
     public class MessengerTests
     {
+        readonly InProcessProgram _p;
+
+        public MessengerTests(InProcessProgram p)
+        {
+            _p = p;
+            Thread.Sleep(1000);
+        }
+
         [Fact]
-        public void AWrittenMessageIsSentAndReadingAReceivedOneSendsItsRead()
+        public void AWrittenMessageIsShownAndReachesTheBackOfficeNoneLandsWhileTheLicenceLocksTheSynchro()
         {
-            Xamarin.Forms.Forms.Init(null, null);
-            ConnectionMgr conMgr = LicenceMgrTests.ConnectionManager();
-            int sent = conMgr.RemainingNbMessages(new[] { "NewMsg_V2" }), read = conMgr.RemainingNbMessages(new[] { "MsgRead_V2" });
-            // the form as MainForm and the shipped config set it up: its messenger synchro and the message table
-            var form = (MainFormBase)FormatterServices.GetUninitializedObject(typeof(MainFormBase));
-            string db = Path.Combine(Path.GetTempPath(), "messenger-tests.db");
-            File.Delete(db);
-            var dbMobile = new MobileProject.DbHelper("Data Source = " + db, "SQLITE", db);
-            Set(form, "_dbMobile", dbMobile);
-            Set(form, "_synchroStatusList", new SynchroClientStatusList());
-            Set(form, "_replyMsgId", -1);
-            Set(form, "_code", "SERIAL-1");
-            Set(form, "_tAndTMessengerSyncName", ((MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm))).GetTAndTMessengerSyncName());
-            Call(form, "ConfigureSynchro", "MobileCfg_prod.xml");
-
-            Message written = (Message)Call(form, "NewMsg", "On my way");
-            int received = dbMobile.AddMsg(new Message(false, "Welcome on board", DateTime.Now, -1));
-            Call(form, "SetReadMessages", received);
-
-            Assert.Equal(sent + 1, conMgr.RemainingNbMessages(new[] { "NewMsg_V2" }));
-            Assert.Equal(read + 1, conMgr.RemainingNbMessages(new[] { "MsgRead_V2" }));
-            Assert.Equal(0, dbMobile.GetNbNewMsg());
-            Assert.True(written.Id > 0);
+            _p.Run(() =>
+            {
+                Form.btnMenuMessaging_Click(null, System.EventArgs.Empty);
+                Assert.DoesNotContain("Welcome on board", Html(Get<object>(Form, "_wbMessengerJsApi")));
+                Tap(Form, "bMessageKeyb");
+            });
+            Thread.Sleep(1500); // the keyboard shows once the main thread is free
+            _p.Run(() =>
+            {
+                var keyboard = Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.OfType<KeyboardForm>().Last();
+                var entry = Get<Xamarin.Forms.Entry>(keyboard, "_entry");
+                entry.Text = "On my way";
+                ((Xamarin.Forms.IEntryController)entry).SendCompleted();
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Assert.Contains("On my way", Html(Get<object>(Form, "_wbMessengerJsApi"))));
+            // text, time, the device's id for it, no reply; the messenger synchro was never asked
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> NewMsg_V2 \\[\"\\w+\", \\[\"On my way\", [-0-9T:]+, \\d+, -1\\]\\]")), _p.BackOffice.ToString());
+            Assert.DoesNotContain("Synchronization 'S'", _p.BackOffice.ToString());
+            // acknowledged by the back office, it leaves the program's queue
+            Assert.True(_p.WaitFor(() =>
+            {
+                try { _p.Run(() => Assert.False(ConnectionMgr.GetConnectionMgr().RemainMessages(new[] { "NewMsg_V2" }))); return true; }
+                catch (XunitException) { return false; }
+            }), "still queued");
         }
 
-        static void Set(object form, string field, object value)
-        {
-            typeof(MainFormBase).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(form, value);
-        }
-
-        static object Call(object form, string method, object arg)
-        {
-            return typeof(MainFormBase).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { arg.GetType() }, null).Invoke(form, new[] { arg });
-        }
+        static string Html(object page) => ((Xamarin.Forms.HtmlWebViewSource)Browser(page).Source).Html;
     }
 }
