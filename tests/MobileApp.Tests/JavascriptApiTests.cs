@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
 using CrossPlatformModule.Utils.JsApi;
@@ -44,36 +43,10 @@ namespace MobileApp.Tests
             Assert.Equal("(function(arg){if(window.__welrodexClientCodeCallBackHandler){window.__welrodexClientCodeCallBackHandler(arg);}})"
                 + "(" + JSONObject.Stringify("{\"callback\":\"cb7\",\"arg\":\"hi!\",\"docGuid\":\"g1\"}") + ")", script);
         }
-
-        [Fact]
-        public void DialPhoneNumberRaisesTheDialIntentWithTheNumber()
-        {
-            Xamarin.Forms.Forms.Init(null, null);
-            ServiceLocator.Parameters.SetProvider(this);
-            // The main form is the phone manager (MainFormBase.RegisterServicesBase).
-            ServiceLocator.PhoneManager = (MobileProject.MainFormBase)FormatterServices.GetUninitializedObject(typeof(MobileProject.MainFormBase));
-            WebBrowser wb = new WebBrowser();
-            JavascriptApi api = new JavascriptApi(new WebBrowserAdapter(wb), "wbTest");
-            // The host logs each intent it is asked to start (Android.Util.Log, on standard error).
-            TextWriter stderr = Console.Error;
-            StringWriter log = new StringWriter();
-            Console.SetError(TextWriter.Synchronized(log));
-            try
-            {
-                wb.CallCS("<call><action>DialPhoneNumber</action><callback>cb1</callback><guid>g1</guid><arg>+32 470 12 34 56</arg></call>");
-                for (int i = 0; i < 50 && !log.ToString().Contains("START Intent"); i++)
-                    System.Threading.Thread.Sleep(100);
-            }
-            finally
-            {
-                Console.SetError(stderr);
-            }
-            Assert.Contains("START Intent { act=android.intent.action.DIAL dat=tel:+32 470 12 34 56 ", log.ToString());
-        }
     }
 
     /// <summary>Job 30 on a page of the in-process program (its job details): the built-in actions answer through their
-    /// callbacks, over the program's own storage, synced lists and translations.</summary>
+    /// callbacks, over the program's own storage, synced lists and translations; job 29: its phone action dials.</summary>
     [Collection("InProcessProgram")]
     public class ProgramsPageJavascriptApiTests
     {
@@ -129,6 +102,28 @@ namespace MobileApp.Tests
                     + "{\"Code\":\"TYRES\",\"Param1\":false,\"NeedDescriptione\":true,\"Translation\":\"[TYRES]\"}]");
                 Answered("cb6", "\"Damage already reported\"");
                 Answered("cb7", "{\"DAMAGED_REPORT\":\"Damage already reported\"}");
+            });
+        }
+
+        // what the host logs (Android.Util.Log: each intent it is asked to start, on standard error), in the program's domain
+        static readonly StringWriter Log = new StringWriter();
+        static TextWriter _stderr;
+
+        [Fact]
+        public void DialPhoneNumberRaisesTheDialIntentWithTheNumber()
+        {
+            _p.Run(() =>
+            {
+                _stderr = Console.Error;
+                Console.SetError(TextWriter.Synchronized(Log));
+                // the main form is the phone manager
+                Call("cb1", "DialPhoneNumber", "+32 470 12 34 56");
+            });
+            // the intent is started on the main thread, before this
+            _p.Run(() =>
+            {
+                Console.SetError(_stderr);
+                Assert.Contains("START Intent { act=android.intent.action.DIAL dat=tel:+32 470 12 34 56 ", Log.ToString());
             });
         }
     }
