@@ -133,10 +133,11 @@ namespace MobileApp.Tests
                 Assert.Contains("Industrieweg, 5", details);
                 Assert.Contains("1800 - Vilvoorde", details);
             });
-            // the rows were first built with the planning's synchro, before any login
+            // the rows and the page were first built with the planning's synchro, before any login, the XSL synced before it
             string logs = string.Concat(Directory.GetFiles(_p.Dir, "*.txt", SearchOption.AllDirectories).Select(f =>
                 new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)).ReadToEnd()));
             Assert.DoesNotContain("Init job list item error", logs);
+            Assert.DoesNotContain("lbPlanning.OnRefresh error", logs);
         }
 
         [Fact]
