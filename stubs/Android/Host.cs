@@ -23,8 +23,10 @@ namespace AndroidHost
         static Package _package;
         static bool _exitWhenIdle;
         static Type _sticky;
+        static string _root;
 
-        internal static string Root => System.Environment.GetEnvironmentVariable("ANDROID_HOST_ROOT") ?? Path.Combine(Path.GetTempPath(), "android-host");
+        /// <summary>The device's storage, as found at its first use; it stays where it is, as on a device, for the app's run.</summary>
+        internal static string Root => _root ?? (_root = System.Environment.GetEnvironmentVariable("ANDROID_HOST_ROOT") ?? Path.Combine(Path.GetTempPath(), "android-host"));
 
         /// <summary>The exception that ended the app, if one did.</summary>
         internal static Exception Crash { get; set; }

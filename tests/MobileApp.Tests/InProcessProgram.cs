@@ -21,20 +21,26 @@ namespace MobileApp.Tests
     /// copy of its data.json (DataFile, which a test may change): its data client is pointed at that stand-in's port once
     /// made, before it first connects (the program of the "Program" collection holds the shipped port). The licence is
     /// refused (or its service is not there), so the program is locked; the tests of the jobs behind that lock call its code.
+    /// Programs start one at a time: each keeps the device folder that the host found at its start.
     /// </summary>
     public sealed class InProcessProgram : IDisposable
     {
-        public readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "inprocess-" + Guid.NewGuid())).FullName;
+        public readonly string Dir;
         public readonly StringBuilder BackOffice = new StringBuilder();
         public string DataFile { get { return Path.Combine(Dir, "data.json"); } }
         readonly Process _backOffice;
         readonly AppDomain _domain = AppDomain.CreateDomain("program", null, AppDomain.CurrentDomain.SetupInformation);
+        static readonly object Starting = new object();
 
-        public InProcessProgram()
+        public InProcessProgram() : this(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "inprocess-" + Guid.NewGuid())).FullName) { }
+
+        /// <summary>The program started again on the device and back office of a program that ended, in dir.</summary>
+        internal InProcessProgram(string dir)
         {
+            Dir = dir;
             int port = LicenceMgrTests.FreePort();
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackOffice.exe");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"), DataFile);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"), DataFile, true);
             _backOffice = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " " + LicenceMgrTests.FreePort() + " \"" + DataFile + "\"")
             { WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true });
             _backOffice.OutputDataReceived += (s, e) => { lock (BackOffice) BackOffice.AppendLine(e.Data); };
@@ -42,7 +48,8 @@ namespace MobileApp.Tests
             Assert.True(WaitFor(() => BackOffice.ToString().Contains("listening"), 30));
             _domain.SetData("root", Path.Combine(Dir, "device"));
             _domain.SetData("port", port);
-            _domain.DoCallBack(Start);
+            lock (Starting)
+                _domain.DoCallBack(Start);
             // Synchronised from the back office: drivers, vehicles, parameters, jobs.
             Assert.True(WaitFor(() => BackOffice.ToString().Contains("SYN_DONE")), BackOffice.ToString());
         }
@@ -60,13 +67,14 @@ namespace MobileApp.Tests
         /// <summary>The program's main form (in its domain).</summary>
         public static MainForm Form => (MainForm)ServiceLocator.InvokableForm;
 
-        /// <summary>Runs body in the program's domain, on its main thread.</summary>
-        public void Run(Action body)
+        /// <summary>Runs body in the program's domain, on its main thread; false once that has ended (a kill).</summary>
+        public bool Run(Action body)
         {
             _domain.SetData("body", body);
             _domain.DoCallBack(RunBody);
             string error = (string)_domain.GetData("error");
             Assert.True(error == null, error);
+            return (bool)_domain.GetData("ran");
         }
 
         static void RunBody()
@@ -74,14 +82,16 @@ namespace MobileApp.Tests
             var body = (Action)AppDomain.CurrentDomain.GetData("body");
             string error = null;
             var done = new ManualResetEvent(false);
-            new Handler(Looper.MainLooper).Post(() =>
+            bool ran = new Handler(Looper.MainLooper).Post(() =>
             {
                 try { body(); }
                 catch (Exception e) { error = e.ToString(); }
                 done.Set();
             });
-            done.WaitOne();
+            while (ran && !done.WaitOne(1000))
+                ran = Looper.MainLooper.Thread.IsAlive;
             AppDomain.CurrentDomain.SetData("error", error);
+            AppDomain.CurrentDomain.SetData("ran", ran);
         }
 
         /// <summary>A field or property of the program's object, by name, as its own code reads it.</summary>
