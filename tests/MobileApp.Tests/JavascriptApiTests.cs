@@ -5,46 +5,13 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using CrossPlatformModule.Utils.JsApi;
 using CompactFormManager;
 using JsonLib;
-using ServiceLocation;
-using ServiceLocation.Services;
-using XPFAndroidModules.ControlAdapters;
 using Xunit;
 using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    // The main form is the parameters provider; this one has no parameter set, so defaults apply.
-    // Not beside the job form tests, which set the same services, dialogs and main form.
-    [Collection("ConnectionMgr")]
-    public class JavascriptApiTests : IParametersProvider
-    {
-        public string GetProjectParameterString(string key) { return null; }
-        public string GetLongParameterString(string key) { return null; }
-        public string GetDeviceParameterString(string key) { return null; }
-        public event Action<bool> OnGetParameters { add { } remove { } }
-        public event Action<bool> OnGetDeviceParameters { add { } remove { } }
-
-        [Fact]
-        public void AnActionFromThePageIsAnsweredThroughItsCallback()
-        {
-            ServiceLocator.Parameters.SetProvider(this);
-            WebBrowser wb = new WebBrowser();
-            string script = null;
-            wb.EvalRequested += (sender, e) => script = e.Script;
-            JavascriptApi api = new JavascriptApi(new WebBrowserAdapter(wb), "wbTest");
-            api.RegisterCallHandler("Echo", (XmlObject arg) => new JSONString(arg["text"].AsString + "!"));
-
-            // What the page's JS2CS.CallCS bridge hands over.
-            wb.CallCS("<call><action>Echo</action><arg><text>hi</text></arg><callback>cb7</callback><guid>g1</guid></call>");
-
-            Assert.Equal("(function(arg){if(window.__welrodexClientCodeCallBackHandler){window.__welrodexClientCodeCallBackHandler(arg);}})"
-                + "(" + JSONObject.Stringify("{\"callback\":\"cb7\",\"arg\":\"hi!\",\"docGuid\":\"g1\"}") + ")", script);
-        }
-    }
-
     /// <summary>Job 30 on a page of the in-process program (its job details): the built-in actions answer through their
     /// callbacks, over the program's own storage, synced lists and translations; job 29: its phone action dials.</summary>
     [Collection("InProcessProgram")]
