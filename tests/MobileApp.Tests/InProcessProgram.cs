@@ -26,7 +26,7 @@ namespace MobileApp.Tests
     public sealed class InProcessProgram : IDisposable
     {
         public readonly string Dir;
-        public readonly StringBuilder BackOffice = new StringBuilder();
+        public readonly Output BackOffice = new Output();
         public string DataFile { get { return Path.Combine(Dir, "data.json"); } }
         readonly Process _backOffice;
         readonly AppDomain _domain = AppDomain.CreateDomain("program", null, AppDomain.CurrentDomain.SetupInformation);
@@ -43,7 +43,7 @@ namespace MobileApp.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"), DataFile, true);
             _backOffice = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " " + LicenceMgrTests.FreePort() + " \"" + DataFile + "\"")
             { WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true });
-            _backOffice.OutputDataReceived += (s, e) => { lock (BackOffice) BackOffice.AppendLine(e.Data); };
+            _backOffice.OutputDataReceived += (s, e) => BackOffice.AppendLine(e.Data);
             _backOffice.BeginOutputReadLine();
             Assert.True(WaitFor(() => BackOffice.ToString().Contains("listening"), 30));
             _domain.SetData("root", Path.Combine(Dir, "device"));
@@ -137,6 +137,16 @@ namespace MobileApp.Tests
         {
             _backOffice.Kill();
         }
+    }
+
+    /// <summary>A child process's output, read while it is written.</summary>
+    public sealed class Output
+    {
+        readonly StringBuilder _text = new StringBuilder();
+
+        public void AppendLine(string line) { lock (_text) _text.AppendLine(line); }
+
+        public override string ToString() { lock (_text) return _text.ToString(); }
     }
 
     [CollectionDefinition("InProcessProgram")]

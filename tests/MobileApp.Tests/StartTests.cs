@@ -17,7 +17,7 @@ namespace MobileApp.Tests
     {
         static readonly string[] Track = Enumerable.Repeat("50.8600 4.3517 10", 30).Concat(Enumerable.Repeat("50.8503 4.3517 0", 50)).Concat(Enumerable.Repeat("50.8600 4.3517 10", 50)).ToArray();
         public readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "program-" + Guid.NewGuid())).FullName;
-        public readonly StringBuilder BackOffice = new StringBuilder(), Licence = new StringBuilder(), Host = new StringBuilder();
+        public readonly Output BackOffice = new Output(), Licence = new Output(), Host = new Output();
         public string DataFile { get { return Path.Combine(Dir, "data.json"); } }
         readonly Process[] _processes;
 
@@ -30,15 +30,15 @@ namespace MobileApp.Tests
             _processes = new[] { Run("AndroidHost.exe", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MobileApp.dll") + "\"", Host), backOffice, licence };
         }
 
-        Process Run(string exe, string args, StringBuilder output)
+        Process Run(string exe, string args, Output output)
         {
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe);
             var info = new ProcessStartInfo("mono", "\"" + path + "\" " + args) { WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             info.EnvironmentVariables["ANDROID_HOST_ROOT"] = Path.Combine(Dir, "device");
             info.EnvironmentVariables["ANDROID_HOST_GPS"] = Path.Combine(Dir, "gps.fixes");
             var p = new Process { StartInfo = info };
-            p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
-            p.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            p.OutputDataReceived += (s, e) => output.AppendLine(e.Data);
+            p.ErrorDataReceived += (s, e) => output.AppendLine(e.Data);
             p.Start();
             p.BeginOutputReadLine();
             p.BeginErrorReadLine();
