@@ -32,13 +32,7 @@ namespace MobileApp.Tests
         {
             _p.Run(() =>
             {
-                Tap(Form, "bStartingScreenLogin");
-                var login = Get<LoginModule>(Form, "_loginModule");
-                login.TbLoginDriver.Text = "john";
-                login.TbLoginDriverPasswd.Text = "0000";
-                login.TbLoginVehicle.Text = "1-ABC-123";
-                login.TbLoginTrailer.Text = "T-001";
-                Tap(login, "pbLoginFwd");
+                EnterLogin("0000", "T-001");
                 Assert.False(Get<bool>(Form, "IsLogged"));
             });
             Thread.Sleep(600); // the forward picture takes one tap per half second
@@ -46,9 +40,7 @@ namespace MobileApp.Tests
             {
                 Get<LoginModule>(Form, "_loginModule").TbLoginDriverPasswd.Text = "1234";
                 Tap(Get<LoginModule>(Form, "_loginModule"), "pbLoginFwd");
-                var km = Get<VehicleKmModule>(Form, "_vehicleKmModule");
-                km.TbVehicleKm.Text = "123456";
-                Tap(km, "pbVehicleKmFwd");
+                EnterKm("123456");
                 Assert.True(Get<bool>(Form, "IsLogged"));
                 // before the licence check that follows every start of the application logs the driver off; he says where
                 // the truck is left first, among the back office's parking places
@@ -64,15 +56,8 @@ namespace MobileApp.Tests
             _p.Run(() =>
             {
                 // again: the km refused, the trailer taken off the login screen
-                Tap(Form, "bStartingScreenLogin");
-                var login = Get<LoginModule>(Form, "_loginModule");
-                login.TbLoginDriver.Text = "john";
-                login.TbLoginDriverPasswd.Text = "1234";
-                login.TbLoginVehicle.Text = "1-ABC-123";
-                login.TbLoginTrailer.Text = "T-001";
-                Tap(login, "pbLoginFwd");
-                Get<VehicleKmModule>(Form, "_vehicleKmModule").TbVehicleKm.Text = "12x";
-                Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmFwd");
+                EnterLogin("1234", "T-001");
+                EnterKm("12x");
                 Assert.False(Get<bool>(Form, "IsLogged"));
             });
             Thread.Sleep(600);
@@ -81,8 +66,7 @@ namespace MobileApp.Tests
                 Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmBack");
                 Get<LoginModule>(Form, "_loginModule").TbLoginTrailer.Text = "";
                 Tap(Get<LoginModule>(Form, "_loginModule"), "pbLoginFwd");
-                Get<VehicleKmModule>(Form, "_vehicleKmModule").TbVehicleKm.Text = "654321";
-                Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmFwd");
+                EnterKm("654321");
                 Assert.True(Get<bool>(Form, "IsLogged"));
                 Tap(Form, "bLogoff");
             });
@@ -265,16 +249,28 @@ namespace MobileApp.Tests
         /// application logs him off again once the main thread is free; until then the app's screens are not locked.</summary>
         static void LogIn()
         {
+            EnterLogin("1234", "");
+            EnterKm("");
+            Assert.True(Get<bool>(Form, "IsLogged"));
+        }
+
+        /// <summary>The driver fills the login screen (john, Truck 1) with that code and trailer and goes forward.</summary>
+        static void EnterLogin(string password, string trailer)
+        {
             Tap(Form, "bStartingScreenLogin");
             var login = Get<LoginModule>(Form, "_loginModule");
             login.TbLoginDriver.Text = "john";
-            login.TbLoginDriverPasswd.Text = "1234";
+            login.TbLoginDriverPasswd.Text = password;
             login.TbLoginVehicle.Text = "1-ABC-123";
-            login.TbLoginTrailer.Text = "";
+            login.TbLoginTrailer.Text = trailer;
             Tap(login, "pbLoginFwd");
-            Get<VehicleKmModule>(Form, "_vehicleKmModule").TbVehicleKm.Text = "";
+        }
+
+        /// <summary>The driver enters the vehicle's km and goes forward.</summary>
+        static void EnterKm(string km)
+        {
+            Get<VehicleKmModule>(Form, "_vehicleKmModule").TbVehicleKm.Text = km;
             Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmFwd");
-            Assert.True(Get<bool>(Form, "IsLogged"));
         }
 
         /// <summary>The driver starts that planned job from the planning (a row a planned job) and its details.</summary>
