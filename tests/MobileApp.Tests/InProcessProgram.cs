@@ -8,7 +8,11 @@ using System.Text;
 using System.Threading;
 using Android.OS;
 using CompactDataTransfer;
+using CompactFormManager;
+using CompactJobManager;
+using CompactModuleManager;
 using MobileProject;
+using OpenNETCF.Windows.Forms;
 using ServiceLocation;
 using Xunit;
 using Process = System.Diagnostics.Process;
@@ -125,6 +129,79 @@ namespace MobileApp.Tests
 
         /// <summary>The web view of a page of the program (its JavascriptApi).</summary>
         public static System.Windows.Forms.WebBrowser Browser(object javascriptApi) => Get<System.Windows.Forms.WebBrowser>(Get<object>(javascriptApi, "_wb"), "_wb");
+
+        /// <summary>The driver logs in (john, Truck 1, no trailer, no km). The licence check that follows each start of the
+        /// application logs him off again once the main thread is free; until then the app's screens are not locked.</summary>
+        public static void LogIn()
+        {
+            EnterLogin("1234", "");
+            EnterKm("");
+            Assert.True(Get<bool>(Form, "IsLogged"));
+        }
+
+        /// <summary>The driver fills the login screen (john, Truck 1) with that code and trailer and goes forward.</summary>
+        public static void EnterLogin(string password, string trailer)
+        {
+            Tap(Form, "bStartingScreenLogin");
+            var login = Get<LoginModule>(Form, "_loginModule");
+            login.TbLoginDriver.Text = "john";
+            login.TbLoginDriverPasswd.Text = password;
+            login.TbLoginVehicle.Text = "1-ABC-123";
+            login.TbLoginTrailer.Text = trailer;
+            Tap(login, "pbLoginFwd");
+        }
+
+        /// <summary>The driver enters the vehicle's km and goes forward.</summary>
+        public static void EnterKm(string km)
+        {
+            Get<VehicleKmModule>(Form, "_vehicleKmModule").TbVehicleKm.Text = km;
+            Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmFwd");
+        }
+
+        /// <summary>The driver starts that planned job from the planning (a row a planned job) and its details.</summary>
+        public static void StartPlanned(int id)
+        {
+            Tap(Form, "btnMenuPlanning");
+            var planning = Get<ListBox2Derived>(Form, "lbPlanning");
+            planning.SelectedIndex = Get<JobList>(Form, "PlannedJobs").Cast<JobBase>().Select(j => j.Id).ToList().IndexOf(id);
+            planning.Click(planning, System.EventArgs.Empty);
+            Form.OnForwardCommand();
+        }
+
+        /// <summary>A planned job that is not the first one (start: StartPlanned): the driver confirms, gives a synced reason, and it starts.</summary>
+        public void StartOutOfOrder(System.Action start)
+        {
+            Run(LogIn);
+            Run(start);
+            Thread.Sleep(1500);
+            Run(() => Answer("yesNoStartNotFirstJob", "pbYES"));
+            Thread.Sleep(1500);
+            Run(() =>
+            {
+                var wrongOrder = Get<PlanningWrongOrderModule>(Form, "PlanningWrongOrderModule");
+                var reasons = Get<ListBox2Derived>(wrongOrder, "lbPlanningWrongOrder");
+                reasons.SelectedIndex = reasons.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("CUSTOMER_REQUEST"));
+                reasons.Click(reasons, System.EventArgs.Empty);
+                Tap(wrongOrder, "pbPlanningWrongOrderFwd");
+            });
+            Thread.Sleep(1500);
+            Run(() => Answer("SurePlanningWrongOrder", "pbYES"));
+            Thread.Sleep(1500);
+        }
+
+        public static string Current() => Get<JobBase>(Form, "CurrentJobBase").Id + " " + Get<JobBase>(Form, "CurrentJobBase").CurrentPhase.Type;
+
+        public static System.Windows.Forms.WebBrowser PlanningPage() => ((Xamarin.Forms.Grid)Get<System.Windows.Forms.Panel>(Form, "pnPlanning").Content).Children
+            .OfType<Xamarin.Forms.Grid>().SelectMany(g => g.Children).OfType<System.Windows.Forms.WebBrowser>().First();
+
+        public static string Html(object page) => ((Xamarin.Forms.HtmlWebViewSource)(page as System.Windows.Forms.WebBrowser ?? Browser(page)).Source).Html;
+
+        /// <summary>The driver's answer to the dialog the program shows (ConfirmForm), by its picture.</summary>
+        public static void Answer(string message, string picture)
+        {
+            var dialog = Get<System.Collections.ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>().Last(d => d.Message.Contains(message));
+            Tap(dialog, picture);
+        }
 
         public bool WaitFor(Func<bool> condition, int seconds = 60)
         {

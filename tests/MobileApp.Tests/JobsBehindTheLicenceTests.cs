@@ -170,7 +170,7 @@ namespace MobileApp.Tests
         {
             _p.Run(LogIn); // as above
             Thread.Sleep(1500);
-            StartOutOfOrder(() => StartPlanned(104));
+            _p.StartOutOfOrder(() => StartPlanned(104));
             _p.Run(() =>
             {
                 Assert.Equal("104 LOADING_WAREHOUSE", Current());
@@ -186,7 +186,7 @@ namespace MobileApp.Tests
             _p.Run(() => Answer("FinishJob", "pbYES"));
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 104, \"LOADING AT WAREHOUSE\""), 30), _p.BackOffice.ToString());
 
-            StartOutOfOrder(() => StartPlanned(105));
+            _p.StartOutOfOrder(() => StartPlanned(105));
             _p.Run(() =>
             {
                 Assert.Equal("105 UNLOADING_WAREHOUSE", Current());
@@ -243,79 +243,6 @@ namespace MobileApp.Tests
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, -1, \"RESTING\""), 30), _p.BackOffice.ToString());
             Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[-1, \"RESTING\", \"REST\", [-0-9T:]+, \"CURRENT\"", _p.BackOffice.ToString());
             _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
-        }
-
-        /// <summary>The driver logs in (john, Truck 1, no trailer, no km). The licence check that follows each start of the
-        /// application logs him off again once the main thread is free; until then the app's screens are not locked.</summary>
-        static void LogIn()
-        {
-            EnterLogin("1234", "");
-            EnterKm("");
-            Assert.True(Get<bool>(Form, "IsLogged"));
-        }
-
-        /// <summary>The driver fills the login screen (john, Truck 1) with that code and trailer and goes forward.</summary>
-        static void EnterLogin(string password, string trailer)
-        {
-            Tap(Form, "bStartingScreenLogin");
-            var login = Get<LoginModule>(Form, "_loginModule");
-            login.TbLoginDriver.Text = "john";
-            login.TbLoginDriverPasswd.Text = password;
-            login.TbLoginVehicle.Text = "1-ABC-123";
-            login.TbLoginTrailer.Text = trailer;
-            Tap(login, "pbLoginFwd");
-        }
-
-        /// <summary>The driver enters the vehicle's km and goes forward.</summary>
-        static void EnterKm(string km)
-        {
-            Get<VehicleKmModule>(Form, "_vehicleKmModule").TbVehicleKm.Text = km;
-            Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmFwd");
-        }
-
-        /// <summary>The driver starts that planned job from the planning (a row a planned job) and its details.</summary>
-        static void StartPlanned(int id)
-        {
-            Tap(Form, "btnMenuPlanning");
-            var planning = Get<ListBox2Derived>(Form, "lbPlanning");
-            planning.SelectedIndex = Get<JobList>(Form, "PlannedJobs").Cast<JobBase>().Select(j => j.Id).ToList().IndexOf(id);
-            planning.Click(planning, System.EventArgs.Empty);
-            Form.OnForwardCommand();
-        }
-
-        /// <summary>A planned job that is not the first one (start: StartPlanned): the driver confirms, gives a synced reason, and it starts.</summary>
-        void StartOutOfOrder(System.Action start)
-        {
-            _p.Run(LogIn);
-            _p.Run(start);
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("yesNoStartNotFirstJob", "pbYES"));
-            Thread.Sleep(1500);
-            _p.Run(() =>
-            {
-                var wrongOrder = Get<PlanningWrongOrderModule>(Form, "PlanningWrongOrderModule");
-                var reasons = Get<ListBox2Derived>(wrongOrder, "lbPlanningWrongOrder");
-                reasons.SelectedIndex = reasons.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("CUSTOMER_REQUEST"));
-                reasons.Click(reasons, System.EventArgs.Empty);
-                Tap(wrongOrder, "pbPlanningWrongOrderFwd");
-            });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("SurePlanningWrongOrder", "pbYES"));
-            Thread.Sleep(1500);
-        }
-
-        static string Current() => Get<JobBase>(Form, "CurrentJobBase").Id + " " + Get<JobBase>(Form, "CurrentJobBase").CurrentPhase.Type;
-
-        static System.Windows.Forms.WebBrowser PlanningPage() => ((Xamarin.Forms.Grid)Get<System.Windows.Forms.Panel>(Form, "pnPlanning").Content).Children
-            .OfType<Xamarin.Forms.Grid>().SelectMany(g => g.Children).OfType<System.Windows.Forms.WebBrowser>().First();
-
-        static string Html(object page) => ((Xamarin.Forms.HtmlWebViewSource)(page as System.Windows.Forms.WebBrowser ?? Browser(page)).Source).Html;
-
-        /// <summary>The driver's answer to the dialog the program shows (ConfirmForm), by its picture.</summary>
-        static void Answer(string message, string picture)
-        {
-            var dialog = Get<System.Collections.ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>().Last(d => d.Message.Contains(message));
-            Tap(dialog, picture);
         }
     }
 }
