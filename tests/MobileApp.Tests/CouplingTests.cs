@@ -1,47 +1,60 @@
-using System;
-using System.Reflection;
-using System.Windows.Forms;
+using System.Text.RegularExpressions;
+using System.Threading;
 using CompactModuleManager;
-using MobileProject;
 using Xunit;
+using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 15: a trailer coupled (checked against the synced trailers) and uncoupled, and both sent.</summary>
-    [Collection("ConnectionMgr")]
+    /// <summary>Job 15: a trailer coupled from the stops screen (checked against the synced trailers), uncoupled, and both sent.</summary>
+    [Collection("InProcessProgram")]
     public class CouplingTests
     {
-        [Fact]
-        public void TheTrailerIsCheckedAndSent()
+        readonly InProcessProgram _p;
+
+        public CouplingTests(InProcessProgram p) { _p = p; Thread.Sleep(1000); }
+
+        static void Done(string trailer)
         {
-            var f = new JobForm();
-            var stop = (StopModule)f.Call("get_StopModule");
-            var trailer = (TextBox)typeof(StopModule).GetField("tbStop", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(stop);
-
-            // coupling, from the stops screen: an unknown trailer is refused, a synced one is coupled
-            f.Call("StartStopsJob", "COUPLING", "COUPLING", "AlreadyInterrupted");
-            Assert.Equal(JobSubmodule.Coupling, f.Get("_currentJobSubmodule"));
-            trailer.Text = "T-999";
-            Done(stop);
-            Assert.True(JobForm.Shown("msgUnknownTrailer"));
-            trailer.Text = "T-001";
-            JobForm.Answer("pbYES");
-            Done(stop);
-            f.WaitSent("JobDone", "|COUPLING|");
-            Assert.StartsWith("[|[-1|-1|1|T-001|-1|", f.WaitSent("Login_V5", "T-001"));
-
-            // uncoupling it sends its log off
-            f.Call("StartStopsJob", "UNCOUPLING", "UNCOUPLING", "AlreadyInterrupted");
-            JobForm.Answer("pbYES");
-            Done(stop);
-            Assert.StartsWith("[|[-1|-1|1|T-001|", f.WaitSent("LogOff_V3", "T-001"));
+            if (trailer != null) Get<System.Windows.Forms.TextBox>(Get<StopModule>(Form, "StopModule"), "tbStop").Text = trailer;
+            Tap(Get<StopModule>(Form, "StopModule"), "bStopDone");
         }
 
-        static void Done(StopModule stop) => JobForm.OnMain(() =>
+        [Fact]
+        public void AnUnknownTrailerIsRefusedASyncedOneIsCoupledAndUncoupledAndBothAreSent()
         {
-            var done = (Button)typeof(StopModule).GetField("bStopDone", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(stop);
-            done.Click(done, EventArgs.Empty);
-            return 0;
-        });
+            _p.Run(LogIn);
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                LogIn();
+                TapStop("COUPLING");
+                Assert.Equal("-1 COUPLING", Current());
+                Done("T-999");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("msgUnknownTrailer", "pbOK"));
+            _p.Run(() =>
+            {
+                Assert.Equal("-1 COUPLING", Current());
+                Done("T-001");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("FinishJob", "pbYES"));
+            // the trailer's id and reference (the driver and vehicle as the licence's log off left them)
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> Login_V5 \\[\"\\w+\", \\[-?\\d+, -?\\d+, 1, \"T-001\", "), 30), _p.BackOffice.ToString());
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                // uncoupling it sends its log off
+                TapStop("UNCOUPLING");
+                Assert.Equal("-1 UNCOUPLING", Current());
+                Done(null);
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("FinishJob", "pbYES"));
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> LogOff_V3 \\[\"\\w+\", \\[-?\\d+, -?\\d+, 1, \"T-001\", "), 30), _p.BackOffice.ToString());
+            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+        }
     }
 }

@@ -11,6 +11,7 @@ using CompactDataTransfer;
 using CompactFormManager;
 using CompactJobManager;
 using CompactModuleManager;
+using CompactProjects.ServiceLocator.Services;
 using MobileProject;
 using OpenNETCF.Windows.Forms;
 using ServiceLocation;
@@ -42,16 +43,17 @@ namespace MobileApp.Tests
         internal InProcessProgram(string dir)
         {
             Dir = dir;
-            int port = LicenceMgrTests.FreePort();
+            int port = LicenceMgrTests.FreePort(), api = LicenceMgrTests.FreePort();
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackOffice.exe");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"), DataFile, true);
-            _backOffice = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " " + LicenceMgrTests.FreePort() + " \"" + DataFile + "\"")
+            _backOffice = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " " + api + " \"" + DataFile + "\"")
             { WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true });
             _backOffice.OutputDataReceived += (s, e) => BackOffice.AppendLine(e.Data);
             _backOffice.BeginOutputReadLine();
             Assert.True(WaitFor(() => BackOffice.ToString().Contains("listening"), 30));
             _domain.SetData("root", Path.Combine(Dir, "device"));
             _domain.SetData("port", port);
+            _domain.SetData("api", api);
             lock (Starting)
                 _domain.DoCallBack(Start);
             // Synchronised from the back office: drivers, vehicles, parameters, jobs.
@@ -65,6 +67,8 @@ namespace MobileApp.Tests
             new Thread(() => AndroidHost.Host.Run(typeof(MainForm).Assembly)) { IsBackground = true }.Start();
             Assert.True(SpinWait.SpinUntil(() => { try { return DataClient.GetDataClient() != null; } catch (ApplicationException) { return false; } }, 60000));
             typeof(SocketClient).GetField("_port", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(DataClient.GetDataClient(), AppDomain.CurrentDomain.GetData("port"));
+            // the back office's HTTP API (the checklist's outstanding damages) on that stand-in's second port
+            typeof(ServerApiService).GetField("_baseAddress", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ServerApiService.Instance, new Uri("http://127.0.0.1:" + AppDomain.CurrentDomain.GetData("api") + "/"));
             Assert.True(SpinWait.SpinUntil(() => Form != null && Form.MainBinder != null && Form.MainBinder.IsServiceLoaded, 120000));
         }
 
@@ -187,6 +191,14 @@ namespace MobileApp.Tests
             Thread.Sleep(1500);
             Run(() => Answer("SurePlanningWrongOrder", "pbYES"));
             Thread.Sleep(1500);
+        }
+
+        /// <summary>The driver starts that stop (its job type) from the stops screen of the menu.</summary>
+        public static void TapStop(string type)
+        {
+            Tap(Form, "btnMenuStop");
+            var stops = ((Xamarin.Forms.StackLayout)((Xamarin.Forms.ScrollView)Get<System.Windows.Forms.Panel>(Form, "pnStops").Content).Content).Children;
+            ((Xamarin.Forms.IButtonController)stops.OfType<System.Windows.Forms.Button>().Single(b => b.Text.EndsWith("_" + type + "]"))).SendClicked();
         }
 
         public static string Current() => Get<JobBase>(Form, "CurrentJobBase").Id + " " + Get<JobBase>(Form, "CurrentJobBase").CurrentPhase.Type;
