@@ -229,10 +229,7 @@ namespace MobileApp.Tests
             _p.Run(() =>
             {
                 LogIn();
-                Tap(Form, "btnMenuStop");
-                var rest = ((Xamarin.Forms.StackLayout)((Xamarin.Forms.ScrollView)Get<System.Windows.Forms.Panel>(Form, "pnStops").Content).Content).Children
-                    .OfType<System.Windows.Forms.Button>().Single(b => b.Text.Contains("REST"));
-                ((Xamarin.Forms.IButtonController)rest).SendClicked();
+                TapStop("REST");
                 Assert.Equal("-1 REST", Current());
             });
             Thread.Sleep(1500);
