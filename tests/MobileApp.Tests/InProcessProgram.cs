@@ -113,9 +113,16 @@ namespace MobileApp.Tests
         }
 
         /// <summary>The driver's tap on a button or picture of the program.</summary>
-        public static void Tap(object o, string name)
+        public static void Tap(object o, string name) => Tap(Get<object>(o, name));
+
+        /// <summary>The view of the job's screen shown (its panel's Content).</summary>
+        public static Xamarin.Forms.View Shown() => Form.JobSubmoduleContainer.GetShownPanel().Content;
+
+        /// <summary>The driver's tap on a button or picture of the job's screen shown, found by name in its view.</summary>
+        public static void TapShown(string name) => Tap(Views(Shown()).OfType<System.Windows.Forms.ITranslatableControl>().Single(c => c.Name == name));
+
+        static void Tap(object control)
         {
-            object control = Get<object>(o, name);
             if (control is System.Windows.Forms.PictureBox picture)
                 picture.OnTap(null);
             else
@@ -125,7 +132,7 @@ namespace MobileApp.Tests
         /// <summary>The button of a screen, by its text.</summary>
         public static System.Windows.Forms.Button Button(Xamarin.Forms.Element screen, string text) => Views(screen).OfType<System.Windows.Forms.Button>().Single(b => b.Text == text);
 
-        static IEnumerable<Xamarin.Forms.Element> Views(Xamarin.Forms.Element e) => new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Views));
+        public static IEnumerable<Xamarin.Forms.Element> Views(Xamarin.Forms.Element e) => new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Views));
 
         /// <summary>The web view of a page of the program (its JavascriptApi).</summary>
         public static System.Windows.Forms.WebBrowser Browser(object javascriptApi) => Get<System.Windows.Forms.WebBrowser>(Get<object>(javascriptApi, "_wb"), "_wb");

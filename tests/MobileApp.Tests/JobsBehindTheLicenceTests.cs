@@ -84,8 +84,8 @@ namespace MobileApp.Tests
         public void TheBackOfficesJobsLandInTheJobTableAndThePlanningIsAcknowledged()
         {
             Assert.True(_p.WaitFor(() => _p.BackOffice.ToString().Contains("> JobEvent ")), _p.BackOffice.ToString());
-            Assert.Matches("> JobEvent \\[\"\\w+\", \\[\"PLANNING_RECEIVED\", [-0-9T:]+, \\[101, 102, 103, 104, 105\\], ", _p.BackOffice.ToString());
-            _p.Run(() => Assert.Equal(5L, Get<DbHelperFwk>(Form, "_dbMobile").ExecuteScalar("SELECT COUNT(*) FROM job WHERE job_id IN (101, 102, 103, 104, 105)")));
+            Assert.Matches("> JobEvent \\[\"\\w+\", \\[\"PLANNING_RECEIVED\", [-0-9T:]+, \\[101, 102, 103, 104, 105, 106\\], ", _p.BackOffice.ToString());
+            _p.Run(() => Assert.Equal(6L, Get<DbHelperFwk>(Form, "_dbMobile").ExecuteScalar("SELECT COUNT(*) FROM job WHERE job_id IN (101, 102, 103, 104, 105, 106)")));
         }
 
         [Fact]
@@ -180,7 +180,7 @@ namespace MobileApp.Tests
                 Assert.Contains("Havenlaan, 2", activity.Address);
                 Assert.Equal("Contact : Jan Peeters", activity.Content);
                 Assert.Contains("Dock 3", activity.Instruction);
-                Tap(activity, "pbActivityOverviewFwd");
+                TapShown("pbActivityOverviewFwd"); // the Forward of the screen shown
             });
             Thread.Sleep(1500);
             _p.Run(() => Answer("FinishJob", "pbYES"));
@@ -194,7 +194,7 @@ namespace MobileApp.Tests
                 Assert.Equal(JobSubmodule.UnloadingWarehouseActivity, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
                 Assert.Contains("Bergensesteenweg, 40", activity.Address);
                 Assert.Equal("Contact : Els Maes", activity.Content);
-                Tap(activity, "pbActivityOverviewFwd");
+                TapShown("pbActivityOverviewFwd"); // the Forward of the screen shown
             });
             Thread.Sleep(1500);
             _p.Run(() => Answer("FinishJob", "pbNO"));

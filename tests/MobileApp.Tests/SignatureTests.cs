@@ -1,72 +1,103 @@
-using System.Reflection;
+using System.Collections;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
-using OpenNETCF.Windows.Forms;
-using System.Windows.Forms;
+using MobileProject;
 using CompactFormManager;
 using CompactModuleManager;
-using CrossPlatformModule.Utils.JsApi;
-using MobileProject;
-using XPFAndroidModules.ControlAdapters;
+using OpenNETCF.Windows.Forms;
 using Xunit;
+using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 11: the proof of delivery signed on the signature screen goes with the job done; a page's signature dialog answers the page.</summary>
-    [Collection("ConnectionMgr")]
+    /// <summary>Job 11: the planned unload to be signed, signed on the signature screen, goes with its job done; a page's signature
+    /// dialog answers the page.</summary>
+    [Collection("InProcessProgram")]
     public class SignatureTests
     {
-        [Fact]
-        public void TheSignatureIsTakenAndSentWithTheJob()
+        readonly InProcessProgram _p;
+        // what the page is asked to evaluate, in the program's domain
+        static string _script;
+
+        public SignatureTests(InProcessProgram p)
         {
-            var f = new JobForm();
-            // the unload of job 102, to be signed: finishing it goes to the signature screen
-            f.Launch(102, "UNLOAD");
-            f.Call("FinishPhase");
-            Assert.Equal(JobSubmodule.Signature, f.Get("_currentJobSubmodule"));
-            var module = (SignatureModule)f.Call("get_SignatureModule");
-
-            // the details screen shows the comment, its sign button comes back
-            Field<TextBox>(module, "tbSignatureComment").Text = "2 pallets";
-            Tap(module, "pbSignatureDetails");
-            Assert.Equal(JobSubmodule.SignatureDetails, f.Get("_currentJobSubmodule"));
-            Assert.Contains("2 pallets :", Field<TextBox>(f.Call("get_SignatureDetailsModule"), "tbSignatureDetails").Text);
-            JobForm.OnMain(() => { Field<Button>(f.Call("get_SignatureDetailsModule"), "bSignatureDetailsSign").Click(null, null); return 0; });
-            Assert.Equal(JobSubmodule.Signature, f.Get("_currentJobSubmodule"));
-
-            // signed without a name: refused; with one: the job is done, signature and name sent
-            JobForm.OnMain(() => { module.Signature.AddPoint(10, 10, true); module.Signature.AddPoint(40, 25, false); return 0; });
-            Tap(module, "pbSignatureFwd");
-            Assert.True(JobForm.Shown("msgSignatureContactEmpty"));
-            Field<TextBox>(module, "tbSignatureContact").Text = "J. Smith";
-            JobForm.Answer("pbYES");
-            Tap(module, "pbSignatureFwd");
-            string done = f.WaitSent("JobDone", "SIGNEE_NAME|J. Smith");
-            Assert.Contains("|102|UNLOADING|", done);
-            Assert.Contains("SIGNATURE|10,10 40,25|", done);
-            Assert.Contains("SIGNATURE_COMMENT|2 pallets|", done);
-
-            // a page's signature dialog (JS ShowSignatureForm): signed there, answered to the page with the dialog page's fields
-            ConfirmFormElement dialog = null;
-            var shown = new ManualResetEvent(false);
-            ConfirmForm.ShowConfirmFormElementNotifier += d => { if (d.Type == ConfirmForm.ConfirmType.SIGNATURE) { dialog = d; shown.Set(); } };
-            var page = new WebBrowser();
-            string answer = null;
-            page.EvalRequested += (sender, e) => answer = e.Script;
-            JobForm.OnMain(() => new JavascriptApi(new WebBrowserAdapter(page), "wbPage"));
-            page.CallCS("<call><action>ShowSignatureForm</action><arg><signee>J. Smith</signee><mandatory>true</mandatory></arg><callback>cb1</callback><guid>g1</guid></call>");
-            Assert.True(shown.WaitOne(10000));
-            Thread.Sleep(500);
-            JobForm.OnMain(() => { Field<Signature>(dialog, "sgnSignature").AddPoint(5, 5, true); Field<Signature>(dialog, "sgnSignature").AddPoint(9, 9, false); return 0; });
-            Tap(dialog, "pbYesSignature");
-            var dialogPage = Field<WebBrowser>(Field<object>(Field<JavascriptApi>(dialog, "wbSignature"), "_wb"), "_wb");
-            dialogPage.CallCS("<call><action>SignatureResponse</action><arg>delivered=complete</arg><callback>cb2</callback><guid>g2</guid></call>");
-            Assert.True(SpinWait.SpinUntil(() => answer != null && answer.Contains("cb1"), 10000), answer);
-            foreach (string field in new[] { "Signee", "J. Smith", "Signature", "5,5 9,9", "Response", "delivered=complete" })
-                Assert.Contains(field, answer);
+            _p = p;
+            Thread.Sleep(1000);
         }
 
-        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        [Fact]
+        public void ThePlannedUnloadIsSignedOnItsScreenAndTheSignatureIsSentWithTheJobDone()
+        {
+            _p.Run(LogIn); // a login of its own first (see JobsBehindTheLicenceTests)
+            Thread.Sleep(1500);
+            // 106, an unload to sign (job_to_sign), comes last in the planning
+            _p.StartOutOfOrder(() => StartPlanned(106));
+            _p.Run(() =>
+            {
+                Assert.Equal("106 DRIVE", Current());
+                Form.OnForwardCommand(); // arrived: unloading or waiting?
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("msgUnloadOrWaiting", "pbNO"));
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                Assert.Equal("106 WAITLOADUNLOAD", Current());
+                Form.OnForwardCommand();
+                Assert.Equal("106 UNLOAD", Current());
+                Form.OnForwardCommand(); // unloaded: the signature
+                Assert.Equal(JobSubmodule.Signature, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                Get<System.Windows.Forms.TextBox>(Get<object>(Form, "SignatureModule"), "tbSignatureComment").Text = "2 pallets";
+                // the details show the comment; their Sign comes back
+                TapShown("pbSignatureDetails");
+                Assert.Equal(JobSubmodule.SignatureDetails, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                Assert.Contains("2 pallets :", Get<System.Windows.Forms.TextBox>(Get<object>(Form, "SignatureDetailsModule"), "tbSignatureDetails").Text);
+                TapShown("bSignatureDetailsSign");
+                Assert.Equal(JobSubmodule.Signature, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                var pad = Views(Shown()).OfType<Signature>().Single();
+                pad.AddPoint(10, 10, true);
+                pad.AddPoint(40, 25, false);
+                TapShown("pbSignatureFwd"); // no contact: refused
+            });
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                Answer("msgSignatureContactEmpty", "pbOK");
+                Get<System.Windows.Forms.TextBox>(Get<object>(Form, "SignatureModule"), "tbSignatureContact").Text = "J. Smith";
+                TapShown("pbSignatureFwd");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("FinishJob", "pbYES"));
 
-        static void Tap(object module, string picture) => JobForm.OnMain(() => { var p = Field<PictureBox>(module, picture); p.Click(p, null); return 0; });
+            // its output carries the signee's name, the signature and the comment
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 106, \"UNLOADING\".*\"SIGNEE_NAME\", \"J. Smith\""), 30), _p.BackOffice.ToString());
+            string done = Regex.Match(_p.BackOffice.ToString(), "> JobDone .*, 106, .*").Value;
+            Assert.Contains("\"SIGNATURE\", \"10,10 40,25\"", done);
+            Assert.Contains("\"SIGNATURE_COMMENT\", \"2 pallets\"", done);
+            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+
+            // a page's signature dialog (JS ShowSignatureForm, from the job details page): signed there, answered to the page with the dialog page's fields
+            _p.Run(() =>
+            {
+                Browser(Get<object>(Form, "wbPlanningDetails")).EvalRequested += (sender, e) => _script = e.Script;
+                Browser(Get<object>(Form, "wbPlanningDetails")).CallCS("<call><action>ShowSignatureForm</action><arg><signee>J. Smith</signee><mandatory>true</mandatory></arg><callback>cb1</callback><guid>g1</guid></call>");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                var dialog = Get<ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>().Last(d => d.Type == ConfirmForm.ConfirmType.SIGNATURE);
+                Get<Signature>(dialog, "sgnSignature").AddPoint(5, 5, true);
+                Get<Signature>(dialog, "sgnSignature").AddPoint(9, 9, false);
+                Tap(dialog, "pbYesSignature");
+                Browser(Get<object>(dialog, "wbSignature")).CallCS("<call><action>SignatureResponse</action><arg>delivered=complete</arg><callback>cb2</callback><guid>g2</guid></call>");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                foreach (string field in new[] { "cb1", "Signee", "J. Smith", "Signature", "5,5 9,9", "Response", "delivered=complete" })
+                    Assert.Contains(field, _script);
+            });
+        }
     }
 }

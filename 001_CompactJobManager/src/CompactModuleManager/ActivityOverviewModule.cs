@@ -50,6 +50,24 @@ namespace CompactModuleManager
             // Called right after InitializeComponent so the designer placeholder texts are cleared
             // and every detail button starts hidden until real data is set.
             this.SetInformation(string.Empty, string.Empty, string.Empty, string.Empty);
+
+            // The sender and the content have their "complete" picture beside them; the address takes the whole width.
+            Xamarin.Forms.Grid details = new Xamarin.Forms.Grid();
+            details.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new Xamarin.Forms.GridLength(80, Xamarin.Forms.GridUnitType.Star) });
+            details.ColumnDefinitions.Add(new Xamarin.Forms.ColumnDefinition { Width = new Xamarin.Forms.GridLength(20, Xamarin.Forms.GridUnitType.Star) });
+            details.Children.Add(this.tbActivityOverviewSender.TextView, 0, 0);
+            details.Children.Add(this.pbActivityOverviewSenderComplete, 1, 0);
+            details.Children.Add(this.tbActivityOverviewAddress.TextView, 0, 2, 1, 2);
+            details.Children.Add(this.tbActivityOverviewContent.TextView, 0, 2);
+            details.Children.Add(this.pbActivityOverviewContentComplete, 1, 2);
+
+            // The anomaly's icon follows pbAnomaly's visibility (AnomalyVisible).
+            this.modulePanel.Content = XPFAndroidModules.ViewHelper.GetClassicView(
+                XPFAndroidModules.ViewHelper.GetTimedView(details, this.lActivityOverviewTimer, this.lActivityOverviewTime), this.lActivityOverview,
+                XPFAndroidModules.ViewHelper.MakeBackBtn(this.pbActivityOverviewBack),
+                new CompactUtilities.ToolbarIcon(CompactUtilities.ToolbarIcons.Info, "tbiProblem", CompactStyles.Colors.ToolbarRedIcon, this.pbAnomaly),
+                new CompactUtilities.ToolbarIcon(CompactUtilities.ToolbarIcons.Instruction, "tbiInstructions", CompactStyles.Colors.ToolbarGreyIcon, this.pbActivityOverviewInstruction), null,
+                XPFAndroidModules.ViewHelper.MakeFwdBtn(this.pbActivityOverviewFwd));
         }
 
         public string TitleKey

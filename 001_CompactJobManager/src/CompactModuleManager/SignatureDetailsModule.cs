@@ -91,6 +91,14 @@ namespace CompactModuleManager
         #region Misc methods
         private void Configure()
         {
+            // The details fill the screen, the Sign button below them.
+            Xamarin.Forms.Grid details = new Xamarin.Forms.Grid();
+            details.RowDefinitions.Add(new Xamarin.Forms.RowDefinition { Height = new Xamarin.Forms.GridLength(100, Xamarin.Forms.GridUnitType.Star) });
+            details.RowDefinitions.Add(new Xamarin.Forms.RowDefinition { Height = Xamarin.Forms.GridLength.Auto });
+            details.Children.Add(tbSignatureDetails.TextView, 0, 0);
+            details.Children.Add(bSignatureDetailsSign, 0, 1);
+
+            modulePanel.Content = XPFAndroidModules.ViewHelper.GetClassicView(details, lSignatureDetails, null, null);
         }
 
         private bool IsSignatureDetailsUser

@@ -48,7 +48,19 @@ namespace CompactModuleManager
         /// </summary> 
         private void Configure()
         {
-            
+            // The pad takes the room left between the contact field and the comment field.
+            Xamarin.Forms.Grid fields = new Xamarin.Forms.Grid();
+            fields.RowDefinitions.Add(new Xamarin.Forms.RowDefinition { Height = Xamarin.Forms.GridLength.Auto });
+            fields.RowDefinitions.Add(new Xamarin.Forms.RowDefinition { Height = new Xamarin.Forms.GridLength(100, Xamarin.Forms.GridUnitType.Star) });
+            fields.RowDefinitions.Add(new Xamarin.Forms.RowDefinition { Height = Xamarin.Forms.GridLength.Auto });
+            fields.Children.Add(CompactUtilities.Utility.InitFieldPanel(lSignatureContact, bSignatureContact, tbSignatureContact), 0, 0);
+            fields.Children.Add(new Xamarin.Forms.Frame { Content = sgnSignature, OutlineColor = Xamarin.Forms.Color.Silver, Padding = 1 }, 0, 1);
+            fields.Children.Add(CompactUtilities.Utility.InitFieldPanel(new System.Windows.Forms.Label(), bSignatureComment, tbSignatureComment), 0, 2);
+
+            modulePanel.Content = XPFAndroidModules.ViewHelper.GetClassicView(fields, lSignature, XPFAndroidModules.ViewHelper.MakeBackBtn(pbSignatureBack), null,
+                new CompactUtilities.ToolbarIcon(CompactUtilities.ToolbarIcons.Info, "tbiDetails", CompactStyles.Colors.ToolbarGreyIcon, pbSignatureDetails),
+                new CompactUtilities.ToolbarIcon(CompactUtilities.ToolbarIcons.Trash, "tbiClear", CompactStyles.Colors.ToolbarGreyIcon, pbSignatureClear),
+                XPFAndroidModules.ViewHelper.MakeFwdBtn(pbSignatureFwd));
         }
 
         public string Contact { get { return tbSignatureContact.Text; } }
