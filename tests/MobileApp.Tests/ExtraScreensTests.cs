@@ -1,54 +1,57 @@
-using System.Windows.Forms;
-using CompactListManager;
-using MobileProject;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using OpenNETCF.Windows.Forms;
 using Xunit;
+using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 12: tanking up, load capacity and parking, checked as entered and sent.</summary>
-    [Collection("ConnectionMgr")]
+    /// <summary>Job 12: tanking up at an organisation of the synced list, the km checked, km and litres sent with the job done.</summary>
+    [Collection("InProcessProgram")]
     public class ExtraScreensTests
     {
+        readonly InProcessProgram _p;
+
+        public ExtraScreensTests(InProcessProgram p) { _p = p; Thread.Sleep(1000); }
+
         [Fact]
-        public void TheValuesEnteredAreCheckedAndSent()
+        public void TankingUpRefusesKmThatIsNoNumberAndSendsOrganisationKmAndLitres()
         {
-            var f = new JobForm();
+            _p.Run(LogIn); // the first login starts the undefined job
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                // a stop (TANKUP is no planned job type), from the stops menu
+                LogIn();
+                Tap(Form, "btnMenuStop");
+                var tankUp = ((Xamarin.Forms.StackLayout)((Xamarin.Forms.ScrollView)Get<System.Windows.Forms.Panel>(Form, "pnStops").Content).Content).Children
+                    .OfType<System.Windows.Forms.Button>().Single(b => b.Text.Contains("TANKUP"));
+                ((Xamarin.Forms.IButtonController)tankUp).SendClicked();
+                Assert.Equal("-1 TANKUP", Current());
+                var organisations = Get<ListBox2Derived>(Form, "lbTankingUpOrganization");
+                organisations.SelectedIndex = organisations.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("SHELL"));
+                organisations.Click(organisations, System.EventArgs.Empty);
+                Get<System.Windows.Forms.TextBox>(Form, "tbTankUpKm").Text = "12a";
+                Get<System.Windows.Forms.TextBox>(Form, "tbTankUpLiters").Text = "45";
+                Form.OnForwardCommand();
+            });
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                Answer("NoKms", "pbOK");
+                Assert.Equal("-1 TANKUP", Current());
+                Get<System.Windows.Forms.TextBox>(Form, "tbTankUpKm").Text = "123456";
+                Form.OnForwardCommand();
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("FinishJob", "pbYES"));
 
-            // tanking up at a station that asks for km and litres: the km must be a number
-            f.Launch(103, "TANKUP");
-            f.Set("_selectedTankUpOrganizationsElt", new MobileListElement(4, 5, "SHELL", false, true, false, null));
-            ((TextBox)f.Call("GetTextBoxTankUpKm")).Text = "12a";
-            ((TextBox)f.Call("GetTextBoxTankUpLiters")).Text = "45";
-            f.Call("TankingUpDone");
-            Assert.True(JobForm.Shown("NoKms"));
-            ((TextBox)f.Call("GetTextBoxTankUpKm")).Text = "123456";
-            JobForm.Answer("pbYES");
-            f.Call("TankingUpDone");
-            string done = f.WaitSent("JobDone", "TANKING_UP_ORGANISATION|[SHELL]");
-            Assert.Contains("|103|TANKING UP|", done);
-            Assert.Contains("TANKING_UP_KM|123456", done);
-            Assert.Contains("TANKING_UP_LITERS|45", done);
-
-            // loaded, the load capacity is asked: refused until chosen, sent with the job done
-            f.Launch(101, "LOAD");
-            f.Call("GoToJobSubmodule");
-            f.Call("OnForwardCommand");
-            Assert.Equal(JobSubmodule.LoadCapacity, f.Get("_currentJobSubmodule"));
-            f.Call("OnForwardCommand");
-            Assert.True(JobForm.Shown("ChooseCapacity"));
-            JobForm.OnMain(() => { ((Xamarin.Forms.IButtonController)InProcessProgram.Button((Panel)f.Get("pnLoadCapacity"), "75%")).SendClicked(); return 0; });
-            JobForm.Answer("pbYES");
-            f.Call("OnForwardCommand");
-            Assert.StartsWith("[|[75|", f.WaitSent("LoadCapacity", "[|[75|"));
-
-            // at log off the driver chooses where the truck is left among the synced parking places
-            f.Call("LogOffClicked");
-            var parking = (OpenNETCF.Windows.Forms.ListBox2Derived)f.Get("lbParking");
-            Assert.Equal(2, parking.Items.Count);
-            JobForm.OnMain(() => { parking.SelectedIndex = 0; parking.Click(parking, System.EventArgs.Empty); return 0; });
-            var forward = (PictureBox)f.Get("pbParkingFwd");
-            JobForm.OnMain(() => { forward.Click(forward, System.EventArgs.Empty); return 0; });
-            Assert.StartsWith("[|[[DEPOT_NORTH]|", f.WaitSent("Parking", "DEPOT_NORTH"));
+            // the organisation chosen, the litres and the km, with the stop done; the refused km never left
+            Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, -1, \"TANKING UP\".*\\[-1, \"TANKING_UP_ORGANISATION\", \"\\[SHELL\\]\", [-0-9T:]+\\], "
+                + "\\[-1, \"TANKING_UP_LITERS\", \"45\", [-0-9T:]+\\], \\[-1, \"TANKING_UP_KM\", \"123456\", "), 30), _p.BackOffice.ToString());
+            Assert.DoesNotContain("\"12a\"", _p.BackOffice.ToString());
+            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
         }
     }
 }

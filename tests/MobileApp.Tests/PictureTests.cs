@@ -1,50 +1,54 @@
-using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
-using CrossPlatformModule.Utils.JsApi;
-using MobileProject;
-using XPFAndroidModules.ControlAdapters;
 using Xunit;
+using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 16: pictures taken by the host's camera, kept on the device and sent.</summary>
-    [Collection("ConnectionMgr")]
+    /// <summary>Job 16: pictures taken by the host's camera (for the activity MainActivity made), kept on the device and sent.</summary>
+    [Collection("InProcessProgram")]
     public class PictureTests
     {
-        /// <summary>The activity the camera answers (MainActivity's base, as MainActivity.OnCreate sets the platform up).</summary>
-        sealed class Activity : XPFCore.Droid.Forms.XPFFormsActivity
-        {
-            public Activity(string fileProviderAuthority) { OnCreate(null, fileProviderAuthority); }
-        }
+        readonly InProcessProgram _p;
+
+        public PictureTests(InProcessProgram p) { _p = p; Thread.Sleep(1000); }
 
         [Fact]
-        public void APictureIsTakenStoredAndSent()
+        public void TheMenusPictureIsKeptAndSentAPageTakesACmrPictureAndDeletesIt()
         {
-            var f = new JobForm();
-            JobForm.OnMain(() => new Activity(CompactUtilities.Utility.GetUIContext().GetString(2131165230)));
+            string[] before = Pictures(_p.Dir);
+            int sent = Regex.Matches(_p.BackOffice.ToString(), "> PictureMsg ").Count;
+            _p.Run(LogIn); // the first login starts the undefined job
+            Thread.Sleep(1500);
+            _p.Run(() =>
+            {
+                LogIn();
+                Tap(Form, "btnMenu");
+                // shown as settings@picture and picture@menuButton of the shipped config ask
+                Assert.True(Get<System.Windows.Forms.Button>(Form, "bMenuPicture").Visible);
+                Tap(Form, "bMenuPicture");
+            });
+            Assert.True(_p.WaitFor(() => Regex.Matches(_p.BackOffice.ToString(), "> PictureMsg ").Count > sent, 30), _p.BackOffice.ToString());
+            string picture = Pictures(_p.Dir).Except(before).Single();
+            Assert.Matches("> PictureMsg \\[\"\\w+\", \\[byte\\[" + new FileInfo(picture).Length + "\\], ", _p.BackOffice.ToString().Split('\n').Last(l => l.Contains("> PictureMsg ")));
 
-            // the page's CMR picture: its file on the device, answered to the page
-            var page = new System.Windows.Forms.WebBrowser();
-            string answer = null;
-            page.EvalRequested += (sender, e) => answer = e.Script;
-            JobForm.OnMain(() => new JavascriptApi(new WebBrowserAdapter(page), "wbPage"));
-            page.CallCS("<call><action>TakeCmrPicture</action><arg></arg><callback>cb1</callback><guid>g1</guid></call>");
-            Assert.True(SpinWait.SpinUntil(() => answer != null, 10000));
-            string path = System.Text.RegularExpressions.Regex.Match(answer, @"Path\\+"":\\+""([^\\""]+)").Groups[1].Value;
-            Assert.EndsWith("_welrodexJPG.jpg", path);
-            Assert.True(File.Exists(path) && File.Exists(path + "_tb"), answer);
-            long length = new FileInfo(path).Length;
-            // the page deletes it: the picture and its thumbnail
-            answer = null;
-            page.CallCS("<call><action>DeletePicture</action><arg>" + path + "</arg><callback>cb2</callback><guid>g2</guid></call>");
-            Assert.True(SpinWait.SpinUntil(() => answer != null, 10000));
-            Assert.False(File.Exists(path) || File.Exists(path + "_tb"), answer);
-
-            // the menu's picture goes to the back office
-            f.Set("_picture", true); // settings@picture of the shipped config
-            f.Call("bMenuPicture_Click", null, null);
-            Assert.StartsWith("[|[byte[" + length + "]|", f.WaitSent("PictureMsg", "byte["));
+            // the job details page's CMR picture, a second later (a picture is named by its second): kept with its thumbnail,
+            // then deleted by the page
+            Thread.Sleep(1000);
+            _p.Run(() => Browser(Get<object>(Form, "wbPlanningDetails")).CallCS("<call><action>TakeCmrPicture</action><arg></arg><callback>cb1</callback><guid>g1</guid></call>"));
+            Assert.True(_p.WaitFor(() => Pictures(_p.Dir).Length == before.Length + 2, 10), string.Join(" ", Pictures(_p.Dir)));
+            string cmr = Pictures(_p.Dir).Except(before).Single(f => f != picture);
+            Assert.True(File.Exists(cmr + "_tb"));
+            // (the path given in the program's domain: the device's newest picture)
+            _p.Run(() => Browser(Get<object>(Form, "wbPlanningDetails")).CallCS("<call><action>DeletePicture</action><arg>"
+                + Pictures((string)System.AppDomain.CurrentDomain.GetData("root")).OrderBy(File.GetLastWriteTimeUtc).Last() + "</arg><callback>cb2</callback><guid>g2</guid></call>"));
+            Assert.True(_p.WaitFor(() => !File.Exists(cmr) && !File.Exists(cmr + "_tb"), 10));
+            Assert.True(File.Exists(picture));
+            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
         }
+
+        static string[] Pictures(string dir) => Directory.GetFiles(dir, "*_welrodexJPG.jpg", SearchOption.AllDirectories).Where(f => f.EndsWith(".jpg")).ToArray();
     }
 }

@@ -514,6 +514,7 @@ namespace MobileProject
         public void InitTools()
         {
             btnMenuCheckList.Visible = JobMgrEnabled && JobMgrConfig.CheckListEnabled;
+            bMenuPicture.Visible = _pictureMenuButtonEnabled;
         }
 
         public void InitCustomOptions()
