@@ -84,7 +84,7 @@ namespace MobileApp.Tests
         public void TheBackOfficesJobsLandInTheJobTableAndThePlanningIsAcknowledged()
         {
             Assert.True(_p.WaitFor(() => _p.BackOffice.ToString().Contains("> JobEvent ")), _p.BackOffice.ToString());
-            Assert.Matches("> JobEvent \\[\"\\w+\", \\[\"PLANNING_RECEIVED\", [-0-9T:]+, \\[101, 102, 103, 104, 105\\], ", _p.BackOffice.ToString());
+            Assert.Matches("> JobEvent \\[\"\\w+\", \\[\"PLANNING_RECEIVED\", [-0-9T:]+, \\[101, 102, 103, 104, 105[,\\]]", _p.BackOffice.ToString());
             _p.Run(() => Assert.Equal(5L, Get<DbHelperFwk>(Form, "_dbMobile").ExecuteScalar("SELECT COUNT(*) FROM job WHERE job_id IN (101, 102, 103, 104, 105)")));
         }
 

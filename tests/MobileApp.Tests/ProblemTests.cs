@@ -1,80 +1,148 @@
+using System.Collections;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
-using System.Windows.Forms;
+using Android.Locations;
+using CompactFormManager;
 using CompactJobManager;
-using CompactListManager;
-using CompactModuleManager;
 using MobileProject;
 using OpenNETCF.Windows.Forms;
 using Xunit;
+using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 13: a wrong order, problems, a cancelled drive or job reach the back office with their reason.</summary>
-    [Collection("ConnectionMgr")]
+    /// <summary>Job 13 on the in-process program: a wrong order, a bad state, problems, a cancelled drive or job reach the
+    /// back office with their reason. And the general timer's inactivity message. The licence's log off stopped that
+    /// timer, so the tests tick it on the main thread as it would.</summary>
+    [Collection("InProcessProgram")]
     public class ProblemTests
     {
-        [Fact]
-        public void AWrongOrderProblemsAndCancelsAreSentWithTheirReason()
+        readonly InProcessProgram _p;
+
+        public ProblemTests(InProcessProgram p)
         {
-            var f = new JobForm();
+            _p = p;
+            Thread.Sleep(1000);
+        }
 
-            // the second planned job taken first: the driver confirms, gives a synced reason (described) and it starts
-            f.Call("GoToPlanningScreen");
-            var planning = (ListBox2Derived)f.Get("lbPlanning");
-            JobForm.OnMain(() => { planning.SelectedIndex = 1; planning.Click(planning, System.EventArgs.Empty); return 0; });
-            JobForm.Answer("pbYES");
-            f.Call("OnForwardCommand");
-            Assert.True(SpinWait.SpinUntil(() => JobSubmodule.PlanningWrongOrder.Equals(f.Get("_currentJobSubmodule")), 20000));
-            var wrongOrder = InProcessProgram.Get<PlanningWrongOrderModule>(f.Form, "PlanningWrongOrderModule");
-            var reasons = InProcessProgram.Get<ListBox2Derived>(wrongOrder, "lbPlanningWrongOrder");
-            Assert.Equal(2, reasons.Items.Count);
-            JobForm.OnMain(() =>
+        static void Tick() => typeof(MainFormBase).GetMethod("JobManagerGeneralTimerTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, null);
+
+        /// <summary>The driver picks the row of that code in a list of the program.</summary>
+        static void Choose(string list, string code)
+        {
+            var items = Get<ListBox2Derived>(Form, list);
+            items.SelectedIndex = items.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains(code));
+            items.Click(items, System.EventArgs.Empty);
+        }
+
+        static bool Shown(string message) => Get<ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>().Any(d => d.Shown && d.Message.Contains(message));
+
+        void Sent(string pattern) => Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), pattern, RegexOptions.Singleline), 30), _p.BackOffice.ToString());
+
+        [Fact]
+        public void AWrongOrderABadStateProblemsAndCancelsAreSentWithTheirReason()
+        {
+            _p.Run(LogIn);
+            Thread.Sleep(1500);
+
+            // a planned job started out of order; on its drive the GPS gives a fix at speed 0, the general timer ticks past
+            // the synced maxUndefinedTime (3 s)
+            _p.StartOutOfOrder(() => StartPlanned(132));
+            Sent("> ApplicationEvent \\[\"\\w+\", \\[\"PLANNING_WRONG_ORDER\", \"CUSTOMER_REQUEST-\"");
+            _p.Run(() => ((LocationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.LocationService))
+                .SetTestProviderLocation(LocationManager.GpsProvider, new Location(LocationManager.GpsProvider) { Latitude = 50.85, Longitude = 4.26 }));
+            for (int i = 0; i < 6; i++)
             {
-                reasons.SelectedIndex = reasons.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("NEAREST"));
+                Thread.Sleep(1000);
+                _p.Run(Tick);
+                if (i == 2)
+                    _p.Run(() => Assert.Equal("132 DRIVE", Current()));
+            }
+            // the undefined screen: the driver answers its message and gives a traffic jam, the first reason; the drive goes
+            // on, then he cancels it with a reason that wants his words
+            _p.Run(() =>
+            {
+                Assert.Equal("-1 UNDEFINED", Current());
+                Assert.Equal(JobSubmodule.Undefined, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                Answer("ShouldBeDriving", "pbOK");
+                var reasons = Get<ListBox2Derived>(Form, "lbUndefinedReason");
+                reasons.SelectedIndex = 0;
                 reasons.Click(reasons, System.EventArgs.Empty);
-                InProcessProgram.Get<TextBox>(wrongOrder, "tbPlanningWrongOrderDescription").Text = "closer first";
-                return 0;
+                Tap(Form, "pbUndefinedFwd");
+                Assert.Equal("132 DRIVE", Current());
+                Tap(Form, "pbLoadingPh1CancelJob");
+                Choose("lbCancelDrivingReason", "ROAD_CLOSED");
+                Get<System.Windows.Forms.TextBox>(Form, "tbCancelDrivingOther").Text = "Bridge closed";
+                Tap(Form, "pbCancelDrivingFwd");
             });
-            JobForm.Answer("pbYES");
-            var forward = InProcessProgram.Get<PictureBox>(wrongOrder, "pbPlanningWrongOrderFwd");
-            JobForm.OnMain(() => { forward.Click(forward, System.EventArgs.Empty); return 0; });
-            Assert.Contains("[PLANNING_WRONG_ORDER|NEAREST-closer first|", f.WaitSent("ApplicationEvent", "PLANNING_WRONG_ORDER"));
-            Assert.True(SpinWait.SpinUntil(() => f.JobMgr.CurrentJob.Id == 102, 20000));
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("CancelDriving", "pbYES"));
+            Sent("> ApplicationEvent \\[\"\\w+\", \\[\"BadState\", .*\\[\"TrafficJam\", .*\\[\"EndTrafficJam\", .*\\[\"EndBadState\", ");
+            Sent("> JobDone \\[\"\\w+\", \\[-?\\d+, 132, \"LOADING\"[^\\n]*\"DRIVING_CANCELED_DESCRIPTION\", \"Bridge closed\"");
 
-            // driving cancelled with its reason: the job is aborted
-            f.Set("_selectedCancelDrivingElt", new MobileListElement(3, 7, "ROAD_CLOSED", true, false, false, null));
-            ((TextBox)f.Call("GetTextBoxCancelDrivingOther")).Text = "Bridge closed";
-            JobForm.Answer("pbYES");
-            f.Call("CancelDrivingDone");
-            Assert.Contains("|102|UNLOADING|", f.WaitSent("JobDone", "Bridge closed"));
+            // a warehouse job's problems: a non-blocking one is noted and the driver stays, a blocking one ends the job
+            _p.StartOutOfOrder(() => StartPlanned(131));
+            _p.Run(() =>
+            {
+                Form.OnActivityProblem();
+                Choose("lbProblem", "LATE");
+                Get<System.Windows.Forms.TextBox>(Form, "tbProblem").Text = "Road works";
+                Form.OnForwardCommand();
+                Assert.Equal("131 WAITLOADUNLOAD", Current());
+                Choose("lbProblem", "DAMAGED_GOODS");
+                Form.OnForwardCommand();
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("FinishJobBlockingAnomaly", "pbYES"));
+            Sent("> JobDone \\[\"\\w+\", \\[-?\\d+, 131, [^\\n]*\"NON_BLOCKING_ANOMALY_CODE\", \"LATE\", [^\\n]*\"NON_BLOCKING_ANOMALY_DESCRIPTION\", \"Road works\", [^\\n]*\"ANOMALY_CODE\", \"DAMAGED_GOODS\"");
 
-            f.Launch(101);
-            var description = (TextBox)f.Call("GetTextBoxProblem");
+            // a planned job cancelled from its details, with a reason that wants his words
+            _p.Run(() =>
+            {
+                LogIn();
+                Tap(Form, "btnMenuPlanning");
+                var planning = Get<ListBox2Derived>(Form, "lbPlanning");
+                planning.SelectedIndex = Get<JobList>(Form, "PlannedJobs").Cast<JobBase>().Select(j => j.Id).ToList().IndexOf(133);
+                planning.Click(planning, System.EventArgs.Empty);
+                Tap(Form, "pbDetailsPlanningCancelJob");
+                Choose("lbCancelPlannedJob", "NOT_NEEDED");
+                Get<System.Windows.Forms.TextBox>(Form, "tbCancelPlannedJobDescription").Text = "Tank full";
+                Tap(Form, "pbCancelPlannedJobFwd");
+            });
+            Thread.Sleep(1500);
+            _p.Run(() => Answer("CancelPlannedJob", "pbYES"));
+            Sent("> JobDone \\[\"\\w+\", \\[-?\\d+, 133, \"TANKING UP\"[^\\n]*\"NOT_NEEDED\", \"\\[NOT_NEEDED\\] - Tank full\"");
+            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+        }
 
-            // a non-blocking problem (Param1): noted on the job, the driver goes on waiting
-            f.Set("_selectedProblemElt", new MobileListElement(7, 4, "LATE", false, true, false, null));
-            description.Text = "Road works";
-            f.Call("ProblemDone");
-            Assert.Equal(JobSubmodule.LoadingPh2, f.Get("_currentJobSubmodule"));
-
-            // a blocking one ends the job once the driver confirms
-            f.Set("_selectedProblemElt", new MobileListElement(8, 4, "CLOSED", false, false, false, null));
-            description.Text = "";
-            JobForm.Answer("pbYES");
-            f.Call("ProblemDone");
-            string done = f.WaitSent("JobDone", "ANOMALY_CODE|CLOSED");
-            Assert.Contains("|101|LOADING|", done);
-            Assert.Contains("NON_BLOCKING_ANOMALY_CODE|LATE", done);
-            Assert.Contains("NON_BLOCKING_ANOMALY_DESCRIPTION|Road works", done);
-
-            // a planned job cancelled with its reason
-            f.Set("_selectedJob", JobForm.OnMain(() => f.JobMgr.PlannedJobs.Cast<JobBase>().Single(j => j.Id == 103)));
-            f.Set("_selectedCancelPlannedJobElt", new MobileListElement(5, 8, "NOT_NEEDED", true, false, false, null));
-            ((TextBox)f.Call("GetTextBoxCancelPlannedJobDescription")).Text = "Tank full";
-            JobForm.Answer("pbYES");
-            f.Call("CancelPlannedJobDone");
-            Assert.Contains("|103|TANKING UP|", f.WaitSent("JobDone", "[NOT_NEEDED] - Tank full"));
+        [Fact]
+        public void ADriverLeftIdlePastTheSyncedInactivityTimeGetsTheInactivityMessage()
+        {
+            _p.Run(LogIn);
+            Thread.Sleep(1500);
+            // the menu reached from another module starts the inactivity watch on the undefined job; the driver leaves
+            _p.Run(() =>
+            {
+                Assert.Equal("-1 UNDEFINED", Current());
+                Tap(Form, "btnMenuOptions");
+                Tap(Form, "btnMenu");
+            });
+            int max = int.Parse(Regex.Match(File.ReadAllText(_p.DataFile), "\"maxInactivityTime\", \"(\\d+)\"").Groups[1].Value);
+            for (int i = 1; i <= max + 2; i++)
+            {
+                Thread.Sleep(1000);
+                _p.Run(Tick);
+                if (i == max - 1)
+                    _p.Run(() => Assert.False(Shown("BigInactivity")));
+            }
+            _p.Run(() =>
+            {
+                Assert.True(Shown("BigInactivity"));
+                Answer("BigInactivity", "pbOK");
+            });
         }
     }
 }
