@@ -44,15 +44,13 @@ namespace MobileApp.Tests
                 TapRow(1);
                 Tap(Get<CheckListStopModule>(Form, "CheckListStopModule"), "pbCheckListFwd");
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("CheckListNotAllChecked", "pbOK"));
+            _p.AnswerShown("CheckListNotAllChecked", "pbOK");
             _p.Run(() =>
             {
                 Assert.Equal(JobSubmodule.CheckList, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
                 TapRow(0); // the mirror, OK to not OK: confirmed, described
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("cfeItemNotOk", "pbYES"));
+            _p.AnswerShown("cfeItemNotOk", "pbYES");
             Thread.Sleep(1500);
             _p.Run(() =>
             {
@@ -62,14 +60,13 @@ namespace MobileApp.Tests
                 TapRow(2);
                 Tap(Get<CheckListStopModule>(Form, "CheckListStopModule"), "pbCheckListFwd");
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("FinishJob", "pbYES"));
+            _p.AnswerShown("FinishJob", "pbYES");
 
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, -1, \"CHECKLIST\".*\"CHECKLIST_V3\", \"<CHECKLIST_RESULT><CHECKS>"
                 + "<CHECK><ITEM_CODE>MIRROR</ITEM_CODE><STATUS>NOT_OK</STATUS><DESCRIPTION>Cracked glass</DESCRIPTION><PICTURES /></CHECK>"
                 + "<CHECK><ITEM_CODE>LIGHTS</ITEM_CODE><STATUS>OK</STATUS></CHECK><CHECK><ITEM_CODE>TYRES</ITEM_CODE><STATUS>OK</STATUS></CHECK></CHECKS>"
                 + "<ENTITY><ID_STRING>1-ABC-123</ID_STRING><ID_KIND>VEHICLE_BY_REF</ID_KIND></ENTITY>"), 30), _p.BackOffice.ToString());
-            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+            Assert.True(_p.Until(() => Current() == "-1 UNDEFINED"), "not back on the undefined job");
         }
     }
 }

@@ -32,15 +32,13 @@ namespace MobileApp.Tests
                 Assert.Equal("-1 COUPLING", Current());
                 Done("T-999");
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("msgUnknownTrailer", "pbOK"));
+            _p.AnswerShown("msgUnknownTrailer", "pbOK");
             _p.Run(() =>
             {
                 Assert.Equal("-1 COUPLING", Current());
                 Done("T-001");
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("FinishJob", "pbYES"));
+            _p.AnswerShown("FinishJob", "pbYES");
             // the trailer's id and reference (the driver and vehicle as the licence's log off left them)
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> Login_V5 \\[\"\\w+\", \\[-?\\d+, -?\\d+, 1, \"T-001\", "), 30), _p.BackOffice.ToString());
             Thread.Sleep(1500);
@@ -51,10 +49,9 @@ namespace MobileApp.Tests
                 Assert.Equal("-1 UNCOUPLING", Current());
                 Done(null);
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("FinishJob", "pbYES"));
+            _p.AnswerShown("FinishJob", "pbYES");
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> LogOff_V3 \\[\"\\w+\", \\[-?\\d+, -?\\d+, 1, \"T-001\", "), 30), _p.BackOffice.ToString());
-            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+            Assert.True(_p.Until(() => Current() == "-1 UNDEFINED"), "not back on the undefined job");
         }
     }
 }

@@ -44,14 +44,13 @@ namespace MobileApp.Tests
                 Get<System.Windows.Forms.TextBox>(Form, "tbTankUpKm").Text = "123456";
                 Form.OnForwardCommand();
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("FinishJob", "pbYES"));
+            _p.AnswerShown("FinishJob", "pbYES");
 
             // the organisation chosen, the litres and the km, with the stop done; the refused km never left
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, -1, \"TANKING UP\".*\\[-1, \"TANKING_UP_ORGANISATION\", \"\\[SHELL\\]\", [-0-9T:]+\\], "
                 + "\\[-1, \"TANKING_UP_LITERS\", \"45\", [-0-9T:]+\\], \\[-1, \"TANKING_UP_KM\", \"123456\", "), 30), _p.BackOffice.ToString());
             Assert.DoesNotContain("\"12a\"", _p.BackOffice.ToString());
-            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+            Assert.True(_p.Until(() => Current() == "-1 UNDEFINED"), "not back on the undefined job");
         }
     }
 }

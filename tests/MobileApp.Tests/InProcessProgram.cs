@@ -43,6 +43,7 @@ namespace MobileApp.Tests
         internal InProcessProgram(string dir)
         {
             Dir = dir;
+            bool fresh = !Directory.Exists(Path.Combine(dir, "device"));
             int port = LicenceMgrTests.FreePort(), api = LicenceMgrTests.FreePort();
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BackOffice.exe");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"), DataFile, true);
@@ -56,8 +57,8 @@ namespace MobileApp.Tests
             _domain.SetData("api", api);
             lock (Starting)
                 _domain.DoCallBack(Start);
-            // Synchronised from the back office: drivers, vehicles, parameters, jobs.
-            Assert.True(WaitFor(() => BackOffice.ToString().Contains("SYN_DONE")), BackOffice.ToString());
+            // Synchronised from the back office: drivers, vehicles, parameters, jobs (a device that holds them already asks for no change).
+            if (fresh) Assert.True(WaitFor(() => BackOffice.ToString().Contains("SYN_DONE")), BackOffice.ToString());
         }
 
         static void Start()
@@ -184,8 +185,7 @@ namespace MobileApp.Tests
         {
             Run(LogIn);
             Run(start);
-            Thread.Sleep(1500);
-            Run(() => Answer("yesNoStartNotFirstJob", "pbYES"));
+            AnswerShown("yesNoStartNotFirstJob", "pbYES");
             Thread.Sleep(1500);
             Run(() =>
             {
@@ -195,8 +195,7 @@ namespace MobileApp.Tests
                 reasons.Click(reasons, System.EventArgs.Empty);
                 Tap(wrongOrder, "pbPlanningWrongOrderFwd");
             });
-            Thread.Sleep(1500);
-            Run(() => Answer("SurePlanningWrongOrder", "pbYES"));
+            AnswerShown("SurePlanningWrongOrder", "pbYES");
             Thread.Sleep(1500);
         }
 
@@ -220,6 +219,23 @@ namespace MobileApp.Tests
         {
             var dialog = Get<System.Collections.ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>().Last(d => d.Message.Contains(message));
             Tap(dialog, picture);
+        }
+
+        /// <summary>Whether condition (a lambda that captures nothing) comes to hold in the program, on its main thread.</summary>
+        public bool Until(Func<bool> condition, int seconds = 30)
+        {
+            _domain.SetData("condition", condition);
+            return WaitFor(() => Run(() => AppDomain.CurrentDomain.SetData("holds", ((Func<bool>)AppDomain.CurrentDomain.GetData("condition"))())) && (bool)_domain.GetData("holds"), seconds);
+        }
+
+        /// <summary>The driver's answer to the dialog with that message, by its picture, once the program shows it.</summary>
+        public void AnswerShown(string message, string picture)
+        {
+            _domain.SetData("dialog", new[] { message, picture });
+            Assert.True(Until(() => Get<System.Collections.ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>()
+                .Any(d => d.Shown && d.Message.Contains(((string[])AppDomain.CurrentDomain.GetData("dialog"))[0]))), message);
+            Thread.Sleep(500); // the dialog waits for its answer once shown
+            Run(() => Answer(((string[])AppDomain.CurrentDomain.GetData("dialog"))[0], ((string[])AppDomain.CurrentDomain.GetData("dialog"))[1]));
         }
 
         public bool WaitFor(Func<bool> condition, int seconds = 60)

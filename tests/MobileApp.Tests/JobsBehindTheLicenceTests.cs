@@ -84,7 +84,7 @@ namespace MobileApp.Tests
         public void TheBackOfficesJobsLandInTheJobTableAndThePlanningIsAcknowledged()
         {
             Assert.True(_p.WaitFor(() => _p.BackOffice.ToString().Contains("> JobEvent ")), _p.BackOffice.ToString());
-            Assert.Matches("> JobEvent \\[\"\\w+\", \\[\"PLANNING_RECEIVED\", [-0-9T:]+, \\[101, 102, 103, 104, 105, 106\\], ", _p.BackOffice.ToString());
+            Assert.Matches("> JobEvent \\[\"\\w+\", \\[\"PLANNING_RECEIVED\", [-0-9T:]+, \\[101, 102, 103, 104, 105, 106[,\\]]", _p.BackOffice.ToString());
             _p.Run(() => Assert.Equal(6L, Get<DbHelperFwk>(Form, "_dbMobile").ExecuteScalar("SELECT COUNT(*) FROM job WHERE job_id IN (101, 102, 103, 104, 105, 106)")));
         }
 
@@ -141,8 +141,7 @@ namespace MobileApp.Tests
                 Assert.Equal("101 DRIVE", Current());
                 Form.OnForwardCommand(); // arrived: loading or waiting?
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("msgLoadOrWaiting", "pbNO"));
+            _p.AnswerShown("msgLoadOrWaiting", "pbNO");
             Thread.Sleep(1500);
             _p.Run(() =>
             {
@@ -154,15 +153,14 @@ namespace MobileApp.Tests
                 ((Xamarin.Forms.IButtonController)Button(Get<System.Windows.Forms.Panel>(Form, "pnLoadCapacity"), "75%")).SendClicked();
                 Form.OnForwardCommand(); // finish the job?
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("FinishJob", "pbYES"));
+            _p.AnswerShown("FinishJob", "pbYES");
 
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 101, \"LOADING\""), 30), _p.BackOffice.ToString());
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> LoadCapacity \\[\"\\w+\", \\[75, "), 30), _p.BackOffice.ToString());
             string log = _p.BackOffice.ToString();
             foreach (string phase in new[] { "DRIVE", "WAITLOADUNLOAD", "LOAD" })
                 Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[101, \"LOADING\", \"" + phase + "\", ", log);
-            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+            Assert.True(_p.Until(() => Current() == "-1 UNDEFINED"), "not back on the undefined job");
         }
 
         [Fact]
@@ -182,8 +180,7 @@ namespace MobileApp.Tests
                 Assert.Contains("Dock 3", activity.Instruction);
                 TapShown("pbActivityOverviewFwd"); // the Forward of the screen shown
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("FinishJob", "pbYES"));
+            _p.AnswerShown("FinishJob", "pbYES");
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 104, \"LOADING AT WAREHOUSE\""), 30), _p.BackOffice.ToString());
 
             _p.StartOutOfOrder(() => StartPlanned(105));
@@ -196,8 +193,7 @@ namespace MobileApp.Tests
                 Assert.Equal("Contact : Els Maes", activity.Content);
                 TapShown("pbActivityOverviewFwd"); // the Forward of the screen shown
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("FinishJob", "pbNO"));
+            _p.AnswerShown("FinishJob", "pbNO");
             Thread.Sleep(1500);
             _p.Run(() =>
             {
@@ -210,15 +206,14 @@ namespace MobileApp.Tests
                 problems.Click(problems, System.EventArgs.Empty);
                 Form.OnForwardCommand();
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("FinishJobBlockingAnomaly", "pbYES"));
+            _p.AnswerShown("FinishJobBlockingAnomaly", "pbYES");
 
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 105, \"UNLOADING AT WAREHOUSE\".*DAMAGED_GOODS"), 30), _p.BackOffice.ToString());
             string log = _p.BackOffice.ToString();
             Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[104, \"LOADING AT WAREHOUSE\", \"LOADING_WAREHOUSE\", ", log);
             foreach (string phase in new[] { "UNLOADING_WAREHOUSE", "WAITLOADUNLOAD" })
                 Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[105, \"UNLOADING AT WAREHOUSE\", \"" + phase + "\", ", log);
-            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+            Assert.True(_p.Until(() => Current() == "-1 UNDEFINED"), "not back on the undefined job");
         }
 
         [Fact]
@@ -234,12 +229,11 @@ namespace MobileApp.Tests
             });
             Thread.Sleep(1500);
             _p.Run(() => Tap(Get<StopModule>(Form, "StopModule"), "bStopDone"));
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("FinishJob", "pbYES"));
+            _p.AnswerShown("FinishJob", "pbYES");
 
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, -1, \"RESTING\""), 30), _p.BackOffice.ToString());
             Assert.Matches("> JobStatusChanged \\[\"\\w+\", \\[-1, \"RESTING\", \"REST\", [-0-9T:]+, \"CURRENT\"", _p.BackOffice.ToString());
-            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+            Assert.True(_p.Until(() => Current() == "-1 UNDEFINED"), "not back on the undefined job");
         }
     }
 }

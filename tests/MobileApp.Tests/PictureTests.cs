@@ -40,13 +40,13 @@ namespace MobileApp.Tests
             _p.Run(() => Browser(Get<object>(Form, "wbPlanningDetails")).CallCS("<call><action>TakeCmrPicture</action><arg></arg><callback>cb1</callback><guid>g1</guid></call>"));
             Assert.True(_p.WaitFor(() => Pictures(_p.Dir).Length == before.Length + 2, 10), string.Join(" ", Pictures(_p.Dir)));
             string cmr = Pictures(_p.Dir).Except(before).Single(f => f != picture);
-            Assert.True(File.Exists(cmr + "_tb"));
+            Assert.True(_p.WaitFor(() => File.Exists(cmr + "_tb"), 10));
             // (the path given in the program's domain: the device's newest picture)
             _p.Run(() => Browser(Get<object>(Form, "wbPlanningDetails")).CallCS("<call><action>DeletePicture</action><arg>"
                 + Pictures((string)System.AppDomain.CurrentDomain.GetData("root")).OrderBy(File.GetLastWriteTimeUtc).Last() + "</arg><callback>cb2</callback><guid>g2</guid></call>"));
             Assert.True(_p.WaitFor(() => !File.Exists(cmr) && !File.Exists(cmr + "_tb"), 10));
             Assert.True(File.Exists(picture));
-            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+            Assert.True(_p.Until(() => Current() == "-1 UNDEFINED"), "not back on the undefined job");
         }
 
         static string[] Pictures(string dir) => Directory.GetFiles(dir, "*_welrodexJPG.jpg", SearchOption.AllDirectories).Where(f => f.EndsWith(".jpg")).ToArray();

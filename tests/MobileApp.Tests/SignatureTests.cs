@@ -38,8 +38,7 @@ namespace MobileApp.Tests
                 Assert.Equal("106 DRIVE", Current());
                 Form.OnForwardCommand(); // arrived: unloading or waiting?
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("msgUnloadOrWaiting", "pbNO"));
+            _p.AnswerShown("msgUnloadOrWaiting", "pbNO");
             Thread.Sleep(1500);
             _p.Run(() =>
             {
@@ -67,15 +66,14 @@ namespace MobileApp.Tests
                 Get<System.Windows.Forms.TextBox>(Get<object>(Form, "SignatureModule"), "tbSignatureContact").Text = "J. Smith";
                 TapShown("pbSignatureFwd");
             });
-            Thread.Sleep(1500);
-            _p.Run(() => Answer("FinishJob", "pbYES"));
+            _p.AnswerShown("FinishJob", "pbYES");
 
             // its output carries the signee's name, the signature and the comment
             Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), "> JobDone \\[\"\\w+\", \\[-?\\d+, 106, \"UNLOADING\".*\"SIGNEE_NAME\", \"J. Smith\""), 30), _p.BackOffice.ToString());
             string done = Regex.Match(_p.BackOffice.ToString(), "> JobDone .*, 106, .*").Value;
             Assert.Contains("\"SIGNATURE\", \"10,10 40,25\"", done);
             Assert.Contains("\"SIGNATURE_COMMENT\", \"2 pallets\"", done);
-            _p.Run(() => Assert.Equal("-1 UNDEFINED", Current()));
+            Assert.True(_p.Until(() => Current() == "-1 UNDEFINED"), "not back on the undefined job");
 
             // a page's signature dialog (JS ShowSignatureForm, from the job details page): signed there, answered to the page with the dialog page's fields
             _p.Run(() =>
