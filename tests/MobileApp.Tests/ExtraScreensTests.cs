@@ -1,7 +1,5 @@
-using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
-using OpenNETCF.Windows.Forms;
 using Xunit;
 using static MobileApp.Tests.InProcessProgram;
 
@@ -25,13 +23,9 @@ namespace MobileApp.Tests
                 // a stop (TANKUP is no planned job type), from the stops menu
                 LogIn();
                 Tap(Form, "btnMenuStop");
-                var tankUp = ((Xamarin.Forms.StackLayout)((Xamarin.Forms.ScrollView)Get<System.Windows.Forms.Panel>(Form, "pnStops").Content).Content).Children
-                    .OfType<System.Windows.Forms.Button>().Single(b => b.Text.Contains("TANKUP"));
-                ((Xamarin.Forms.IButtonController)tankUp).SendClicked();
+                TapStop("TANKUP");
                 Assert.Equal("-1 TANKUP", Current());
-                var organisations = Get<ListBox2Derived>(Form, "lbTankingUpOrganization");
-                organisations.SelectedIndex = organisations.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("SHELL"));
-                organisations.Click(organisations, System.EventArgs.Empty);
+                Choose(Form, "lbTankingUpOrganization", "SHELL");
                 Get<System.Windows.Forms.TextBox>(Form, "tbTankUpKm").Text = "12a";
                 Get<System.Windows.Forms.TextBox>(Form, "tbTankUpLiters").Text = "45";
                 Form.OnForwardCommand();

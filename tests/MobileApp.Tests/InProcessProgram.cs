@@ -170,14 +170,28 @@ namespace MobileApp.Tests
             Tap(Get<VehicleKmModule>(Form, "_vehicleKmModule"), "pbVehicleKmFwd");
         }
 
-        /// <summary>The driver starts that planned job from the planning (a row a planned job) and its details.</summary>
-        public static void StartPlanned(int id)
+        /// <summary>The driver taps that planned job on the planning (a row a planned job): its details show.</summary>
+        public static void SelectPlanned(int id)
         {
             Tap(Form, "btnMenuPlanning");
             var planning = Get<ListBox2Derived>(Form, "lbPlanning");
             planning.SelectedIndex = Get<JobList>(Form, "PlannedJobs").Cast<JobBase>().Select(j => j.Id).ToList().IndexOf(id);
             planning.Click(planning, System.EventArgs.Empty);
+        }
+
+        /// <summary>The driver starts that planned job from the planning and its details.</summary>
+        public static void StartPlanned(int id)
+        {
+            SelectPlanned(id);
             Form.OnForwardCommand();
+        }
+
+        /// <summary>The driver taps the row of a list of the program that shows that text.</summary>
+        public static void Choose(object owner, string list, string text)
+        {
+            var items = Get<ListBox2Derived>(owner, list);
+            items.SelectedIndex = items.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains(text));
+            items.Click(items, System.EventArgs.Empty);
         }
 
         /// <summary>A planned job that is not the first one (start: StartPlanned): the driver confirms, gives a synced reason, and it starts.</summary>
@@ -190,9 +204,7 @@ namespace MobileApp.Tests
             Run(() =>
             {
                 var wrongOrder = Get<PlanningWrongOrderModule>(Form, "PlanningWrongOrderModule");
-                var reasons = Get<ListBox2Derived>(wrongOrder, "lbPlanningWrongOrder");
-                reasons.SelectedIndex = reasons.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("CUSTOMER_REQUEST"));
-                reasons.Click(reasons, System.EventArgs.Empty);
+                Choose(wrongOrder, "lbPlanningWrongOrder", "CUSTOMER_REQUEST");
                 Tap(wrongOrder, "pbPlanningWrongOrderFwd");
             });
             AnswerShown("SurePlanningWrongOrder", "pbYES");
@@ -228,12 +240,14 @@ namespace MobileApp.Tests
             return WaitFor(() => Run(() => AppDomain.CurrentDomain.SetData("holds", ((Func<bool>)AppDomain.CurrentDomain.GetData("condition"))())) && (bool)_domain.GetData("holds"), seconds);
         }
 
+        /// <summary>Whether the program shows a dialog with that message.</summary>
+        public static bool Shown(string message) => Get<System.Collections.ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>().Any(d => d.Shown && d.Message.Contains(message));
+
         /// <summary>The driver's answer to the dialog with that message, by its picture, once the program shows it.</summary>
         public void AnswerShown(string message, string picture)
         {
             _domain.SetData("dialog", new[] { message, picture });
-            Assert.True(Until(() => Get<System.Collections.ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>()
-                .Any(d => d.Shown && d.Message.Contains(((string[])AppDomain.CurrentDomain.GetData("dialog"))[0]))), message);
+            Assert.True(Until(() => Shown(((string[])AppDomain.CurrentDomain.GetData("dialog"))[0])), message);
             Thread.Sleep(500); // the dialog waits for its answer once shown
             Run(() => Answer(((string[])AppDomain.CurrentDomain.GetData("dialog"))[0], ((string[])AppDomain.CurrentDomain.GetData("dialog"))[1]));
         }

@@ -134,9 +134,7 @@ namespace MobileApp.Tests
             {
                 LogIn();
                 Tap(Form, "btnMenuPlanning");
-                var planning = Get<ListBox2Derived>(Form, "lbPlanning");
-                planning.SelectedIndex = planning.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("Main depot"));
-                planning.Click(planning, System.EventArgs.Empty);
+                Choose(Form, "lbPlanning", "Main depot");
                 Form.OnForwardCommand(); // details: start the job
                 Assert.Equal("101 DRIVE", Current());
                 Form.OnForwardCommand(); // arrived: loading or waiting?
@@ -201,9 +199,7 @@ namespace MobileApp.Tests
                 Form.OnActivityProblem();
                 Assert.Equal("105 WAITLOADUNLOAD", Current());
                 Assert.Equal(JobSubmodule.Problem, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
-                var problems = Get<ListBox2Derived>(Form, "lbProblem");
-                problems.SelectedIndex = problems.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains("DAMAGED_GOODS"));
-                problems.Click(problems, System.EventArgs.Empty);
+                Choose(Form, "lbProblem", "DAMAGED_GOODS");
                 Form.OnForwardCommand();
             });
             _p.AnswerShown("FinishJobBlockingAnomaly", "pbYES");

@@ -1,12 +1,8 @@
-using System.Collections;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Android.Locations;
-using CompactFormManager;
-using CompactJobManager;
 using MobileProject;
 using OpenNETCF.Windows.Forms;
 using Xunit;
@@ -29,16 +25,6 @@ namespace MobileApp.Tests
         }
 
         static void Tick() => typeof(MainFormBase).GetMethod("JobManagerGeneralTimerTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, null);
-
-        /// <summary>The driver picks the row of that code in a list of the program.</summary>
-        static void Choose(string list, string code)
-        {
-            var items = Get<ListBox2Derived>(Form, list);
-            items.SelectedIndex = items.Items.Cast<ListItemDerived>().ToList().FindIndex(i => i.Text.Contains(code));
-            items.Click(items, System.EventArgs.Empty);
-        }
-
-        static bool Shown(string message) => Get<ArrayList>(typeof(ConfirmForm), "_confirmFormList").Cast<ConfirmFormElement>().Any(d => d.Shown && d.Message.Contains(message));
 
         void Sent(string pattern) => Assert.True(_p.WaitFor(() => Regex.IsMatch(_p.BackOffice.ToString(), pattern, RegexOptions.Singleline), 30), _p.BackOffice.ToString());
 
@@ -74,7 +60,7 @@ namespace MobileApp.Tests
                 Tap(Form, "pbUndefinedFwd");
                 Assert.Equal("132 DRIVE", Current());
                 Tap(Form, "pbLoadingPh1CancelJob");
-                Choose("lbCancelDrivingReason", "ROAD_CLOSED");
+                Choose(Form, "lbCancelDrivingReason", "ROAD_CLOSED");
                 Get<System.Windows.Forms.TextBox>(Form, "tbCancelDrivingOther").Text = "Bridge closed";
                 Tap(Form, "pbCancelDrivingFwd");
             });
@@ -87,11 +73,11 @@ namespace MobileApp.Tests
             _p.Run(() =>
             {
                 Form.OnActivityProblem();
-                Choose("lbProblem", "LATE");
+                Choose(Form, "lbProblem", "LATE");
                 Get<System.Windows.Forms.TextBox>(Form, "tbProblem").Text = "Road works";
                 Form.OnForwardCommand();
                 Assert.Equal("131 WAITLOADUNLOAD", Current());
-                Choose("lbProblem", "DAMAGED_GOODS");
+                Choose(Form, "lbProblem", "DAMAGED_GOODS");
                 Form.OnForwardCommand();
             });
             _p.AnswerShown("FinishJobBlockingAnomaly", "pbYES");
@@ -101,12 +87,9 @@ namespace MobileApp.Tests
             _p.Run(() =>
             {
                 LogIn();
-                Tap(Form, "btnMenuPlanning");
-                var planning = Get<ListBox2Derived>(Form, "lbPlanning");
-                planning.SelectedIndex = Get<JobList>(Form, "PlannedJobs").Cast<JobBase>().Select(j => j.Id).ToList().IndexOf(133);
-                planning.Click(planning, System.EventArgs.Empty);
+                SelectPlanned(133);
                 Tap(Form, "pbDetailsPlanningCancelJob");
-                Choose("lbCancelPlannedJob", "NOT_NEEDED");
+                Choose(Form, "lbCancelPlannedJob", "NOT_NEEDED");
                 Get<System.Windows.Forms.TextBox>(Form, "tbCancelPlannedJobDescription").Text = "Tank full";
                 Tap(Form, "pbCancelPlannedJobFwd");
             });
