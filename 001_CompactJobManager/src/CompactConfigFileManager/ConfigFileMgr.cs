@@ -22,7 +22,7 @@ namespace CompactConfigFileManager
 
         // Timer
         private CustomTimer _tr = null;
-        private bool _trStopped = false;
+        private bool _trStopped = true;
         /// <summary>
         /// Retry period in milliseconds, which is 60 seconds.
         /// </summary>
@@ -147,8 +147,7 @@ namespace CompactConfigFileManager
                         tempCfgFile + "','" + mobileFile + "'," + readOnly + ") failed : " + newFileEx.ToString());
                 }
                 // delete in the config file error list
-                if (!manageError)
-                    _cfgFileErrorList.Remove(tempCfgFile);
+                _cfgFileErrorList.Remove(tempCfgFile);
             }
             catch (System.Exception ex)
             {
@@ -309,6 +308,7 @@ namespace CompactConfigFileManager
         private void StartTimer()
         {
             _tr.StartDelayed();
+            _trStopped = false;
         }
 
         private void InitTimer()
@@ -320,6 +320,7 @@ namespace CompactConfigFileManager
         private void StopTimer()
         {
             _tr.Stop();
+            _trStopped = true;
         }
         #endregion
         #endregion
