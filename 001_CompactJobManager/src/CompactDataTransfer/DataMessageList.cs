@@ -339,7 +339,7 @@ namespace CompactDataTransfer
 
             lock (SyncRoot)
             {
-                foreach (DataMessage dm in list)
+                foreach (DataMessage dm in new List<DataMessage>(list))
                 {
                     if (dm.Group == DataMessage.DataMessageGroup.DBSYNCHRO)
                     {
