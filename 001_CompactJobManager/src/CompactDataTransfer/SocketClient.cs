@@ -717,7 +717,7 @@ namespace CompactDataTransfer
                     {
                         throw new ApplicationException("State null");
                     }
-                    if (!_receiveBytesDone || _state.bytesRead == 0)
+                    if (!_receiveBytesDone)
                     {
                         throw new TimeoutException(
                             "Timeout : " + _receiveBytesDone.ToString() + " - "
