@@ -312,15 +312,15 @@ namespace CompactDatabaseManager
             }
 			finally
             {
-				// Released before reconnecting, so InitConnection runs outside the lock.
-				ReleaseMutex("Rollback");
-
 				Dispose(cmd);
 				
 				//l'exception du rollback ne provoque pas d'exception levée dans la méthode appelante
 				//donc on est obligé de vérifier si la connexion n'est pas null
 				//_connection est mise à blanc si la connexion a levé une exception
 				InitConnection();
+
+				// Released after reconnecting, so InitConnection runs inside the lock.
+				ReleaseMutex("Rollback");
             }
         }
 		//-------------------------------------------------------------------------------------
@@ -341,11 +341,11 @@ namespace CompactDatabaseManager
                 }
                 catch (Exception ex)
                 {
-					// Released before InitConnection and Error so the lock is free even if Error
-					// throws.
-					mutexIsReleased = ReleaseMutex("ExecuteNonQuery");
-					
 					InitConnection(ex);
+
+					// Released after InitConnection and before Error so the lock is free even if
+					// Error throws.
+					mutexIsReleased = ReleaseMutex("ExecuteNonQuery");
 
 					Error(String.Format("{0} - ExecuteNonQuery() \r\n\r\n'{1}'\r\n'{2}'",
 						"DBHelperOneCon", query, DBTools.ArrayListToString(parameters)), ex);
@@ -382,9 +382,9 @@ namespace CompactDatabaseManager
 				}
 				catch (Exception ex)
 				{
-					mutexIsReleased = ReleaseMutex("ExecuteSP");
-					
 					InitConnection(ex);
+
+					mutexIsReleased = ReleaseMutex("ExecuteSP");
 
 					Error(String.Format("{0} - ExecuteSP() \r\n\r\n'{1}'\r\n'{2}'",
 						"DBHelperOneCon", spText, DBTools.ArrayListToString(parameters)), ex);
@@ -421,9 +421,9 @@ namespace CompactDatabaseManager
 				}
 				catch (Exception ex)
 				{
-					mutexIsReleased = ReleaseMutex("ExecuteScalar");
-					
 					InitConnection(ex);
+
+					mutexIsReleased = ReleaseMutex("ExecuteScalar");
 
 					Error(String.Format("{0} - ExecuteScalar() \r\n\r\n'{1}'\r\n'{2}'",
 						"DBHelperOneCon", query, DBTools.ArrayListToString(parameters)), ex);
@@ -461,11 +461,11 @@ namespace CompactDatabaseManager
 				}
 				catch (Exception ex)
 				{
+					InitConnection(ex);
+
 					// Passes the ExecuteScalar name, so logged release errors from this method
 					// read as ExecuteScalar.
 					mutexIsReleased = ReleaseMutex("ExecuteScalar");
-					
-					InitConnection(ex);
 
 					Error(String.Format("{0} - ExecuteSPScalar() \r\n\r\n'{1}'\r\n'{2}'",
 						"DBHelperOneCon", spText, DBTools.ArrayListToString(parameters)), ex);
@@ -502,9 +502,9 @@ namespace CompactDatabaseManager
                 }
                 catch (Exception ex)
                 {
-					mutexIsReleased = ReleaseMutex("ExecuteQuery");
-					
 					InitConnection(ex);
+
+					mutexIsReleased = ReleaseMutex("ExecuteQuery");
 
 					Error(String.Format("{0} - ExecuteQuery() \r\n\r\n'{1}'\r\n'{2}'",
 						"DBHelperOneCon", query, DBTools.ArrayListToString(parameters)), ex);
@@ -542,9 +542,9 @@ namespace CompactDatabaseManager
 				}
 				catch (Exception ex)
 				{
-					mutexIsReleased = ReleaseMutex("ExecuteSPQuery");
-					
 					InitConnection(ex);
+
+					mutexIsReleased = ReleaseMutex("ExecuteSPQuery");
 
 					Error(String.Format("{0} - ExecuteSPQuery() \r\n\r\n'{1}'\r\n'{2}'",
 						"DBHelperOneCon", spText, DBTools.ArrayListToString(parameters)), ex);

@@ -227,11 +227,11 @@ namespace CompactDatabaseManager
             }
             finally
             {
-                // release the mutex
-                this.ReleaseMutex("Rollback");
                 // reinit the transact connexion
                 this.Dispose(cmd);
                 this.InitTransactConnection();
+                // release the mutex
+                this.ReleaseMutex("Rollback");
             }
         }
 
