@@ -89,12 +89,12 @@ namespace CompactDatabaseManager
 
 		public static DBHelperOneCon GetDBHelper(String connectionString, String connectorType)
         {
-			new DBHelperTwoStaticCon(connectionString, connectorType);
+			new DBHelperOneStaticCon(connectionString, connectorType);
 			return GetDBHelper();
         }
 		public static DBHelperOneCon GetDBHelper(String connectionString, String connectorType, String dbFileName)
         {
-			new DBHelperTwoStaticCon(connectionString, connectorType, dbFileName);
+			new DBHelperOneStaticCon(connectionString, connectorType, dbFileName);
 			return GetDBHelper();
         }
 		public static DBHelperOneCon GetDBHelper()
