@@ -1,8 +1,10 @@
+using System;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Android.Locations;
+using CompactFormManager;
 using MobileProject;
 using OpenNETCF.Windows.Forms;
 using Xunit;
@@ -123,6 +125,23 @@ namespace MobileApp.Tests
                 Assert.True(Shown("BigInactivity"));
                 Answer("BigInactivity", "pbOK");
             });
+        }
+
+        [Fact]
+        public void ARestartCountdownThatEndsUnderAQuestionLeavesTheQuestionShown()
+        {
+            // the restart's countdown, from its own thread as RebootMgr shows it; a question from another thread covers it
+            _p.Run(() => new Thread(() => AppDomain.CurrentDomain.SetData("restart", ConfirmForm.ShowDialog("RestartCountdown", ConfirmForm.ConfirmType.REBOOT, 3, false, "Now", ""))).Start());
+            Assert.True(_p.Until(() => Shown("RestartCountdown")));
+            _p.Run(() => new Thread(() => AppDomain.CurrentDomain.SetData("question", ConfirmForm.ShowDialog("CoveringQuestion", ConfirmForm.ConfirmType.YESNO))).Start());
+            Assert.True(_p.Until(() => AppDomain.CurrentDomain.GetData("restart") != null), "the countdown did not end");
+            _p.Run(() =>
+            {
+                Assert.False(Shown("RestartCountdown"));
+                Assert.True(Shown("CoveringQuestion"));
+            });
+            _p.AnswerShown("CoveringQuestion", "pbYES");
+            Assert.True(_p.Until(() => System.Windows.Forms.DialogResult.Yes.Equals(AppDomain.CurrentDomain.GetData("question"))));
         }
     }
 }

@@ -181,7 +181,11 @@ namespace CompactFormManager
                 // list.
                 if (_currentIndex > -1)
                 {
-                    SetVisible(false);
+                    bool isTop = _confirmFormList.IndexOf(cfe) == _currentIndex;
+                    if (isTop)
+                    {
+                        SetVisible(false);
+                    }
 
                     // Keeping the selection lets GetSelectedIndex report the choice made in the
                     // last closed dialog.
@@ -190,7 +194,10 @@ namespace CompactFormManager
 
                     // The index drops by one whatever position cfe held in the list.
                     _currentIndex--;
-                    SetVisible(true);
+                    if (isTop)
+                    {
+                        SetVisible(true);
+                    }
 
 
                     // Moving the element to the unused list lets a later dialog of the same type
