@@ -123,7 +123,7 @@ namespace CompactFormManager
 				var elements = new List<ConfirmFormElement>();
 
 
-				foreach (ConfirmFormElement element in _confirmFormList)
+				foreach (ConfirmFormElement element in _confirmFormList.ToArray())
 				{
 					if (element.Used)
 					{
@@ -306,7 +306,7 @@ namespace CompactFormManager
         {
             // Searches in-use elements first, then closed ones, without taking the lock. Returns
             // the first element of the type.
-            foreach (ConfirmFormElement cfe in _confirmFormList)
+            foreach (ConfirmFormElement cfe in _confirmFormList.ToArray())
             {
                 if (cfe.Type == type)
                 {
@@ -320,7 +320,7 @@ namespace CompactFormManager
         // Get a confirmType element
         private static ConfirmFormElement GetUnusedConfirmFormElementOfType(ConfirmType type)
         {
-            foreach (ConfirmFormElement cfe in _confirmFormUnusedList)
+            foreach (ConfirmFormElement cfe in _confirmFormUnusedList.ToArray())
             {
                 if (cfe.Type == type)
                 {
