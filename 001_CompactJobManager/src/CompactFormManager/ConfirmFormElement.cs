@@ -55,6 +55,7 @@ namespace CompactFormManager
         private RebootTimeCounter _chrono = null;
         private bool _shown = false;
         private int _selectedIndex = -1;
+        private bool _later = false;
 
         private Timer _trFocus = null;
 
@@ -1188,9 +1189,10 @@ namespace CompactFormManager
         private void InitReboot(bool later, string nowText, string laterText) {
             this.bRebootNow.Text = nowText;
             this.bRebootLater.Text = laterText;
-            // The Later button shows only when later is true. After a button delay, ShowButtons
-            // makes both buttons visible again without checking this flag.
-            this.bRebootLater.Visible = later;
+            // The Later button shows only when later is true. While a button delay runs, it stays
+            // hidden until ShowButtons shows it, again only when this flag is set.
+            _later = later;
+            this.bRebootLater.Visible = later && this.bRebootNow.Visible;
         }
 
         private void InitText(string text) {
@@ -1250,7 +1252,7 @@ namespace CompactFormManager
                     break;
                 case ConfirmForm.ConfirmType.REBOOT:
                     bRebootNow.Visible = show;
-                    bRebootLater.Visible = show;
+                    bRebootLater.Visible = show && _later;
                     break;
                 default:
                     break;
@@ -1313,7 +1315,7 @@ namespace CompactFormManager
                     bool isMandatory;
                     // If slot [0] is not a Signature, the capture is treated as mandatory, so an
                     // empty pad or an empty contact blocks the answer.
-                    var contextData = ((object[])_contextData)[0];
+                    var contextData = _contextData == null ? null : ((object[])_contextData)[0];
                     var signatureObject = contextData as Signature;
                     if (signatureObject == null) {
                         string debugStr = "ConfirFormElement - pbYesSignature : cannot cast _contextData[0] as Signature : ";
@@ -1349,7 +1351,7 @@ namespace CompactFormManager
                     // Signature is built from the contact text at that later moment.
                     this.OnSetDialogResult(System.Windows.Forms.DialogResult.Yes);
 
-                    var callback = (Action<Signature>)((object[])_contextData)[1];
+                    var callback = _contextData == null ? null : (Action<Signature>)((object[])_contextData)[1];
                     GetSignatureResponse(response => {
                         if (callback != null) {
                             var signature = new Signature(tbSignatureContact.Text, signatureStr, response.AsString);
@@ -1363,7 +1365,7 @@ namespace CompactFormManager
                     // On No, the callback gets back the Signature that was passed in, or null if
                     // slot [0] was not a Signature. This lets the caller tell a cancel from a new
                     // capture.
-                    var closeCallback = (Action<Signature>)((object[])_contextData)[1];
+                    var closeCallback = _contextData == null ? null : (Action<Signature>)((object[])_contextData)[1];
                     if (closeCallback != null) {
                         var signature = ((object[])_contextData)[0] as Signature;
                         closeCallback(signature);
