@@ -177,11 +177,11 @@ namespace CompactGPSManager
 
             // Filtering needs a previous position: either the pointer is past slot 1 or the buffer
             // has wrapped (last slot filled). With pointer 0 after a wrap, the previous position
-            // is the second-to-last slot.
+            // is the last slot.
             if( _pointer > 1 || _arPositions[ _arPositions.Length - 1 ] != null ) // Premier point déjà calculé
             {
                 if( _pointer == 0 )
-                    _pointer = _arPositions.Length - 1;
+                    _pointer = _arPositions.Length;
 
                 GPSPosition gpsp = ( GPSPosition )_arPositions[ _pointer - 1 ];
                 // The antenna parameters of the connected device drive every threshold below.
@@ -430,7 +430,7 @@ namespace CompactGPSManager
                 if (_pointer > 1 || _arPositions[_arPositions.Length - 1] != null) // Premier point déjà calculé
                 {
                     if(_pointer == 0)
-                        _pointer = _arPositions.Length - 1;
+                        _pointer = _arPositions.Length;
                     GPSPosition gpsp = (GPSPosition)_arPositions[_pointer - 1];
                     Antenna ant = (Antenna)_gpsM.XMLAntennas[_gpsM.XMLAntennaConnectedDeviceIndex];
 
