@@ -151,9 +151,8 @@ namespace CompactJobManager
 				}
 
 				XmlElement newScanElt = XmlHelper.AppendChild(xmlElt, Scan._SCAN);
-				// Only the inner text is copied, so the barcode and date texts end up joined in
-				// one text node with no child elements.
-				newScanElt.InnerText = scanNode.InnerText;
+				// The inner XML is copied, so the BARCODE and DATE child elements are kept.
+				newScanElt.InnerXml = scanNode.InnerXml;
 			}
 		}
 
