@@ -264,9 +264,9 @@ namespace CompactJobManager
             XmlDocument xd = new XmlDocument ();
             xd.LoadXml (Value);
 
-            // SelectNodes returns a snapshot list here, so removing children while iterating does
-            // not skip nodes.
-            foreach (XmlNode n in xd.DocumentElement.SelectNodes(_xpathToRemove))
+            // The SelectNodes result is copied into a list first, so removing children while
+            // iterating does not skip nodes.
+            foreach (XmlNode n in xd.DocumentElement.SelectNodes(_xpathToRemove).Cast<XmlNode>().ToList())
             {
                 xd.DocumentElement.RemoveChild (n);
             }
