@@ -67,7 +67,7 @@ namespace CompactJobManager
         /// <summary>
         /// Example: jobs with ids 3 and 7 give "3;7;". An empty list gives an empty string.
         /// </summary>
-        public string ToString()
+        public override string ToString()
         {
             string value = string.Empty;
 
