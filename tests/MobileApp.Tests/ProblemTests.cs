@@ -97,6 +97,8 @@ namespace MobileApp.Tests
             });
             _p.AnswerShown("CancelPlannedJob", "pbYES");
             Sent("> JobDone \\[\"\\w+\", \\[-?\\d+, 133, \"TANKING UP\"[^\\n]*\"NOT_NEEDED\", \"\\[NOT_NEEDED\\] - Tank full\"");
+            // the undefined job it interrupted is current again, and said so
+            Sent("> JobDone \\[\"\\w+\", \\[-?\\d+, 133, .*> JobStatusChanged \\[\"\\w+\", \\[-1, ");
             Assert.True(_p.Until(() => Current() == "-1 UNDEFINED"), "not back on the undefined job");
         }
 

@@ -1279,11 +1279,11 @@ namespace CompactJobManager
 			if (this.CurrentJob.Finish(momentInfo))
 			{
 				this.OnJobCanceled(new JobEventArgs(CurrentJob));
-				// Restart is called on the job directly, so ChangeJob is not run and no JobChanged
-				// event is raised on this path.
+				// The recovered job is restarted through RestartCurrentJob, which also changes its
+				// status and raises JobChanged.
 				if (this.RecoverSuspendedJob())
 				{
-					result = this.CurrentJob.Restart(momentInfo);
+					result = this.RestartCurrentJob(momentInfo);
 				}
 				else
 				{
@@ -1386,13 +1386,12 @@ namespace CompactJobManager
 							this.OnJobAborted(new JobEventArgs(CurrentJob));
 							if (this.HasSuspendedJob)
 							{
-								// Takes the last suspended job as current but removes index 0, so
-								// with two or more suspended jobs the removed entry is not the one
-								// now current; only one suspended job is aborted here, and any
-								// others stay in the list.
+								// Takes the last suspended job as current and removes it from the
+								// list; only one suspended job is aborted here, and any others stay
+								// in the list.
 								this._currentJob = this.LastSuspendedJob;
 								// Remaining suspended jobs stay in the list.
-								this._suspendedJobs.RemoveAt(0);
+								this._suspendedJobs.RemoveAt(this._suspendedJobs.Count - 1);
 								if (this.CurrentJob.CurrentPhase != null)
 								{
 									this.CurrentJob.Abort(string.Empty, reason);
