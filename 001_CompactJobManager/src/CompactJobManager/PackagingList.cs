@@ -159,7 +159,7 @@ namespace CompactJobManager
             
             foreach (Packaging packaging in list)
             {
-                if (result == DateTime.MinValue || result > packaging.Date)
+                if (packaging.Date != DateTime.MinValue && (result == DateTime.MinValue || result > packaging.Date))
                 {
                     result = packaging.Date;
                 }
