@@ -66,7 +66,7 @@ namespace CompactJobManager
 
 		/// <summary>
 		/// Returns the earliest date, or MinValue when the list is empty. A MinValue date inside
-		/// the list is treated as unset, so a later entry replaces it.
+		/// the list is treated as unset and skipped.
 		/// </summary>
 		public System.DateTime GetFirstDate ()
 		{
@@ -74,7 +74,7 @@ namespace CompactJobManager
 
 			foreach (Anomaly anomaly in this)
 			{
-				if ((firstDate == System.DateTime.MinValue) || (firstDate > anomaly.Date))
+				if ((anomaly.Date != System.DateTime.MinValue) && ((firstDate == System.DateTime.MinValue) || (firstDate > anomaly.Date)))
 					firstDate = anomaly.Date;
 			}
 

@@ -136,7 +136,7 @@ namespace CompactJobManager
             DateTime ret = DateTime.MinValue;
             foreach (Payment item in this)
             {
-                if (ret == DateTime.MinValue || ret > item.Date)
+                if (item.Date != DateTime.MinValue && (ret == DateTime.MinValue || ret > item.Date))
                 {
                     ret = item.Date;
                 }
