@@ -267,6 +267,10 @@ namespace CompactJobManager
             }
             else
             {
+                if (_currentFromTo != null)
+                {
+                    CloseFromTo(new MomentInfo(momentInfo));
+                }
                 Restart(momentInfo);
                 return true;
             }
@@ -340,7 +344,7 @@ namespace CompactJobManager
                     MomentInfo momentInfoBis = new MomentInfo(momentInfo);
                     momentInfoBis.Date = closeTime;
                     CloseFromTo(momentInfoBis);
-                    seconds = (uint)momentInfo.Date.Subtract(momentInfoBis.Date).TotalSeconds;
+                    seconds = (uint)Math.Max(0, momentInfo.Date.Subtract(momentInfoBis.Date).TotalSeconds);
                 }
                 else
                 {
@@ -673,7 +677,7 @@ namespace CompactJobManager
         }
 
         /// <summary>
-        /// This also overwrites _defaultDriverStatus as a side effect. A phase allowed while
+        /// This can also overwrite _defaultDriverStatus as a side effect. A phase allowed while
         /// STOPPED takes the stopped status even if DRIVING is also listed.
         /// </summary>
         public string GetDefaultDriversStatus()
@@ -682,7 +686,7 @@ namespace CompactJobManager
             {
                 _defaultDriverStatus = _defaultDriverStoppedStatus;
             }
-            else
+            else if (!string.IsNullOrEmpty(_defaultDriverDrivingStatus))
             {
                 _defaultDriverStatus = _defaultDriverDrivingStatus;
             }
