@@ -55,6 +55,7 @@ namespace Java.Lang
         internal Process(Diag.Process process) { _process = process; }
         public Stream OutputStream => _process.StandardInput.BaseStream;
         public Stream InputStream => _process.StandardOutput.BaseStream;
+        public int WaitFor() { _process.WaitForExit(); return _process.ExitCode; }
         public void Destroy() { if (!_process.HasExited) _process.Kill(); }
     }
 }

@@ -58,6 +58,7 @@ namespace CompactLogManager
         private static string _logCatFileName = "";
         private static bool _logCatStarted = false;
         private static bool _logCatEnabled = false;
+        private static bool _logCatViaSu = false;
 
 		private static NLog.Logger _loggerer;
 		private NLog.Config.LoggingConfiguration lc = new NLog.Config.LoggingConfiguration();
@@ -881,6 +882,7 @@ namespace CompactLogManager
                     // The logcat file sits in the log folder, so it is moved and sent with the
                     // other logs.
                     _logCatFileName = Path.Combine(Logger._dirName, ("logcat" + TimeZoneHelper.TimeZoneHelper.DateTimeNow().ToString("yyMMdd_HHmmss") + ".txt"));
+                    _logCatViaSu = false;
                     if (IsRooted())
                     {
                         try
@@ -890,8 +892,9 @@ namespace CompactLogManager
                             _logCatProcess = Java.Lang.Runtime.GetRuntime().Exec("su");
 
                             Java.IO.DataOutputStream os = new Java.IO.DataOutputStream(_logCatProcess.OutputStream);
-                            os.WriteBytes("logcat -f " + _logCatFileName + "\r\n");
+                            os.WriteBytes("logcat -f " + _logCatFileName + " &\n");
                             os.Flush();
+                            _logCatViaSu = true;
                         }
                         catch (Exception exc)
                         {
@@ -923,6 +926,19 @@ namespace CompactLogManager
                 _logCatStarted = false;
                 try
                 {
+                    if (_logCatViaSu)
+                    {
+                        try
+                        {
+                            Java.IO.DataOutputStream os = new Java.IO.DataOutputStream(_logCatProcess.OutputStream);
+                            os.WriteBytes("kill $!\nexit\n");
+                            os.Flush();
+                            _logCatProcess.WaitFor();
+                        }
+                        catch
+                        {
+                        }
+                    }
                     _logCatProcess.Destroy();
                 }
                 catch
