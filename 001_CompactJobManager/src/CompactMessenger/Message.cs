@@ -44,11 +44,10 @@ namespace CompactMessenger
         }
 
         /// <summary>
-        /// sentTime and readTime are not stored by this overload. Both are reset to
-        /// DateTime.MinValue, so Read is false.
+        /// sentTime and readTime are stored as given by this overload.
         /// </summary>
         public Message(int id, int deviceId, string content, DateTime stamp, DateTime sentTime, DateTime readTime) :
-            this(id, -1, deviceId, false, string.Empty, string.Empty, content, stamp, System.DateTime.MinValue, System.DateTime.MinValue, string.Empty, -1)
+            this(id, -1, deviceId, false, string.Empty, string.Empty, content, stamp, sentTime, readTime, string.Empty, -1)
         {
         }
 
