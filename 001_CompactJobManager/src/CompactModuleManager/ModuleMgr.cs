@@ -511,6 +511,18 @@ namespace CompactModuleManager
 
 			if (!_parent.ModuleEqualsToCurrent(m))
 			{
+				if (!_isBack)
+					for (int i = 0; i < _modules.Length; i++)
+					{
+						object currentModule = Enum.ToObject(_parent.GetModuleType(), i);
+						if (_parent.ModuleEqualsToCurrent(currentModule))
+						{
+							_previousModuleList.Remove(currentModule);
+							_previousModuleList.Add(currentModule);
+							break;
+						}
+					}
+
 				_parent.DoInitModule(m);
 				// Repositions the panel only when the module really changes; an already-current
 				// module is just brought to the front.
