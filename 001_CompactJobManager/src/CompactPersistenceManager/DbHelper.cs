@@ -208,7 +208,7 @@ namespace CompactPersistenceManager
 			int pvId = -1;
 			ArrayList paraList = DBTools.GetParameterList(eventArrayListId, indexOfElt);
 			string qry = "SELECT paii_elt_id FROM persisted_array_item_index WHERE paii_id = ? AND paii_index = ?";
-			object obj = ExecuteScalar(qry, paraList);
+			object obj = ExecuteTransactScalar(qry, paraList, cmd);
 			if(obj != null) pvId = Convert.ToInt32(obj);
 			
             if(pvId > 0)
