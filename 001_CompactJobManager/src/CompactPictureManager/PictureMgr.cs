@@ -27,12 +27,12 @@ namespace CompactPictureManager {
     public event PictureTakenEventHandler PictureTakenNotifier;
 
     /// <summary>
-    /// Subscribers always receive a FileInfo built from an empty path, not the file of the picture
+    /// Subscribers always receive a null FileInfo, not the file of the picture
     /// just taken.
     /// </summary>
     protected virtual void OnPictureTaken(Android.Views.View callerControl) {
       if (PictureTakenNotifier != null) {
-        FileInfo fi = new FileInfo("");
+        FileInfo fi = null;
         PictureTakenNotifier(callerControl, fi);
       }
     }
