@@ -419,6 +419,7 @@ namespace CompactPositionManager
                 {                    
                     // when gps is restarted... each time
                     this._gpsMgr = GPSMgr.GetInstance();
+                    this._gpsMgr.NewGPSPositionNotifier -= this._newGPSPositionEventHandler;
                     this._gpsMgr.NewGPSPositionNotifier += this._newGPSPositionEventHandler;
                     
                     this.OnGPSConnectedNotifier();
