@@ -973,10 +973,9 @@ namespace CompactSynchroManagerClient
         #region fields
 
         /// <summary>
-        /// This is static, so it is shared by all SynchroResult instances. The most recently built
-        /// result sets Valid for every instance, including those built earlier.
+        /// Each SynchroResult instance keeps its own flag, set when it is built.
         /// </summary>
-        private static bool _valid;
+        private bool _valid;
         private bool _syncAll;
         private int _syncId = -1;
         private Hashtable _synchroResult = new Hashtable();
@@ -1089,10 +1088,9 @@ namespace CompactSynchroManagerClient
         private const string _actionUpdate = "UPDATE"; 
         private const string _actionDelete = "DELETE"; 
         /// <summary>
-        /// This is static and is never reset to false. Once any element has met a null entry,
-        /// NoData stays true for all elements after it.
+        /// Each element keeps its own flag. It is true when this element has met a null entry.
         /// </summary>
-        private static bool _noData;
+        private bool _noData;
         private string _objectName = string.Empty; 
         private List<int> _insertedId = new List<int>(); 
         private List<int> _updatedId = new List<int>(); 
@@ -1185,15 +1183,15 @@ namespace CompactSynchroManagerClient
         #endregion
         #region private methods
 
-        private static List<int> GetInsertedId(Object[] syncResultForObjectName) {
+        private List<int> GetInsertedId(Object[] syncResultForObjectName) {
             return GetIdListForAction(syncResultForObjectName, _actionInsert);
         }
 
-        private static List<int> GetUpdatedId(Object[] syncResultForObjectName) {
+        private List<int> GetUpdatedId(Object[] syncResultForObjectName) {
             return GetIdListForAction(syncResultForObjectName, _actionUpdate);
         }
 
-        private static List<int> GetDeletedId(Object[] syncResultForObjectName) {
+        private List<int> GetDeletedId(Object[] syncResultForObjectName) {
            return GetIdListForAction(syncResultForObjectName, _actionDelete);
         }
 
@@ -1201,7 +1199,7 @@ namespace CompactSynchroManagerClient
         /// Each entry is [action name, ids]. Only the first entry whose action matches is used.
         /// Null entries set _noData and are skipped.
         /// </summary>
-        private static List<int> GetIdListForAction(Object[] syncResultForObjectName, string action) {
+        private List<int> GetIdListForAction(Object[] syncResultForObjectName, string action) {
             List<int> idList = new List<int>();
             if(syncResultForObjectName != null) {
                 foreach(Object[] dataForObjectName in syncResultForObjectName) {
