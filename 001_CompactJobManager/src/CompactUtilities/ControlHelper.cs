@@ -157,16 +157,19 @@ namespace CompactUtilities
 
         public static bool HasFocus(Control c)
         {
-            // Only direct children are searched, plus children of controls whose immediate base
-            // type is Panel; deeper Panel subclasses are not entered.
+            // Only direct children are searched, plus children of Panels and of controls whose
+            // immediate base type is Panel; deeper Panel subclasses are not entered.
             if (c.Focused) return true;
-            foreach (Control sub in c.Controls)
+            foreach (ITranslatableControl child in c.Controls)
             {
-                if (sub.Focused)
+                // A text box is not a Control in this shim, so it is checked on its own.
+                Control sub = child as Control;
+                TextBox tb = child as TextBox;
+                if ((sub != null && sub.Focused) || (tb != null && tb.Focused))
                 {
                     return true;
                 }
-                else if (sub.GetType().BaseType == typeof(Panel))
+                else if (sub != null && (sub.GetType() == typeof(Panel) || sub.GetType().BaseType == typeof(Panel)))
                 {
                     if (HasFocus(sub))
                     {
