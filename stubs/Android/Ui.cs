@@ -158,7 +158,7 @@ namespace Android.Widget
 
 namespace Android.Text
 {
-    [Flags] public enum InputTypes { ClassText = 1 }
+    [Flags] public enum InputTypes { ClassText = 1, MaskClass = 15 }
 
     public class SpannableString : Java.Lang.Object, Java.Lang.ICharSequence
     {

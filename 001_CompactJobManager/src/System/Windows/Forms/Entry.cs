@@ -40,7 +40,7 @@ namespace System.Windows.Forms
                                                         // OR keeps the existing input class and adds the
                                                         // custom flags; repeating it on each focus gives the
                                                         // same result.
-                                                        control.InputType = control.InputType | additionnalOption;
+                                                        control.InputType = control.InputType | (additionnalOption & ~Android.Text.InputTypes.MaskClass);
                                                         CompactUtilities.Utility.ShowSoftKeyboard(this.Control);
                                                     }
                                                 };

@@ -53,7 +53,7 @@ namespace System.Windows.Forms
                                                             // Flags are ORed into the current InputType, so
                                                             // repeated focus adds the same bits again without
                                                             // changing the value and never removes any.
-                                                            control.InputType = control.InputType | additionnalOption;
+                                                            control.InputType = control.InputType | (additionnalOption & ~InputTypes.MaskClass);
                                                             CompactUtilities.Utility.ShowSoftKeyboard(this.Control);
                                                         }
                                                     };
