@@ -870,17 +870,29 @@ namespace System.Windows.Forms
         public new int Height { get { return (int) base.Height;  } }
         public new int Width { get { return (int)base.Width; } }
 
+        bool _layoutSuspended = false;
+        bool _visibleBeforeSuspend = true;
+
         /// <summary>
         /// Layout suspension is mimicked by hiding and showing the control.
         /// </summary>
         public void SuspendLayout()
         {
+            if (!_layoutSuspended)
+            {
+                _visibleBeforeSuspend = IsVisible;
+                _layoutSuspended = true;
+            }
             IsVisible = false;
         }
 
         public void ResumeLayout()
         {
-            IsVisible = true;
+            if (_layoutSuspended)
+            {
+                _layoutSuspended = false;
+                IsVisible = _visibleBeforeSuspend;
+            }
 		}
         public void ResumeLayout(Boolean performLayout)
         {
@@ -909,8 +921,9 @@ namespace System.Windows.Forms
         /// </summary>
         public void Refresh()
         {
+            bool wasVisible = Visible;
             Visible = false;
-            Visible = true;
+            Visible = wasVisible;
         }
 
         protected virtual void Dispose(bool disposing)
