@@ -22,7 +22,7 @@ namespace System.Windows.Forms
         protected override void OnElementChanged(Xamarin.Forms.Platform.Android.ElementChangedEventArgs<Xamarin.Forms.Button> e)
         {
             base.OnElementChanged(e);
-            if (this.Control != null)
+            if (this.Control != null && e.NewElement != null)
             {
                 var tb = this.Control;
                 var b = this.Element as Button;

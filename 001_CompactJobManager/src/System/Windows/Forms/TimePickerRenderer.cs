@@ -21,12 +21,20 @@ namespace System.Windows.Forms
         {
             base.OnElementChanged(e);
 
-            this.SetNativeControl(new EditText(this.Context));
-            this.Control.Click += this.Control_Click;
-            // A null KeyListener stops keyboard typing, so the time can only change through the
-            // dialog.
-            this.Control.KeyListener = null;
-            this.Control.FocusChange += this.Control_FocusChange;
+            if (e.NewElement == null)
+            {
+                return;
+            }
+
+            if (this.Control == null)
+            {
+                this.SetNativeControl(new EditText(this.Context));
+                this.Control.Click += this.Control_Click;
+                // A null KeyListener stops keyboard typing, so the time can only change through the
+                // dialog.
+                this.Control.KeyListener = null;
+                this.Control.FocusChange += this.Control_FocusChange;
+            }
             this.SetTime(e.NewElement.Time);
         }
 
