@@ -1003,11 +1003,10 @@ namespace JobLib
                             {
                                 string codType = CompactUtilities.XmlHelper.SelectSingleNodeText(node, "CODTYPE", false);
                                 string refundText = CompactUtilities.XmlHelper.SelectSingleNodeText(node, "VALUE", false);
-                                // This parse uses the invariant culture with no comma replacement,
-                                // so a comma value like "12,50" is read differently from
-                                // GetDetailsRefund and GetTotalRefund. An empty VALUE still adds a
-                                // payment with amount 0.
-                                double refund = (refundText == string.Empty ? 0 : Convert.ToDouble(refundText, CultureInfo.InvariantCulture));
+                                // Commas are turned into dots before parsing with the planning
+                                // culture, as in GetDetailsRefund and GetTotalRefund. An empty
+                                // VALUE still adds a payment with amount 0.
+                                double refund = (refundText == string.Empty ? 0 : Convert.ToDouble(refundText.Replace(',', '.'), _cultureXMLPlanning));
                                 string currency = CompactUtilities.XmlHelper.SelectSingleNodeText(node, "CURRENCY", false);
                                 // Every COD element becomes one payment, with its date left at
                                 // DateTime.MinValue.
