@@ -199,6 +199,14 @@ namespace MobileApp.Tests
                 Form.OnActivityProblem();
                 Assert.Equal("105 WAITLOADUNLOAD", Current());
                 Assert.Equal(JobSubmodule.Problem, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                Form.OnBackCommand();
+            });
+            _p.AnswerShown("CancelPhase", "pbYES");
+            Assert.True(_p.Until(() => Current() == "105 UNLOADING_WAREHOUSE"), "Back without a problem: not on the activity again");
+            _p.Run(() =>
+            {
+                Assert.Equal(JobSubmodule.UnloadingWarehouseActivity, Get<JobSubmodule>(Form, "_currentJobSubmodule"));
+                Form.OnActivityProblem();
                 Choose(Form, "lbProblem", "DAMAGED_GOODS");
                 Form.OnForwardCommand();
             });

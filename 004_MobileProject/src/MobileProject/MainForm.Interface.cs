@@ -128,11 +128,13 @@ namespace MobileProject
 
             switch (CurrentJobType)
             {
+                // Leaving the problem screen without reporting sends a warehouse job back to
+                // its activity.
                 case Job.JobType.LOADING_WAREHOUSE:
+                    CancelPhaseAndGoTo(Phase.PhaseType.LOADING_WAREHOUSE);
+                    break;
                 case Job.JobType.UNLOADING_WAREHOUSE:
-                    // Leaving the problem screen without reporting sends a warehouse job back to
-                    // the drive phase.
-                    CancelPhaseAndGoTo(Phase.PhaseType.DRIVE);
+                    CancelPhaseAndGoTo(Phase.PhaseType.UNLOADING_WAREHOUSE);
                     break;
                 default:
                     CompactLogManager.Logger.Error("OnAbortProblem() : provided job type '" + CurrentJob.Type + "' is not yet managed!");
