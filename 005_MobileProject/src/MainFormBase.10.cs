@@ -184,9 +184,10 @@ namespace MobileProject
 							bool activePlanning = _this.IsOnPlanningScreen();
 							Sound nextSound;
 							// The built-in dialogs are used only when no override handled the
-							// display and ShowPlanningUpdates is off; otherwise a web view shows
-							// the new and old job lists.
-							if (!CustomShowNewPlanning(syncResultElt, out nextSound) && !JobMgrConfig.ShowPlanningUpdates)
+							// display and ShowPlanningUpdates is off; when ShowPlanningUpdates is on
+							// and no override handled it, a web view shows the new and old job lists.
+							bool customShown = CustomShowNewPlanning(syncResultElt, out nextSound);
+							if (!customShown && !JobMgrConfig.ShowPlanningUpdates)
 							{
 								// When the driver is already on the planning screen, or
 								// auto-navigation is configured, a confirm is enough; otherwise
@@ -244,7 +245,7 @@ namespace MobileProject
 									ShowNavigator();
 								}
 							}
-							else
+							else if (!customShown)
 							{
 								List<DelegatedHandler> customFct = new List<DelegatedHandler>(new DelegatedHandler[]{
 									new DelegatedHandler("GetData", delegate (XmlObject input){
