@@ -253,6 +253,7 @@ namespace MobileProject
         private void InitCulture(string cultureName)
         {
             Logger.In();
+            CultureName = cultureName;
             if (!_languageList.Contains(cultureName))
             {
                 CultureName = _translationMgr.DefaultCode;
