@@ -218,7 +218,8 @@ namespace XPFCore.Droid.Media
     {
       Intent i = new Intent();
       i.SetAction(Intent.ActionView);
-      i.SetDataAndType(global::Android.Net.Uri.Parse("file://" + picsPath), "image/*");
+      i.SetDataAndType(FileProvider.GetUriForFile(_activity.ActivityContext, _fileProviderAuthority, new IOFile(picsPath)), "image/*");
+      i.AddFlags(ActivityFlags.GrantReadUriPermission);
       Xamarin.Forms.Forms.Context.StartActivity(i);
     }
   }
