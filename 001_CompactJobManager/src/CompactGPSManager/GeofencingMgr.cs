@@ -53,7 +53,7 @@ namespace CompactGPSManager
         /// Re-entrancy guard: a position arriving while the previous one is still being tested is
         /// ignored, not queued.
         /// </summary>
-        private bool _geofencinging = false;
+        private bool _geofencingRunning = false;
         private bool _filteredGeofencing = false;
 
         #endregion
@@ -302,9 +302,9 @@ namespace CompactGPSManager
         {
             // Skipped entirely when disabled or when a previous call is still running; those
             // positions do not count toward the drop counter.
-            if (_geofencingEnabled && _geofencinging == false)
+            if (_geofencingEnabled && _geofencingRunning == false)
             {
-                _geofencinging = true;
+                _geofencingRunning = true;
 
                 try
                 {
@@ -334,7 +334,7 @@ namespace CompactGPSManager
                 }
                 finally
                 {
-                    _geofencinging = false;
+                    _geofencingRunning = false;
                 }
             }
 

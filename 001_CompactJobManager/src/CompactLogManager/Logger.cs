@@ -60,7 +60,7 @@ namespace CompactLogManager
         private static bool _logCatEnabled = false;
         private static bool _logCatViaSu = false;
 
-		private static NLog.Logger _loggerer;
+		private static NLog.Logger _nlogLogger;
 		private NLog.Config.LoggingConfiguration lc = new NLog.Config.LoggingConfiguration();
 		private LoggingRule rule;
 
@@ -257,7 +257,7 @@ namespace CompactLogManager
 
 			this.lc.LoggingRules.Add(rule);
 			LogManager.Configuration = this.lc;
-			_loggerer = LogManager.GetLogger("logger");
+			_nlogLogger = LogManager.GetLogger("logger");
 
             if (!String.IsNullOrEmpty(err))
             {
@@ -1030,11 +1030,11 @@ namespace CompactLogManager
 				}
 				else
 				{
-					if (Logger._loggerer != null)
+					if (Logger._nlogLogger != null)
 					{
-						lock (Logger._loggerer)
+						lock (Logger._nlogLogger)
 						{
-							Logger._loggerer.Debug(message);
+							Logger._nlogLogger.Debug(message);
 						}
 					}
 				}
