@@ -422,7 +422,6 @@ namespace MobileProject
             var apk_package = package_manager.GetPackageArchiveInfo(updateFile, 0);
             // there's a newer or already installed apk in downloads dir and apk already installed
             bool is_installed = current_package.VersionCode >= apk_package.VersionCode;
-            /// Back port of the Hot fix for #13512 introduced in 20181210
             if (is_installed)
             {
                 Logger.Error("Versions current : " + current_package.VersionName + "(" + current_package.VersionCode + ") - downloaded : " + apk_package.VersionName + "(" + apk_package.VersionCode + ") => already installed : " + is_installed.ToString() + " - issue #13512");

@@ -9,7 +9,7 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 10: the checklist of a vehicle, over the back office's outstanding damages, answered and sent.</summary>
+    /// <summary>The checklist of a vehicle, over the back office's outstanding damages, answered and sent.</summary>
     [Collection("InProcessProgram")]
     public class CheckListTests
     {

@@ -8,7 +8,7 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 27: the check-out behind the licence screen, through MainFormBase's own code on an in-process program
+    /// <summary>The check-out behind the licence screen, through MainFormBase's own code on an in-process program
     /// of its own, since its restart kills the app's process; the test (its host) goes on.</summary>
     [Collection("ConnectionMgr")]
     public class CheckOutTests

@@ -6,7 +6,7 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 15: a trailer coupled from the stops screen (checked against the synced trailers), uncoupled, and both sent.</summary>
+    /// <summary>A trailer coupled from the stops screen (checked against the synced trailers), uncoupled, and both sent.</summary>
     [Collection("InProcessProgram")]
     public class CouplingTests
     {

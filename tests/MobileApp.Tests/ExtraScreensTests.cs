@@ -5,7 +5,7 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 12: tanking up at an organisation of the synced list, the km checked, km and litres sent with the job done.</summary>
+    /// <summary>Tanking up at an organisation of the synced list, the km checked, km and litres sent with the job done.</summary>
     [Collection("InProcessProgram")]
     public class ExtraScreensTests
     {

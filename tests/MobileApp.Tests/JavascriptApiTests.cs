@@ -12,8 +12,8 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 30 on a page of the in-process program (its job details): the built-in actions answer through their
-    /// callbacks, over the program's own storage, synced lists and translations; job 29: its phone action dials.</summary>
+    /// <summary>On a page of the in-process program (its job details): the built-in actions answer through their
+    /// callbacks, over the program's own storage, synced lists and translations; its phone action dials.</summary>
     [Collection("InProcessProgram")]
     public class ProgramsPageJavascriptApiTests
     {

@@ -11,7 +11,7 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 4 on the in-process program: the licence refused at its start (or its service not there), it shows its
+    /// <summary>On the in-process program: the licence refused at its start (or its service not there), it shows its
     /// request form.</summary>
     [Collection("InProcessProgram")]
     public class LicenceMgrTests

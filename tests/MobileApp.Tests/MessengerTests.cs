@@ -9,7 +9,7 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 17 on the in-process program's messenger screen. The refused licence disables the messenger synchro
+    /// <summary>On the in-process program's messenger screen. The refused licence disables the messenger synchro
     /// (LicenceMgr's lock), so the back office's message never lands (nor can a read be sent); what the driver writes is
     /// shown, sent, acknowledged and taken off the queue.</summary>
     [Collection("InProcessProgram")]

@@ -7,7 +7,7 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 16: pictures taken by the host's camera (for the activity MainActivity made), kept on the device and sent.</summary>
+    /// <summary>Pictures taken by the host's camera (for the activity MainActivity made), kept on the device and sent.</summary>
     [Collection("InProcessProgram")]
     public class PictureTests
     {

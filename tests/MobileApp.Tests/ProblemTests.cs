@@ -12,7 +12,7 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 13 on the in-process program: a wrong order, a bad state, problems, a cancelled drive or job reach the
+    /// <summary>On the in-process program: a wrong order, a bad state, problems, a cancelled drive or job reach the
     /// back office with their reason. And the general timer's inactivity message. The licence's log off stopped that
     /// timer, so the tests tick it on the main thread as it would.</summary>
     [Collection("InProcessProgram")]

@@ -11,7 +11,7 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 11: the planned unload to be signed, signed on the signature screen, goes with its job done; a page's signature
+    /// <summary>The planned unload to be signed, signed on the signature screen, goes with its job done; a page's signature
     /// dialog answers the page.</summary>
     [Collection("InProcessProgram")]
     public class SignatureTests

@@ -6,8 +6,8 @@ using static MobileApp.Tests.InProcessProgram;
 
 namespace MobileApp.Tests
 {
-    /// <summary>Job 23 on the in-process program: the back office's languages and translations (its translation synchro)
-    /// in the options screen's language list. Job 24, the synced lists in the list boxes, is shown by the problem list box
+    /// <summary>On the in-process program: the back office's languages and translations (its translation synchro)
+    /// in the options screen's language list. The synced lists in the list boxes are shown by the problem list box
     /// here and in JobsBehindTheLicenceTests' warehouse jobs (DAMAGED_GOODS picked and sent), and by GetMobileList in
     /// ProgramsPageJavascriptApiTests.</summary>
     [Collection("InProcessProgram")]

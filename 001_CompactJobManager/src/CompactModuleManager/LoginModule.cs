@@ -87,7 +87,7 @@ namespace CompactModuleManager {
             //generated code
             InitializeComponent();
 
-            //#18979: do NOT perform base.Load(), we're being called by another form already
+            // do NOT perform base.Load(), we're being called by another form already
 
             CompactUtilities.Utility.InitFieldPanel(pnDriver, lLoginDriver, bLoginDriverKeyb, tbLoginDriver);
             CompactUtilities.Utility.InitFieldPanel(pnPassword, lLoginDriverPasswd, bLoginDriverPasswdKeyb, tbLoginDriverPasswd);
@@ -95,7 +95,7 @@ namespace CompactModuleManager {
             CompactUtilities.Utility.InitFieldPanel(pnTrailer, lLoginTrailer, bLoginTrailerKeyb, tbLoginTrailer);
             CompactUtilities.Utility.InitFieldPanel(pnTrip, lLoginTrip, bLoginTripKeyb, tbLoginTrip);
 
-            //#20015: add StackLayout into Grid, NOT Controls in Grid
+            // add StackLayout into Grid, NOT Controls in Grid
             Grid stackGrid = new Grid();
             stackGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(100, GridUnitType.Star) });
             stackGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(100, GridUnitType.Star) });

@@ -66,7 +66,7 @@ var welrodex = welrodex || {};
 		// Up and down arrows that scroll the page by most of a screen while it is taller than the view.
 		EnableScrollArrows: true,
 
-		// Patch 14516: a page laid out wider than the web view is held to the view's width.
+		// A page laid out wider than the web view is held to the view's width.
 		ResizePatch: function (enabled, log) {
 			if (!enabled) return;
 			$(function () {
