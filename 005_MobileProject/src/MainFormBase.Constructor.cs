@@ -507,7 +507,7 @@ namespace MobileProject
         /// Same adapter as _logger, but every line gets the prefix "#24274 : " so these entries can
         /// be filtered apart from the rest.
         /// </summary>
-        protected readonly ILoggerService _logger24274 = new PrefixLoggerDecorator("#24274 : ", new LoggerAdapter());
+        protected readonly ILoggerService _prefixedLogger = new PrefixLoggerDecorator("#24274 : ", new LoggerAdapter());
         protected readonly ILoggerService _logger = new LoggerAdapter();
         #endregion
         #region Form initialization

@@ -315,15 +315,15 @@ namespace MobileProject
                 XmlElement node = xml.AppendChild("ENTITY");
                 node.AppendChild("ID_STRING", _moduleMgr.EntityIdModule.Instance.IdString);
                 node.AppendChild("ID_KIND", _moduleMgr.EntityIdModule.Instance.EntityType);
-                _logger24274.Debug("added node {0}", node.OuterXml);
+                _prefixedLogger.Debug("added node {0}", node.OuterXml);
             }
             else if (_moduleMgr.EntityIdModule.Enabled)
             {
-                _logger24274.Debug("skipped adding entity node in checklist xml : IdString " + _moduleMgr.EntityIdModule.Instance.IdString);
+                _prefixedLogger.Debug("skipped adding entity node in checklist xml : IdString " + _moduleMgr.EntityIdModule.Instance.IdString);
             }
             else
             {
-                _logger24274.Debug("skipped adding entity node : _moduleMgr.EntityIdModule.Enabled is false");
+                _prefixedLogger.Debug("skipped adding entity node : _moduleMgr.EntityIdModule.Enabled is false");
             }
             AddLoginInformation(ref xml);
             GPSPosition lastPosition = PositionMgr.GetPositionMgr().GetLastPosition();

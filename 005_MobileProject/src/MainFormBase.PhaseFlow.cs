@@ -317,7 +317,7 @@ namespace MobileProject
         protected void ToNextPhase(bool firstPhase = true, bool alreadyThere = false, bool askUser = true)
         {
             Logger.In();
-            _logger24274.Debug($"ToNextPhase1 : IN : {firstPhase}, {alreadyThere}, {askUser}");
+            _prefixedLogger.Debug($"ToNextPhase1 : IN : {firstPhase}, {alreadyThere}, {askUser}");
 
             bool isLoadphase = CurrentJobIsLoadJob();
             _this.SetLastJobSubmodule(firstPhase);
@@ -393,13 +393,13 @@ namespace MobileProject
         protected void ToNextPhase(string nextPhasStr, bool doGoToJobSubmodule = true)
         {
             Logger.In();
-            _logger24274.Debug($"ToNextPhase : {nextPhasStr}");
+            _prefixedLogger.Debug($"ToNextPhase : {nextPhasStr}");
             // The field is copied once so that all the checks below see a single value, even if a
             // position event changes the field meanwhile.
             PositionMgr.PositionState currentPositionState = _currentPositionState;
             if (currentPositionState != PositionMgr.PositionState.UNKNOWN)
             {
-                _logger24274.Debug("ToNextPhase : branch 1");
+                _prefixedLogger.Debug("ToNextPhase : branch 1");
                 Logger.DebugLocal("ToNextPhase() : if (currentPositionState != PositionMgr.PositionState.UNKNOWN) currentPositionState : " +
                     (currentPositionState == PositionMgr.PositionState.DRIVING ? "DRIVING" : "STOPPED"));
                 PhaseBase.State currentPhaseState = (PhaseBase.State)_dbMobile.GetPhaseState(CurrentJobBase.CurrentPhase.Type);
@@ -411,7 +411,7 @@ namespace MobileProject
                 // event and the start of the current phase.
                 if (currentPhaseState != nextPhaseState && nextPhaseState.ToString() == currentPositionState.ToString()) // Case of transition driving stop, do not add an offset
                 {
-                    _logger24274.Debug("ToNextPhase : branch 1.1");
+                    _prefixedLogger.Debug("ToNextPhase : branch 1.1");
                     // Example: the last state event was at 10:00:00, the phase started at 09:58
                     // and it is now 10:00:45, so the offset is 45 s. Both the timestamp and the
                     // watcher are shifted by it.
@@ -426,25 +426,25 @@ namespace MobileProject
                 }
                 else if (nextPhaseState.ToString() != currentPositionState.ToString())
                 {
-                    _logger24274.Debug($"ToNextPhase : branch 1.2 {nextPhasStr}");
+                    _prefixedLogger.Debug($"ToNextPhase : branch 1.2 {nextPhasStr}");
                     JobMgr.StartNextPhase(nextPhasStr);
                 }
                 else if (currentPhaseState == nextPhaseState)
                 {
-                    _logger24274.Debug($"ToNextPhase : branch 1.3 {nextPhasStr}");
+                    _prefixedLogger.Debug($"ToNextPhase : branch 1.3 {nextPhasStr}");
                     JobMgr.StartNextPhase(nextPhasStr);
                 }
             }
             else
             {
-                _logger24274.Debug($"ToNextPhase : branch 2{nextPhasStr}");
+                _prefixedLogger.Debug($"ToNextPhase : branch 2{nextPhasStr}");
                 Logger.DebugLocal("ToNextPhase() : else principal : currentPositionState : " +
                     (currentPositionState == PositionMgr.PositionState.DRIVING ? "DRIVING" : "STOPPED"));
                 JobMgr.StartNextPhase(nextPhasStr);
             }
             if (doGoToJobSubmodule)
             {
-                _logger24274.Debug($"ToNextPhase : GoToJobSubmodule");
+                _prefixedLogger.Debug($"ToNextPhase : GoToJobSubmodule");
                 _this.GoToJobSubmodule();
             }
             Logger.Out();
@@ -643,7 +643,7 @@ namespace MobileProject
             }
             else
             {
-                _logger24274.Debug($"FinishPhase running into FinishJob with current job type : {CurrentJobBase?.Type}");
+                _prefixedLogger.Debug($"FinishPhase running into FinishJob with current job type : {CurrentJobBase?.Type}");
                 FinishJob(showFinishMsg, OnFinishedCallback);
             }
         }
@@ -732,12 +732,12 @@ namespace MobileProject
             }
             else
             {
-                _logger24274.Debug($"FinishJob with current job type {CurrentJobBase?.Type} from thread {Thread.CurrentThread.ManagedThreadId}");
+                _prefixedLogger.Debug($"FinishJob with current job type {CurrentJobBase?.Type} from thread {Thread.CurrentThread.ManagedThreadId}");
                 // Without the message, the finish counts as confirmed (Yes) with no stay in
                 // planning (No), and it is still run on the main thread.
                 Utility.InvokeOnMainThread(() =>
                 {
-                    _logger24274.Debug($"Invofking finishJob on main thread : {Thread.CurrentThread.ManagedThreadId}");
+                    _prefixedLogger.Debug($"Invofking finishJob on main thread : {Thread.CurrentThread.ManagedThreadId}");
                     finishJob(DialogResult.Yes, DialogResult.No);
                 });
             }

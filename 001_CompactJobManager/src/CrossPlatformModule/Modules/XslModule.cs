@@ -35,7 +35,7 @@ namespace CrossPlatformModule.Modules
         private bool _initDone;
         private readonly JavascriptApi _js;
         private readonly ILoggerService _logger;
-        private readonly ILoggerService _log24274;
+        private readonly ILoggerService _prefixedLog;
         private ExitReasonEnum _exitReason;
         /// <summary>
         /// A one-shot gate so that repeated button taps cannot trigger more than one exit until
@@ -57,7 +57,7 @@ namespace CrossPlatformModule.Modules
             _headBuilder = new HtmlHeadBuilder(headResourcesKey);
             _js = new JavascriptApi(_view.wbBrowser, "XslModule");
             _logger = logger;
-            _log24274 = new PrefixLoggerDecorator("#24274 : ", logger);
+            _prefixedLog = new PrefixLoggerDecorator("#24274 : ", logger);
             _js.RegisterCallHandler(
                 new Exiter(ExitModule), 
                 new GetXmlData(GetLastXmlData));
@@ -145,19 +145,19 @@ namespace CrossPlatformModule.Modules
 
         private void bFwd_Click(object sender, EventArgs e)
         {
-            _log24274.Debug("Fwd click");
+            _prefixedLog.Debug("Fwd click");
             ServiceLocator.DuplicateJobDoneLogger.Log("XslModule - fwdClick");
             if (_exitAllowed)
             {
                 _exitAllowed = false;
                 SoundManager.PlaySound(SoundManager.Sound.OK);
-                _log24274.Debug("notify exit FWD");
+                _prefixedLog.Debug("notify exit FWD");
                 NotifyExit(ExitReasonEnum.FWD);
-                _log24274.Debug("exit FWD notified");
+                _prefixedLog.Debug("exit FWD notified");
             }
             else
             {
-                _log24274.Debug("fwd exit not allowed");
+                _prefixedLog.Debug("fwd exit not allowed");
                 Logger.Debug("[#15681] exit not allowed (FWD");
             }
         }
@@ -176,7 +176,7 @@ namespace CrossPlatformModule.Modules
         /// </summary>
         private void ExitModule(ExitReasonEnum reason, List<JobInfo> jobinfos)
         {
-            _log24274.Debug("exit module with reason {0} and {1} job infos", reason, jobinfos?.Count);
+            _prefixedLog.Debug("exit module with reason {0} and {1} job infos", reason, jobinfos?.Count);
             _jobInfos = jobinfos;
             if (reason == ExitReasonEnum.BACK)           
                 Reset();
@@ -187,7 +187,7 @@ namespace CrossPlatformModule.Modules
         private void ExitModule(ExitReasonEnum reason)
         {
             _exitReason = reason;
-            _log24274.Debug("exiting module with reason {0}", reason);
+            _prefixedLog.Debug("exiting module with reason {0}", reason);
             ExitModule();
             // Re-opened only after the exit handler returns.
             _exitAllowed = true;
