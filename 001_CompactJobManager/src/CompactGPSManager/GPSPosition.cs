@@ -239,17 +239,17 @@ namespace CompactGPSManager
         /// <summary>
         /// Compares against the window widened by 90 minutes on each side, with both ends
         /// exclusive. For example, with From at 08:00 and To at 17:00, any time after 06:30 and
-        /// before 18:30 returns true.
+        /// before 18:30 returns false.
         /// </summary>
         public bool IsAssetOutsideService(HoursLimit hl)
         {
-            bool isAssetOutsideService = false;
+            bool isAssetOutsideService = true;
 
             if (hl.From.AddMinutes(-90) < _d)
             {
                 if (_d < hl.To.AddMinutes(90))
                 {
-                    isAssetOutsideService = true;
+                    isAssetOutsideService = false;
                 }
             }
             return isAssetOutsideService;
