@@ -335,10 +335,9 @@ namespace MobileProject
 				return;
 			}
 
-			// A stop is judged against the phase state cast from _deltaBatteryForWarn, a drive
-			// against DRIVING; the phase being disallowed for what GPS reports is what makes the
-			// state bad.
-			var isBadState = (positionState == PositionMgr.PositionState.STOPPED && !CurrentJobBase.CurrentPhase.IsAllowed((PhaseBase.State)_deltaBatteryForWarn))
+			// A stop is judged against STOPPED, a drive against DRIVING; the phase being
+			// disallowed for what GPS reports is what makes the state bad.
+			var isBadState = (positionState == PositionMgr.PositionState.STOPPED && !CurrentJobBase.CurrentPhase.IsAllowed(PhaseBase.State.STOPPED))
 				|| (positionState == PositionMgr.PositionState.DRIVING && !CurrentJobBase.CurrentPhase.IsAllowed(PhaseBase.State.DRIVING));
 
 			if (!isBadState)
@@ -358,7 +357,7 @@ namespace MobileProject
 			if (!_timeWatcherUndefined.Counting)
 			{
 				LastBadState = positionState == PositionMgr.PositionState.STOPPED
-					? (PhaseBase.State)_deltaBatteryForWarn
+					? PhaseBase.State.STOPPED
 					: PhaseBase.State.DRIVING;
 				_timeWatcherUndefined.Start();
 

@@ -506,10 +506,9 @@ namespace MobileProject
 
             ShowNotifWait();
 
-            // The status is compared with the field cast to StatusCode. A job that matches, or one
-            // flagged to stay in planning, is treated as finished rather than as a simple change.
-            // The flag is cleared once it has been used.
-            if (_jobStayInPlanning || currentJob.Status == (JobBase.StatusCode)_defaultNumberCharactersToDisplay)
+            // A job that is done, or one flagged to stay in planning, is treated as finished rather
+            // than as a simple change. The flag is cleared once it has been used.
+            if (_jobStayInPlanning || currentJob.Status == JobBase.StatusCode.Done)
             {
                 JobDone(currentJob, _jobStayInPlanning);
                 _jobStayInPlanning = false;
