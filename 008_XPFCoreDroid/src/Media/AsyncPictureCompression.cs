@@ -79,8 +79,13 @@ namespace XPFCore.Droid.Media
 
         protected override void OnPostExecute(Java.Lang.Object result)
         {
-            // Runs on the UI thread. Reports Ok even if processing failed, with the bytes possibly
-            // null.
+            // Runs on the UI thread. A picture that could not be processed is reported as not
+            // taken, as a cancelled one is.
+            if (_imageBytes == null)
+            {
+                _onFinish.Invoke(new XPFCameraResult(null, XPFCameraResult.CamResult.CANCEL));
+                return;
+            }
             var resultObject = new XPFCameraResult(new XPFImageFile(_image.Path, _imageBytes), XPFCameraResult.CamResult.OK);
             // Same path the thumbnail was written to, with "_tb" appended after the .jpg
             // extension.
