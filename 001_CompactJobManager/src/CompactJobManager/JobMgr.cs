@@ -46,6 +46,8 @@ namespace CompactJobManager
 			}
 
 			this._config = JobManagerConfig.GetConfig(configNode);
+			this._positionValidity = this._config.PositionValidity;
+			this._canValidity = this._config.CanValidity;
 
             CompactLogManager.Logger.Out();
 		}
@@ -88,8 +90,7 @@ namespace CompactJobManager
 		protected IDBHelperJobMgr _db;
 		private IJob _jobForm;
 		/// <summary>
-		/// Both validities are in minutes and stay at -1 here, as nothing in this class assigns
-		/// them.
+		/// Both validities are in minutes, read from the configuration by the constructor.
 		/// </summary>
 		private int _positionValidity = -1;
 		private int _canValidity = -1;
@@ -1603,8 +1604,7 @@ namespace CompactJobManager
 
             CanInfo result = null;
 			CanInfo currentCanInfo = CompactConnectionManager.ConnectionMgr.GetConnectionMgr().CanInfo;
-			// With _canValidity at -1 the limit is one minute ahead of now, so only CAN data dated
-			// in the future passes; older data yields null in the moment info.
+			// CAN data older than _canValidity minutes yields null in the moment info.
 			if (currentCanInfo != null && currentCanInfo.Date >= TimeZoneHelper.TimeZoneHelper.DateTimeNow().AddMinutes(-this._canValidity))
 			{
 				result = currentCanInfo;
@@ -1625,9 +1625,7 @@ namespace CompactJobManager
 				
 				if (gpsPos != null)
 				{
-					// _positionValidity is -1 here, so the first window only accepts a fix
-					// timestamped up to one minute in the future; DateTimeSat is compared against
-					// UTC time.
+					// DateTimeSat is compared against UTC time.
 					if (gpsPos.DateTimeSat >= DateTime.UtcNow.AddMinutes(-this._positionValidity))
 					{
 						result = gpsPos.Point;
