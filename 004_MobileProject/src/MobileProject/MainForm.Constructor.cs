@@ -254,7 +254,7 @@ namespace MobileProject
                 {
                     // The waiting screen shown here is hidden by the script added to the head
                     // below, which passes the same tag 'lbPlanning.OnRefresh'. If the transform
-                    // throws, that script never reaches the page, so only the log entry remains.
+                    // throws, that script never reaches the page, so the error handler hides it.
                     ShowWaiting("lbPlanning.OnRefresh");
 
                     string XMLBSourceFlow = "<JOBS version='1'>";
@@ -277,6 +277,7 @@ namespace MobileProject
                 catch (Exception exc)
                 {
                     CompactLogManager.Logger.Error("lbPlanning.OnRefresh error : " + exc.ToString());
+                    HideWaiting("lbPlanning.OnRefresh");
                 }
 
                 // Returns true even when building the page failed; the error is only logged.

@@ -211,26 +211,37 @@ namespace CrossPlatformModule.Modules
         }
 
         /// <summary>
-        /// _initDone is set before the transform, so a failure in the provider or in the XSL is not
-        /// retried on the next InitModule unless Reset is called.
+        /// _initDone is set before the transform, so a failure in the XSL is not retried on the
+        /// next InitModule unless Reset is called. A failure in the provider or the head builder
+        /// hides the waiting screen and leaves the document to be built again.
         /// </summary>
         private void SetWebViewDocument()
         {
             ServiceLocator.InvokableForm.ShowWaiting("XslModule_init_webview");
             _initDone = true;
-            XmlDocument xmlDoc = _xmlProvider();
-            _lastXmlData = xmlDoc;
-            string bodyText;
-            string headText = _headBuilder.GetHeadFragment();
+            try
+            {
+                XmlDocument xmlDoc = _xmlProvider();
+                _lastXmlData = xmlDoc;
+                string bodyText;
+                string headText = _headBuilder.GetHeadFragment();
 
-            // The body is null when no XSL is loaded or the transform fails.
-            bodyText = ApplyXsl(_xslBody, xmlDoc);
+                // The body is null when no XSL is loaded or the transform fails.
+                bodyText = ApplyXsl(_xslBody, xmlDoc);
 
-            // This startup script hides the waiting screen shown above, keyed by the same
-            // "XslModule_init_webview" id.
-            headText += JavascriptApi.GetScriptTag("$(function(){welrodex.ClientCode.SetWaitingScreen(false,'XslModule_init_webview');});");
-            headText += JavascriptApi.GetScriptTag("function __welrodexXslModuleRefreshRequired(){welrodex.ClientCode.HandleRefreshRequest();}");
-            _js.SetDocumentText(headText, bodyText);
+                // This startup script hides the waiting screen shown above, keyed by the same
+                // "XslModule_init_webview" id.
+                headText += JavascriptApi.GetScriptTag("$(function(){welrodex.ClientCode.SetWaitingScreen(false,'XslModule_init_webview');});");
+                headText += JavascriptApi.GetScriptTag("function __welrodexXslModuleRefreshRequired(){welrodex.ClientCode.HandleRefreshRequest();}");
+                _js.SetDocumentText(headText, bodyText);
+            }
+            catch
+            {
+                // The page's script that hides the waiting screen never loads.
+                ServiceLocator.InvokableForm.HideWaiting("XslModule_init_webview");
+                _initDone = false;
+                throw;
+            }
         }
 
         public override void Reset()
