@@ -3,7 +3,6 @@ using CompactThreadHandler;
 
 namespace CompactNotifyManager
 {
-    public delegate void Notifier(object o);
     public class NotifyMgr
     {
         public const bool _MANUALLY_SET       = true;
